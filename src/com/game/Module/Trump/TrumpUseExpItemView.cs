@@ -1,0 +1,23 @@
+using Com.Game.Data;
+using com.game.module.bag;
+using com.game.module.test;
+using Com.Game.Module.Bag;
+using Com.Game.Tips;
+using com.game.vo;
+using UnityEngine;
+using Com.Game.Module.Tips;
+using Com.Game.Manager;
+using Com.Game.Module.Manager;
+using com.game.manager;
+using Com.Game;
+using com.game.utils;
+
+namespace Com.Game.Module.Trump
+{
+    /// <summary>
+    /// Empty type.
+    /// </summary>
+    class TrumpUseExpItemView
+    {
+    }
+}
