@@ -1,0 +1,22 @@
+// Stand-in for the platform SDK wrapper (sign-in, payment and telemetry). No SDK is here: it records
+// what the game asks of it, signs no one in and never reports a payment as paid.
+using System.Collections.Generic;
+
+namespace Assets.Plugins.SDKManager
+{
+    public class SDKManager
+    {
+        public static readonly SDKManager instance = new SDKManager();
+
+        /// <summary>The channel the build is for, a setting (one of SDKChannelConstants).</summary>
+        public int SDKType = SDKChannelConstants.SDK_NONE;
+
+        /// <summary>What the game reported, one line a call, for whoever runs the stand-in to read.</summary>
+        public readonly List<string> reports = new List<string>();
+
+        public void CommitTecentMidInfo()
+        {
+            reports.Add("CommitTecentMidInfo");
+        }
+    }
+}
