@@ -720,6 +720,14 @@ public class ActionState{
 	public const int FLOAT2=    21;
     public const int ARDER1 = 	30;
 	/// <summary>
+	/// The names the role controllers use: standing is the idle state, walking the run state,
+	/// and attacking the first attack; running while attacking has no clip of its own.
+	/// </summary>
+	public const int STAND = IDLE;
+	public const int WALK = RUN;
+	public const int ATTACK = ATTACK1;
+	public const int RUN_ATTACK = 22;
+	/// <summary>
 	/// The spelling "idel" must match the clip names and the ClipState keys.
 	/// </summary>
 	public const string NAME_IDLE = 	"idel";

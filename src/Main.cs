@@ -2,7 +2,9 @@ using System.Collections.Generic;
 using Assets.Plugins.SDKManager;
 using com.game;
 using com.game.module.login;
+using com.game.module.map;
 using com.game.module.test;
+using com.game.vo;
 using com.net;
 using com.net.interfaces;
 using UnityEngine;
@@ -32,6 +34,9 @@ public class Main : MonoBehaviour
     private void Start()
     {
         AppNet.gameNet = NetFactory.newSocket();
+        ActionMgr.initActData(ActionDataVo.Read());
+        Singleton<LoginControl>.Instance.ToString();
+        Singleton<MapControl>.Instance.ToString();
         SelectServerMode.Instance.LoadServerList();
         LoginView.Instance.OpenView();
     }

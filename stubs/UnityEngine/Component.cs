@@ -41,6 +41,12 @@ namespace UnityEngine
             return owner.GetComponent<T>();
         }
 
+        /// <summary>The object's legacy Animation component.</summary>
+        public Animation animation
+        {
+            get { return owner.GetComponent<Animation>(); }
+        }
+
         public Component GetComponent(Type type)
         {
             return owner.GetComponent(type);

@@ -113,6 +113,13 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
+            foreach (RequireComponent required in type.GetCustomAttributes(typeof(RequireComponent), true))
+            {
+                if (GetComponentNoGrow<Component>(required.m_Type0) == null)
+                {
+                    AddComponent(required.m_Type0);
+                }
+            }
             Component c = (Component)Activator.CreateInstance(type);
             AttachSilently(c);
             if (c is MonoBehaviour mb && activeInHierarchy) mb.Activate();
@@ -129,6 +136,15 @@ namespace UnityEngine
         internal void Detach(Component c)
         {
             components.Remove(c);
+        }
+
+        private Component GetComponentNoGrow<T>(Type type) where T : Component
+        {
+            foreach (Component c in components)
+            {
+                if (type.IsInstanceOfType(c) && !c.destroyed) return c;
+            }
+            return null;
         }
 
         internal T GetComponentNoGrow<T>()

@@ -193,10 +193,19 @@ public static class Commands
             {
                 button = button ?? "[button]";
             }
+            else if (c is ActionMgr action)
+            {
+                sb.Append(" action=").Append(Quote(action.CurClipName));
+            }
         }
         if (button != null)
         {
             sb.Append(' ').Append(button);
+        }
+        if (go.transform.parent == null && go != UiRoot())
+        {
+            Vector3 p = go.transform.position;
+            sb.Append(string.Format(CultureInfo.InvariantCulture, " pos=({0:0.00}, {1:0.00}, {2:0.00})", p.x, p.y, p.z));
         }
         return sb.ToString();
     }

@@ -78,6 +78,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ARequestOnALostConnectionIsDroppedAndTheSocketClosed()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Connect(listener).Close();
+            listener.Stop();
+            System.Threading.Thread.Sleep(50);
+            for (int i = 0; i < 3 && AppNet.gameNet.connected; i++)
+            {
+                AppNet.gameNet.send(new MemoryStream(new byte[1000]), 14, 1);
+                System.Threading.Thread.Sleep(20);
+            }
+            Assert.False(AppNet.gameNet.connected);
+        }
+
+        [Fact]
         public void TheSequenceNumberWrapsBackTo99AfterItsLargestValue()
         {
             AppNet.uniq = 65535;

@@ -67,7 +67,15 @@ namespace com.net
                 return;
             }
             byte[] packet = NetData.Encode(msdata, frame, msg);
-            stream.Write(packet, 0, packet.Length);
+            try
+            {
+                stream.Write(packet, 0, packet.Length);
+            }
+            catch (IOException e)
+            {
+                Debug.LogError("connection lost, request " + frame + "." + msg + " dropped: " + e.Message);
+                close();
+            }
         }
 
         public INetData receive()

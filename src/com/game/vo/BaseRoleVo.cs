@@ -10,9 +10,7 @@ using com.u3d.bases.display.controler;
 using PCustomDataType;
 using com.game.module.map;
 using com.u3d.bases.controller;
-using com.game.module.fight.arpg;
 
-using com.game.module.unit;
 using com.game.module.fight.data;
 using com.game.Public.Message;
 using com.game.manager;

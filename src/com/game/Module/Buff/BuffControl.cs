@@ -1,14 +1,11 @@
 using com.game.data;
-using com.game.module.core;
 using com.game.consts;
 using Proto;
-using Com.Game.Utils;
 using com.net;
 using com.net.interfaces;
 using com.game;
 using com.game.module.test;
 using com.game.manager;
-using com.game.Public.Formula;
 using System;
 using com.game.vo;
 using System.IO;
@@ -96,7 +93,7 @@ namespace Com.Game.Module.Buff
         /// <summary>
         /// 插入buff
         /// </summary>
-        public void AddBuff(byte obj_type, ulong objId, uint buffid, int lvl)
+        public void AddBuff(byte obj_type, ulong objId, uint buffid, uint lvl)
         {
             MemoryStream ms = new MemoryStream();
             // The level is sent as a ushort, so levels above 65535 wrap around.
@@ -133,7 +130,7 @@ namespace Com.Game.Module.Buff
         /// <summary>
         /// 战骑技能添加buff给玩家骑宠
         /// </summary>
-        public void SendPetBuff(uint petId, uint buffId, int buffLevel, BaseDisplay attDisplay)
+        public void SendPetBuff(uint petId, uint buffId, uint buffLevel, BaseDisplay attDisplay)
         {
             // The actor type defaults to PLAYER for any display type not listed below.
             byte type = (byte)ActorType.PLAYER;

@@ -2,7 +2,6 @@ using System.Linq;
 using com.game.data;
 using com.u3d.bases.display.character;
 using com.game.vo;
-using Com.Game.Module.Skill;
 using Proto;
 using com.game.module.test;
 using com.u3d.bases.consts;
@@ -11,21 +10,13 @@ using Assets.Scripts.com.game.consts;
 using com.game.Public.Hud;
 using System;
 using com.game.manager;
-using com.fox.display;
-using com.u3d.bases.component;
 using com.game.module.effect;
 using UnityEngine;
 using com.game;
-using com.game.skillBase;
 using com.u3d.bases.display;
-using com.game.CMD;
-using com.game.module.fight.command;
 using com.game.module.fight.vo;
 using com.game.utils;
-using com.ugame.resource;
-using com.u3d.bases.debug;
 using com.game.module.fight.arpg;
-using com.game.module.unit;
 
 namespace Com.Game.Module.Buff
 {

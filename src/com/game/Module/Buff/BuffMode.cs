@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Com.Game.Manager;
-using Com.Game.Module.Map;
 
 using UnityEngine;
 
@@ -13,16 +11,12 @@ using com.game.module.test;
 using com.game.module.map;
 using com.game.vo;
 using com.game.manager;
-using com.game.module.map.pet;
-using com.game.display;
 using com.u3d.bases.display.character;
 using com.game.module.battle;
 using com.game.utils;
 using com.u3d.bases.display;
-using com.u3d.bases.loader;
 using com.game.Public.Confirm;
 using com.game.module;
-using com.u3d.bases.debug;
 using System.Linq;
 
 namespace Com.Game.Module.Buff

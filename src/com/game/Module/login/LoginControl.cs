@@ -1,14 +1,27 @@
 using System.IO;
+using com.game.manager;
+using com.game.module.map;
 using com.game.module.test;
+using com.game.Public.Message;
+using com.game.vo;
+using com.net.interfaces;
+using com.u3d.bases.display;
+using com.u3d.bases.display.vo;
 using Proto;
 
 namespace com.game.module.login
 {
     /// <summary>
-    /// Connects to the chosen server and sends the login request (1.1).
+    /// Connects to the chosen server and sends the login request (1.1); its reply fills MeVo and
+    /// puts the player on the map.
     /// </summary>
     public class LoginControl : BaseControl<LoginControl>
     {
+        protected override void NetListener()
+        {
+            AppNet.main.addCMD("257", Fun_1_1);
+        }
+
         /// <summary>Connects to server when not connected yet, then asks to log account in there.</summary>
         public void Login(string account, ServerInfo server)
         {
@@ -27,9 +40,38 @@ namespace com.game.module.login
             }
             LoginMode.Instance.serverName = server.Name;
             LoginView.Instance.ServerId = server.Id;
+            MeVo.instance.accountName = account;
+            MeVo.instance.serverId = (uint)server.Id;
             MemoryStream stream = new MemoryStream();
             Module_1.write_1_1(stream, account, (ushort)server.Id);
             AppNet.gameNet.send(stream, 1, 1);
+        }
+
+        private void Fun_1_1(INetData data)
+        {
+            RoleLoginMsg_1_1 msg = new RoleLoginMsg_1_1();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                MessageManager.ShowError(LanguageManager.GetWord("LoginControl_100"));
+                return;
+            }
+            MeVo me = MeVo.instance;
+            me.Id = msg.id;
+            me.Name = msg.name;
+            me.Type = DisplayType.ROLE;
+            me.job = msg.job;
+            me.sex = msg.sex;
+            me.Level = msg.level;
+            me.mapId = msg.mapId;
+            me.X = msg.x / 100f;
+            me.Y = msg.y / 100f;
+            me.gold = msg.gold;
+            me.diamond = msg.diamond;
+            me.ClothUrl = "Model/Role/role_" + msg.job + ".assetbundle";
+            me.setAttrByPBaseAttr(msg.attr);
+            LoginView.Instance.CloseView();
+            Singleton<MapMode>.Instance.EnterMap(msg.mapId);
         }
     }
 }

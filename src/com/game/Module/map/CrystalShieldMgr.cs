@@ -5,7 +5,6 @@ using com.game.vo;
 using com.game.module.map;
 using com.game.module.effect;
 using com.game.manager;
-using com.game.manager.Load;
 using com.game.data;
 using com.game.utils;
 using Com.Game.Module.Role;

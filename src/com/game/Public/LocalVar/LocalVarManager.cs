@@ -1,4 +1,3 @@
-using com.game.module.Effect;
 using UnityEngine;
 using System.Collections.Generic;
 using com.game.vo;

@@ -22,8 +22,6 @@ using Com.Game.Module.Buff;
 using Com.Game.Module.Role;
 using com.game.utils;
 using Com.Game.Module.Copy;
-using Com.Game.Outline;
-using Com.Game.Outline.Display;
 
 namespace com.u3d.bases.controller
 {

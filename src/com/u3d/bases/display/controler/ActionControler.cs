@@ -562,8 +562,8 @@ namespace com.u3d.bases.display.controler
             {
                 return;
             }
-            // The list is copied first, then the first point is removed from the caller's list,
-            // which changes the caller's list.
+            // The list is copied first, and the first point is taken off the copy; the caller's
+            // list stays as it was.
             this.paths.Clear();
             this.paths.AddRange(paths);
             EndCallback = endCallback;
@@ -573,8 +573,8 @@ namespace com.u3d.bases.display.controler
                 {
                     SendRoleMovePaths(paths);
                 }
-                PCustomDataType.PPath path = paths[0];
-                paths.RemoveAt(0);
+                PCustomDataType.PPath path = this.paths[0];
+                this.paths.RemoveAt(0);
                 // Path points are in hundredths of a unit, so 250 means 2.5.
                 PathMoveto(path.x / 100f, path.y / 100f, true);
             }

@@ -1,0 +1,15 @@
+using System.IO;
+
+namespace Proto
+{
+    /// <summary>
+    /// Role requests.
+    /// </summary>
+    public class Module_3
+    {
+        /// <summary>The buffs on the player: no fields.</summary>
+        public static void write_3_2(MemoryStream msdata)
+        {
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using System.Collections.Generic;
+using com.game.module.test;
+using com.game.vo;
+
+namespace Com.Game.Module.GuardShengZong
+{
+    /// <summary>
+    /// The guard (defend the sect) activity. bGuardMap is true while the player is on its map; the
+    /// stats each player had as the fight began, without buffs, are kept by id.
+    /// </summary>
+    public class GuardMode : BaseMode<GuardMode>
+    {
+        public bool bGuardMap;
+
+        private readonly Dictionary<ulong, PlayerVo> baseAttrs = new Dictionary<ulong, PlayerVo>();
+
+        public void SetBaseAttr(ulong id, PlayerVo vo)
+        {
+            baseAttrs[id] = vo;
+        }
+
+        /// <summary>The stats kept for player id, or null.</summary>
+        public PlayerVo GetBaseAttr(ulong id)
+        {
+            PlayerVo vo;
+            baseAttrs.TryGetValue(id, out vo);
+            return vo;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using com.game.module.test;
+
+namespace Com.Game.Module.SystemSetting
+{
+    /// <summary>
+    /// The player's settings.
+    /// </summary>
+    public class SystemSettingMode : BaseMode<SystemSettingMode>
+    {
+        /// <summary>Other players' roles are hidden on the map.</summary>
+        public bool HidePlayerInMap;
+    }
+}

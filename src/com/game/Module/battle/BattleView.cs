@@ -1,0 +1,86 @@
+using System;
+using com.game.module.test;
+using UnityEngine;
+
+namespace com.game.module.battle
+{
+    /// <summary>
+    /// The fight controls over the world: the pet's skill button (skill/trump) with the mask and
+    /// countdown shown while the pet is dead (skill/trump/dead), the transform countdown while the
+    /// player wears the pet's body (changeBody), and the stop button that pauses the fight (pause).
+    /// </summary>
+    public class BattleView : BaseView<BattleView>
+    {
+        public override string url
+        {
+            get { return "UI/Battle/BattleView.assetbundle"; }
+        }
+
+        public override ViewLayer layerType
+        {
+            get { return ViewLayer.BaseLayer; }
+        }
+
+        public Button btnSkillTrump
+        {
+            get { return FindInChild<Button>("skill/trump"); }
+        }
+
+        /// <summary>True while the stop button holds the fight.</summary>
+        public bool IsStopped { get; private set; }
+
+        /// <summary>The pet died: masks its button and shows the seconds to its revival (none when 0: it stays dead).</summary>
+        public void ShowPetDead(int reliveSeconds)
+        {
+            if (gameObject == null)
+            {
+                return;
+            }
+            FindChild("skill/trump/dead").SetActive(true);
+            FindInChild<UISprite>("skill/trump/dead/mask").fillAmount = 1f;
+            FindInChild<UILabel>("skill/trump/dead/time").text = reliveSeconds > 0 ? reliveSeconds.ToString() : string.Empty;
+        }
+
+        /// <summary>The dead pet's revival: the mask shows the part of the wait left, the label the seconds.</summary>
+        public void UpdatePetRelive(float leftPart, int leftSeconds)
+        {
+            if (gameObject == null)
+            {
+                return;
+            }
+            FindInChild<UISprite>("skill/trump/dead/mask").fillAmount = Mathf.Clamp01(leftPart);
+            FindInChild<UILabel>("skill/trump/dead/time").text = leftSeconds.ToString();
+        }
+
+        public void HidePetDead()
+        {
+            if (gameObject == null)
+            {
+                return;
+            }
+            FindChild("skill/trump/dead").SetActive(false);
+        }
+
+        /// <summary>The player took the pet's body (changed) or got its own back; leftTime is the seconds it lasts.</summary>
+        public void MeChangeBody(bool changed, float leftTime)
+        {
+            if (gameObject == null)
+            {
+                return;
+            }
+            FindChild("changeBody").SetActive(changed);
+            FindInChild<UILabel>("changeBody/time").text = changed ? ((int)Math.Ceiling(leftTime)).ToString() : string.Empty;
+        }
+
+        /// <summary>The stop button: holds the fight (time stands still), or lets it go on.</summary>
+        public void StopGame(GameObject go)
+        {
+            IsStopped = !IsStopped;
+            Time.timeScale = IsStopped ? 0f : 1f;
+            if (gameObject != null)
+            {
+                FindChild("pause").SetActive(IsStopped);
+            }
+        }
+    }
+}

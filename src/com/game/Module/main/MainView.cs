@@ -1,0 +1,29 @@
+using com.game.module.test;
+
+namespace com.game.module.main
+{
+    /// <summary>
+    /// The main UI of the world.
+    /// </summary>
+    public class MainView : BaseView<MainView>
+    {
+        public override string url
+        {
+            get { return "UI/Main/MainView.assetbundle"; }
+        }
+
+        public override ViewLayer layerType
+        {
+            get { return ViewLayer.NoneLayer; }
+        }
+
+        /// <summary>Closes the menu of actions on a clicked role.</summary>
+        public void CloseRoleMenu()
+        {
+            if (gameObject != null)
+            {
+                FindChild("roleMenu").SetActive(false);
+            }
+        }
+    }
+}

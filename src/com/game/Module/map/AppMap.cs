@@ -1,0 +1,96 @@
+using System.Collections.Generic;
+using com.game.module.map;
+using com.game.vo;
+using com.u3d.bases.display;
+using com.u3d.bases.display.character;
+
+namespace com.game
+{
+    /// <summary>
+    /// The world: the map the player is on and the roles on it, the local player (me) first.
+    /// </summary>
+    public class AppMap
+    {
+        public static readonly AppMap Instance = new AppMap();
+
+        public readonly MapParser mapParser = new MapParser();
+        public MeDisplay me;
+        public readonly List<PlayerDisplay> playerList = new List<PlayerDisplay>();
+        public readonly List<PetDisplay> petList = new List<PetDisplay>();
+        public readonly List<MonsterDisplay> monsterList = new List<MonsterDisplay>();
+
+        /// <summary>The pet whose vo's id is id (as text), or null.</summary>
+        public PetDisplay GetPet(string id)
+        {
+            foreach (PetDisplay pet in petList)
+            {
+                if (pet.GetVo() != null && pet.GetVo().Id.ToString() == id)
+                {
+                    return pet;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>Enters map mapId: loads it and puts the local player on it at MeVo's position.</summary>
+        public void EnterMap(uint mapId)
+        {
+            foreach (PlayerDisplay player in playerList)
+            {
+                player.Dispose();
+            }
+            playerList.Clear();
+            foreach (PetDisplay pet in petList)
+            {
+                pet.Dispose();
+            }
+            petList.Clear();
+            mapParser.Load(mapId);
+            me = new MeDisplay();
+            me.SetVo(MeVo.instance);
+            playerList.Add(me);
+        }
+
+        /// <summary>Puts a pet on the map at its vo's position.</summary>
+        public PetDisplay CreatePet(TrumpVo vo)
+        {
+            PetDisplay pet = new PetDisplay();
+            pet.SetVo(vo);
+            petList.Add(pet);
+            return pet;
+        }
+
+        /// <summary>The player with that id on this map, or null.</summary>
+        public PlayerDisplay GetPlayer(uint id)
+        {
+            foreach (PlayerDisplay player in playerList)
+            {
+                if (player.GetVo().Id == id)
+                {
+                    return player;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>The player whose vo's id is id (as text), or null.</summary>
+        public PlayerDisplay GetPlayer(string id)
+        {
+            uint value;
+            return uint.TryParse(id, out value) ? GetPlayer(value) : null;
+        }
+
+        /// <summary>The monster whose vo's id is id (as text), or null.</summary>
+        public MonsterDisplay GetMonster(string id)
+        {
+            foreach (MonsterDisplay monster in monsterList)
+            {
+                if (monster.GetVo() != null && monster.GetVo().Id.ToString() == id)
+                {
+                    return monster;
+                }
+            }
+            return null;
+        }
+    }
+}

@@ -1,0 +1,80 @@
+using System.Collections.Generic;
+using System.IO;
+using com.game.module.test;
+using com.game.vo;
+using PCustomDataType;
+
+namespace com.game.module.map
+{
+    /// <summary>
+    /// The map side of the player: entering maps and telling the server where the player walks (4.1).
+    /// </summary>
+    public class MapMode : BaseMode<MapMode>
+    {
+        /// <summary>While true the player's own input is off, and no-move states do not hold the player.</summary>
+        public static bool DisableInput;
+
+        /// <summary>True while the player is being moved to another map.</summary>
+        public bool IsChangingScene { get; private set; }
+
+        /// <summary>The monsters' stats without buffs, by monster id (SaveMonsterBaseAttr).</summary>
+        private readonly Dictionary<uint, MonsterVo> monsterBaseAttrs = new Dictionary<uint, MonsterVo>();
+
+        public void EnterMap(uint mapId)
+        {
+            IsChangingScene = true;
+            try
+            {
+                monsterBaseAttrs.Clear();
+                AppMap.Instance.EnterMap(mapId);
+            }
+            finally
+            {
+                IsChangingScene = false;
+            }
+        }
+
+        /// <summary>Keeps a copy of the monster's stats as they are now, without buffs.</summary>
+        public void SaveMonsterBaseAttr(MonsterVo vo)
+        {
+            MonsterVo copy = new MonsterVo();
+            CopyAttr(vo, copy);
+            monsterBaseAttrs[vo.Id] = copy;
+        }
+
+        /// <summary>Puts back the monster's kept stats (false, and nothing changes, when none are kept).</summary>
+        public bool GetMonsterBaseAttr(MonsterVo vo)
+        {
+            MonsterVo copy;
+            if (vo == null || !monsterBaseAttrs.TryGetValue(vo.Id, out copy))
+            {
+                return false;
+            }
+            CopyAttr(copy, vo);
+            return true;
+        }
+
+        private static void CopyAttr(MonsterVo from, MonsterVo to)
+        {
+            to.Hp = from.Hp;
+            to.Mp = from.Mp;
+            to.Att = from.Att;
+            to.Def = from.Def;
+            to.Hit = from.Hit;
+            to.Dodge = from.Dodge;
+            to.Crit = from.Crit;
+            to.Flex = from.Flex;
+            to.HurtRe = from.HurtRe;
+            to.DefRe = from.DefRe;
+            to.Hurt = from.Hurt;
+            to.Speed = from.Speed;
+        }
+
+        public void SendRoleMovePath(IList<PPath> paths)
+        {
+            MemoryStream stream = new MemoryStream();
+            PPath.writeLoop(stream, paths);
+            AppNet.gameNet.send(stream, 4, 1);
+        }
+    }
+}

@@ -1,0 +1,21 @@
+namespace com.game.data
+{
+    /// <summary>
+    /// A map's config row (table SysMapVo).
+    /// </summary>
+    public class SysMapVo
+    {
+        public uint id;
+        public string name;
+        /// <summary>1: a city.</summary>
+        public int type;
+        /// <summary>The sub-kind of map (MapSubType).</summary>
+        public int subtype;
+        /// <summary>1: the server is told of every move on this map.</summary>
+        public int syn;
+        /// <summary>Milliseconds a dead pet waits to come back; 0: it stays dead.</summary>
+        public int pet_revive;
+        /// <summary>The camera's zoom on this map, in hundredths (100: as is).</summary>
+        public int zoom = 100;
+    }
+}

@@ -1,0 +1,27 @@
+namespace com.game.vo
+{
+    /// <summary>
+    /// A player's role: its job (class) and VIP level, beside the stats of any role.
+    /// </summary>
+    public class PlayerVo : BaseRoleVo
+    {
+        /// <summary>1 warrior, 2 and 3 the other jobs.</summary>
+        public byte job;
+        public byte sex;
+        public byte vip;
+        /// <summary>True for a role the server plays, not a person.</summary>
+        public bool isMachine;
+        /// <summary>The pet that fights beside the player, or null.</summary>
+        public TrumpVo ActiveTrump;
+        /// <summary>The url of the role's model.</summary>
+        public string ClothUrl;
+        /// <summary>The url of the texture put on the model.</summary>
+        public string Mapping;
+        public uint WeaponId;
+        /// <summary>The side the role fights on: roles of another camp are enemies.</summary>
+        public int fightCamp;
+        /// <summary>For a follower (a copy fighting beside a player): that player's id, and the time it goes.</summary>
+        public uint followMasterId;
+        public float followEndTime;
+    }
+}

@@ -1,0 +1,53 @@
+using com.game.vo;
+using com.u3d.bases.controller;
+using com.u3d.bases.display.controler;
+using UnityEngine;
+
+namespace com.u3d.bases.display.character
+{
+    /// <summary>
+    /// A monster on the map. isTransparent is true while it cannot be seen or aimed at (fading in,
+    /// or hidden by the map).
+    /// </summary>
+    public class MonsterDisplay : ActionDisplay
+    {
+        public bool isTransparent;
+
+        public MonsterVo MonsterVo
+        {
+            get { return GetMeVoByType<MonsterVo>(); }
+        }
+
+        protected override string SortingLayer
+        {
+            get { return "Monster"; }
+        }
+
+        protected override void AddScript(GameObject go)
+        {
+            if (go.GetComponent<ActionControler>() != null)
+            {
+                return;
+            }
+            ActionControler controller = go.AddComponent<ActionControler>();
+            Controller = controller;
+            controller.Me = this;
+
+            MonsterAttackController attackController = go.AddComponent<MonsterAttackController>();
+            attackController.MeController = controller;
+            controller.AttackController = attackController;
+
+            DeathControllerBase deathController = go.AddComponent<DeathControllerBase>();
+            deathController.MeController = controller;
+            controller.DeathController = deathController;
+
+            AiControllerBase aiController = go.AddComponent<AiControllerBase>();
+            aiController.MeController = controller;
+            controller.AiController = aiController;
+
+            BoxCollider = GoCloth.GetComponent<BoxCollider>();
+            SetStandClothGoPosition();
+            MonsterVo.Controller = controller;
+        }
+    }
+}
