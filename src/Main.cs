@@ -34,6 +34,7 @@ public class Main : MonoBehaviour
     private void Start()
     {
         AppNet.gameNet = NetFactory.newSocket();
+        GameConfig.initMoneyMode();
         ActionMgr.initActData(ActionDataVo.Read());
         Singleton<LoginControl>.Instance.ToString();
         Singleton<MapControl>.Instance.ToString();

@@ -47,8 +47,12 @@ namespace Game.Tests
             bool timeCheck = GameConfig.IsOpenQuickTimeCheck;
             try
             {
-                // Key 300 is not read, so its text is never parsed.
-                GameConfig.setKeyStringDic(new List<PKeyString> { Key(100, "1"), Key(101, "2"), Key(200, "5"), Key(300, "x") });
+                // The server's settings reply (1.2). Key 300 is not read, so its text is never parsed.
+                MemoryStream reply = new MemoryStream();
+                reply.WriteByte(1);
+                reply.WriteByte(2);
+                PKeyString.writeLoop(reply, new List<PKeyString> { Key(100, "1"), Key(101, "2"), Key(200, "5"), Key(300, "x") });
+                com.game.AppNet.main.Dispatch(new com.net.NetData(reply.ToArray()));
                 Assert.Equal(FUNCTION_MODE.NORMAL, GameConfig.FuncMode);
                 Assert.Equal(GOOGLE_PAY_MODE.ONLY_OTHER, GameConfig.G_PAY_MODE);
                 Assert.True(GameConfig.IsOpenQuickTimeCheck);

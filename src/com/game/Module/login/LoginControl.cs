@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using com.game.manager;
 using com.game.module.map;
@@ -7,19 +8,21 @@ using com.game.vo;
 using com.net.interfaces;
 using com.u3d.bases.display;
 using com.u3d.bases.display.vo;
+using PCustomDataType;
 using Proto;
 
 namespace com.game.module.login
 {
     /// <summary>
     /// Connects to the chosen server and sends the login request (1.1); its reply fills MeVo and
-    /// puts the player on the map.
+    /// puts the player on the map, and the server's settings (1.2) go to GameConfig.
     /// </summary>
     public class LoginControl : BaseControl<LoginControl>
     {
         protected override void NetListener()
         {
             AppNet.main.addCMD("257", Fun_1_1);
+            AppNet.main.addCMD("258", Fun_1_2);
         }
 
         /// <summary>Connects to server when not connected yet, then asks to log account in there.</summary>
@@ -45,6 +48,14 @@ namespace com.game.module.login
             MemoryStream stream = new MemoryStream();
             Module_1.write_1_1(stream, account, (ushort)server.Id);
             AppNet.gameNet.send(stream, 1, 1);
+        }
+
+        /// <summary>The server's settings (1.2): a list of numbered values for GameConfig.</summary>
+        private void Fun_1_2(INetData data)
+        {
+            List<PKeyString> keys = new List<PKeyString>();
+            PKeyString.readLoop(data.GetMemoryStream(), keys);
+            GameConfig.setKeyStringDic(keys);
         }
 
         private void Fun_1_1(INetData data)
