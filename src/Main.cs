@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Assets.Plugins.SDKManager;
+using Com.Game.Module.Role;
 using com.game;
 using com.game.module.login;
 using com.game.module.map;
@@ -38,6 +39,7 @@ public class Main : MonoBehaviour
         ActionMgr.initActData(ActionDataVo.Read());
         Singleton<LoginControl>.Instance.ToString();
         Singleton<MapControl>.Instance.ToString();
+        Singleton<RoleControl>.Instance.ToString();
         SelectServerMode.Instance.LoadServerList();
         LoginView.Instance.OpenView();
     }

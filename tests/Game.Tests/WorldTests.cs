@@ -4,6 +4,7 @@ using System.Reflection;
 using com.game;
 using com.game.manager;
 using com.game.module.login;
+using com.game.module.fight.data;
 using com.game.module.map;
 using com.game.vo;
 using com.net;
@@ -106,6 +107,29 @@ namespace Game.Tests
             Assert.Equal(3, path.Count);
             PlayerLoop.Run(3f, 1f / 30);
             Assert.Equal(new Vector3(3.5f, 0, 3), MePosition);
+        }
+
+        [Fact]
+        public void AStatReplySetsThePlayersStatsAndOneForAnUnknownRoleChangesNothing()
+        {
+            LogIn();
+            MemoryStream body = new MemoryStream();
+            proto_util.writeUInt(body, ME);
+            proto_util.writeShort(body, 2);
+            proto_util.writeUByte(body, PlayerBattleAttribute.CURHP);
+            proto_util.writeUInt(body, 450);
+            proto_util.writeUByte(body, PlayerBattleAttribute.DODGE);
+            proto_util.writeUInt(body, unchecked((uint)-20));
+            Receive(3, 10, body);
+            Assert.Equal((450u, -20), (MeVo.instance.CurHp, MeVo.instance.Dodge));
+
+            body = new MemoryStream();
+            proto_util.writeUInt(body, 777);
+            proto_util.writeShort(body, 1);
+            proto_util.writeUByte(body, PlayerBattleAttribute.CURHP);
+            proto_util.writeUInt(body, 1);
+            Receive(3, 10, body);
+            Assert.Equal(450u, MeVo.instance.CurHp);
         }
 
         [Fact]

@@ -1,0 +1,44 @@
+using System.IO;
+using com.game;
+using com.game.module.test;
+using com.game.vo;
+using com.net.interfaces;
+using com.u3d.bases.display.character;
+using Proto;
+
+namespace Com.Game.Module.Role
+{
+    /// <summary>
+    /// The role's replies: a role's stats changed (3.10: the role's id, then a list of attribute
+    /// type u8 and value i32, types as PlayerBattleAttribute).
+    /// </summary>
+    public class RoleControl : BaseControl<RoleControl>
+    {
+        protected override void NetListener()
+        {
+            AppNet.main.addCMD("778", Fun_3_10);
+        }
+
+        private void Fun_3_10(INetData data)
+        {
+            MemoryStream msdata = data.GetMemoryStream();
+            uint roleId = proto_util.readUInt(msdata);
+            BaseRoleVo vo = MeVo.instance;
+            if (roleId != MeVo.instance.Id)
+            {
+                PlayerDisplay player = AppMap.Instance.GetPlayer(roleId);
+                vo = player == null ? null : player.GetVo();
+            }
+            int count = proto_util.readShort(msdata);
+            for (int i = 0; i < count; i++)
+            {
+                int type = proto_util.readUByte(msdata);
+                int value = (int)proto_util.readUInt(msdata);
+                if (vo != null)
+                {
+                    vo.SetAttributeValue(type, value);
+                }
+            }
+        }
+    }
+}
