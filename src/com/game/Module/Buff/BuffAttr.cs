@@ -2,6 +2,7 @@ using System.Linq;
 using com.game.data;
 using com.game.consts;
 using Proto;
+using Com.Game.Utils;
 using com.net;
 using com.game.module.test;
 using com.game.manager;

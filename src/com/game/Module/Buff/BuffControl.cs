@@ -1,6 +1,7 @@
 using com.game.data;
 using com.game.consts;
 using Proto;
+using Com.Game.Utils;
 using com.net;
 using com.net.interfaces;
 using com.game;
