@@ -13,6 +13,12 @@ namespace Game.Tests
         {
             Game.Start();
             SelectServerMode.Instance.LoadServerList();
+            // The world tests may have logged in already, which closes the login screen.
+            if (!LoginView.Instance.IsOpened)
+            {
+                LoginView.Instance.OpenView();
+                UnityEngine.PlayerLoop.RunFrame(1f / 30);
+            }
         }
 
         [Fact]
@@ -69,8 +75,11 @@ namespace Game.Tests
             Game.Do("type MiddleLayer/LoginView/account hero01");
             Game.Do("click MiddleLayer/LoginView/btn_enter");
 
-            using (TcpClient server = listener.AcceptTcpClient())
+            System.Threading.Tasks.Task<TcpClient> accepted = listener.AcceptTcpClientAsync();
+            Assert.True(accepted.Wait(5000), "the client did not connect");
+            using (TcpClient server = accepted.Result)
             {
+                server.ReceiveTimeout = 5000;
                 byte[] packet = new byte[20];
                 int got = 0;
                 while (got < packet.Length)
