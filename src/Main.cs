@@ -5,6 +5,7 @@ using com.game;
 using com.game.module.login;
 using com.game.module.map;
 using com.game.module.test;
+using com.game.start;
 using com.game.vo;
 using com.net;
 using com.net.interfaces;
@@ -34,6 +35,8 @@ public class Main : MonoBehaviour
 
     private void Start()
     {
+        AppStart.SDKType = MySDKManager.SDKType;
+        AppStart.RunMode = RunMode.TEST_SERVER;
         AppNet.gameNet = NetFactory.newSocket();
         GameConfig.initMoneyMode();
         ActionMgr.initActData(ActionDataVo.Read());

@@ -1,6 +1,7 @@
 // Stand-in for the NGUI library: NGUITools, the helpers the game calls, some of them as extension
 // methods (go.FindChild(path), go.FindInChild<T>(path), go.AddMissingComponent<T>(),
-// widget.SetActive(state)...). A path is '/'-separated names under the root; "" or null is the root.
+// go.RemoveComponent<T>(), widget.SetActive(state)...). A path is '/'-separated names under the root;
+// "" or null is the root. RealTime: NGUI's clock that ignores the time scale.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -65,7 +66,7 @@ public static class NGUITools
         return comp;
     }
 
-    public static void RemoveComponent<T>(GameObject go) where T : Component
+    public static void RemoveComponent<T>(this GameObject go) where T : Component
     {
         if (go == null)
         {
@@ -189,5 +190,14 @@ public static class NGUITools
         }
         UILabel label = go.GetComponentInChildren<UILabel>(true);
         return label;
+    }
+}
+
+/// <summary>Time as NGUI reads it, not slowed by Time.timeScale.</summary>
+public static class RealTime
+{
+    public static float deltaTime
+    {
+        get { return Time.unscaledDeltaTime; }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's legacy animation: clips with their events, played by name. Each
 // frame the playing clip's time advances, the events it passes are sent as messages to the object,
-// and a clip that is not looped stops at its end. A model with no art has no clips.
+// and a clip that is not looped stops at its end. A model with no art has no clips. An Animator (the
+// newer animation component) is only found on a model; it plays nothing here.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -146,5 +147,9 @@ namespace UnityEngine
                 }
             }
         }
+    }
+
+    public class Animator : Behaviour
+    {
     }
 }

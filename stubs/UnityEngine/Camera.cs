@@ -20,6 +20,13 @@ namespace UnityEngine
             return new Vector3(d.x * PixelsPerUnit + pixelWidth / 2f, d.y * PixelsPerUnit + pixelHeight / 2f, d.z);
         }
 
+        /// <summary>The point on the screen as fractions of its size: (0, 0) bottom left, (1, 1) top right.</summary>
+        public Vector3 WorldToViewportPoint(Vector3 position)
+        {
+            Vector3 p = WorldToScreenPoint(position);
+            return new Vector3(p.x / pixelWidth, p.y / pixelHeight, p.z);
+        }
+
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
             Vector3 p = transform.position;

@@ -10,7 +10,7 @@ namespace UnityEngine
     {
         internal static readonly List<GameObject> all = new List<GameObject>();
         internal readonly List<Component> components = new List<Component>();
-        private bool active = true;
+        private bool selfActive = true;
 
         /// <summary>True for a blank stand-in of an asset: it grows the children and components asked of it.</summary>
         public bool placeholder;
@@ -49,7 +49,7 @@ namespace UnityEngine
 
         public bool activeSelf
         {
-            get { return active; }
+            get { return selfActive; }
         }
 
         public bool activeInHierarchy
@@ -60,17 +60,24 @@ namespace UnityEngine
                 Transform t = transform;
                 for (; t.parent != null; t = t.parent)
                 {
-                    if (!t.gameObject.active) return false;
+                    if (!t.gameObject.selfActive) return false;
                 }
-                return t.gameObject.active && !t.gameObject.asset;
+                return t.gameObject.selfActive && !t.gameObject.asset;
             }
+        }
+
+        /// <summary>Unity's old name for the object's own flag: reads activeSelf, sets through SetActive.</summary>
+        public bool active
+        {
+            get { return selfActive; }
+            set { SetActive(value); }
         }
 
         public void SetActive(bool value)
         {
-            if (active == value) return;
+            if (selfActive == value) return;
             bool before = activeInHierarchy;
-            active = value;
+            selfActive = value;
             bool after = activeInHierarchy;
             if (!before && after) ActivateTree();
             else if (before && !after) DeactivateTree();
@@ -78,7 +85,7 @@ namespace UnityEngine
 
         internal void SetActiveSilently(bool value)
         {
-            active = value;
+            selfActive = value;
         }
 
         internal void ActivateTree()
@@ -90,7 +97,7 @@ namespace UnityEngine
             }
             foreach (Transform child in transform.children.ToArray())
             {
-                if (child.gameObject.active) child.gameObject.ActivateTree();
+                if (child.gameObject.selfActive) child.gameObject.ActivateTree();
             }
         }
 
@@ -102,7 +109,7 @@ namespace UnityEngine
             }
             foreach (Transform child in transform.children.ToArray())
             {
-                if (child.gameObject.active) child.gameObject.DeactivateTree();
+                if (child.gameObject.selfActive) child.gameObject.DeactivateTree();
             }
         }
 

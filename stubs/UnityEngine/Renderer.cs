@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: renderers and their materials, kept as data (nothing is drawn).
+// Stand-in for the Unity engine: renderers and their materials (textures by property name), and
+// particle systems, kept as data (nothing is drawn).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -24,6 +25,14 @@ namespace UnityEngine
         public Color color = Color.white;
         public Shader shader;
         public Texture mainTexture;
+        private readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
+
+        /// <summary>Sets a texture of the shader by property name; "_MainTex" is mainTexture.</summary>
+        public void SetTexture(string propertyName, Texture texture)
+        {
+            if (propertyName == "_MainTex") mainTexture = texture;
+            else textures[propertyName] = texture;
+        }
     }
 
     public class Renderer : Component
@@ -50,5 +59,12 @@ namespace UnityEngine
 
     public class MeshRenderer : Renderer
     {
+    }
+
+    /// <summary>A particle effect: the size and speed its particles start with.</summary>
+    public class ParticleSystem : Component
+    {
+        public float startSize = 1f;
+        public float startSpeed = 5f;
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Vector2, Vector3, Quaternion, Color and Mathf.
+// Stand-in for the Unity engine: Vector2, Vector3, Quaternion, Color, Rect and Mathf.
 using System;
 
 namespace UnityEngine
@@ -109,6 +109,22 @@ namespace UnityEngine
             float m = d.magnitude;
             if (m <= maxDelta || m == 0f) return target;
             return current + d / m * maxDelta;
+        }
+
+        /// <summary>
+        /// current turned towards target by at most maxRadiansDelta (away from it when negative), its
+        /// length moved towards target's by at most maxMagnitudeDelta.
+        /// </summary>
+        public static Vector3 RotateTowards(Vector3 current, Vector3 target, float maxRadiansDelta, float maxMagnitudeDelta)
+        {
+            Vector3 a = current.normalized;
+            Vector3 b = target.normalized;
+            float angle = Mathf.Acos(Mathf.Clamp(Dot(a, b), -1f, 1f));
+            float length = Mathf.MoveTowards(current.magnitude, target.magnitude, maxMagnitudeDelta);
+            if (angle <= maxRadiansDelta) return b * length;
+            Vector3 side = (b - a * Dot(a, b)).normalized;
+            if (side == zero) side = Cross(a, Mathf.Abs(a.y) < 0.9f ? up : right).normalized;
+            return (a * Mathf.Cos(maxRadiansDelta) + side * Mathf.Sin(maxRadiansDelta)) * length;
         }
 
         public static float Angle(Vector3 a, Vector3 b)
@@ -252,6 +268,23 @@ namespace UnityEngine
         public override bool Equals(object o) { return o is Color c && c == this; }
         public override int GetHashCode() { return r.GetHashCode() ^ g.GetHashCode() ^ b.GetHashCode() ^ a.GetHashCode(); }
         public override string ToString() { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
+    }
+
+    /// <summary>A rectangle: its corner (x, y) and size.</summary>
+    public struct Rect
+    {
+        public float x;
+        public float y;
+        public float width;
+        public float height;
+
+        public Rect(float x, float y, float width, float height)
+        {
+            this.x = x;
+            this.y = y;
+            this.width = width;
+            this.height = height;
+        }
     }
 
     public static class Mathf

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Proto;
-using Game.Test;
 using com.game.manager;
-using com.game.module.LoginAward;
 using com.game.data;
 
 namespace Com.Game.Module.Lottery

@@ -1,12 +1,15 @@
+using System.Collections.Generic;
 using com.game.manager;
+using com.game.module.test;
 using com.game.utils;
+using com.u3d.bases.controller;
 using UnityEngine;
 
 namespace com.game.module.effect
 {
     /// <summary>
-    /// Shows effects in the world: loads the effect's asset, puts a copy at a place or on a target
-    /// it follows, and takes it away when it has played (a looped one stays until removed).
+    /// Shows effects in the world and on the UI: loads the effect's asset, puts a copy at a place or
+    /// on a target it follows, and takes it away when it has played (a looped one stays until removed).
     /// </summary>
     public class EffectMgr
     {
@@ -22,14 +25,23 @@ namespace com.game.module.effect
         /// <summary>Shows effect id at a world position.</summary>
         public void CreateMainEffect(string id, Vector3 pos, bool autoDestroy = true, EffectCallback finish = null)
         {
-            GameObject effect = Create(id, null, pos, autoDestroy, finish);
+            GameObject effect = Create(UrlUtils.GetMainEffectUrl(id), "effect_" + id, null, pos, autoDestroy, finish);
             effect.transform.position = pos;
         }
 
-        /// <summary>Shows effect id on target, following it at offset.</summary>
-        public void CreateMainFollowEffect(string id, GameObject target, Vector3 offset, bool isLoop, EffectCallback finish = null, EffectLoadCallback loaded = null)
+        /// <summary>
+        /// Shows effect id on target, following it at offset. needCache: its asset stays loaded
+        /// (AssetManager keeps every asset); onUI: drawn on the UI layer; show false: made hidden.
+        /// </summary>
+        public void CreateMainFollowEffect(string id, GameObject target, Vector3 offset, bool isLoop, EffectCallback finish = null, EffectLoadCallback loaded = null,
+            bool needCache = false, bool onUI = false, bool show = true)
         {
-            GameObject effect = Create(id, target.transform, offset, !isLoop, finish);
+            GameObject effect = Create(UrlUtils.GetMainEffectUrl(id), "effect_" + id, target.transform, offset, !isLoop, finish);
+            if (onUI)
+            {
+                NGUITools.SetLayer(effect, LayerMask.NameToLayer("UI"));
+            }
+            effect.SetActive(show);
             if (loaded != null)
             {
                 loaded(effect);
@@ -113,14 +125,16 @@ namespace com.game.module.effect
             }
         }
 
-        private GameObject Create(string id, Transform parent, Vector3 offset, bool autoDestroy, EffectCallback finish)
+        private GameObject Create(string url, string name, Transform parent, Vector3 offset, bool autoDestroy, EffectCallback finish)
         {
             GameObject effect = null;
-            AssetManager.Instance.LoadAsset<GameObject>(UrlUtils.GetMainEffectUrl(id), delegate(GameObject asset)
+            AssetManager.Instance.LoadAsset<GameObject>(url, delegate(GameObject asset)
             {
                 effect = (GameObject)Object.Instantiate(asset);
-                effect.name = "effect_" + id;
+                effect.name = name;
             });
+            made.RemoveAll(go => go == null);
+            made.Add(effect);
             if (parent != null)
             {
                 effect.transform.SetParent(parent, false);
@@ -141,6 +155,53 @@ namespace com.game.module.effect
                 });
             }
             return effect;
+        }
+
+        /// <summary>The effects made by Create that may still be shown, for RemoveEffect.</summary>
+        private readonly List<GameObject> made = new List<GameObject>();
+
+        /// <summary>
+        /// Shows UI effect id at pos on the top layer of the UI; it goes once played, then finish
+        /// runs. loaded gets the object made. needCache: its asset stays loaded (AssetManager keeps
+        /// every asset).
+        /// </summary>
+        public void CreateUIEffect(string id, Vector3 pos, EffectCallback finish = null, bool needCache = false, EffectLoadCallback loaded = null)
+        {
+            GameObject effect = Create(UrlUtils.GetUIEffectUrl(id), "effect_" + id, ViewManager.GetLayer(ViewLayer.TopLayer), pos, true, finish);
+            if (loaded != null)
+            {
+                loaded(effect);
+            }
+        }
+
+        /// <summary>Takes away the shown effects of that name: destroys them, or with destroy false hides them.</summary>
+        public void RemoveEffect(string name, bool destroy)
+        {
+            foreach (GameObject effect in made.ToArray())
+            {
+                if (effect == null || effect.name != name)
+                {
+                    continue;
+                }
+                if (destroy)
+                {
+                    Object.Destroy(effect);
+                    made.Remove(effect);
+                }
+                else
+                {
+                    effect.SetActive(false);
+                }
+            }
+        }
+
+        /// <summary>Takes away the skill effects shown on the role of owner.</summary>
+        public void Clear(SkillController owner)
+        {
+            foreach (EffectControler effect in owner.GetComponentsInChildren<EffectControler>(true))
+            {
+                effect.Clear();
+            }
         }
     }
 }
