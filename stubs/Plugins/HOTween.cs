@@ -116,10 +116,13 @@ namespace Holoville.HOTween
             return !completed && !TargetGone;
         }
 
-        /// <summary>Sets the values for the time since the tween began (its delay included).</summary>
+        /// <summary>
+        /// Sets the values for the time since the tween began (its delay included). It takes its
+        /// start values when its delay first ends.
+        /// </summary>
         internal void GoTo(float time)
         {
-            if (TargetGone || time < parms.delay)
+            if (TargetGone || (from == null && time < parms.delay))
             {
                 return;
             }
@@ -128,7 +131,7 @@ namespace Holoville.HOTween
                 from = new object[members.Length];
                 for (int i = 0; i < members.Length; i++) from[i] = Get(members[i]);
             }
-            float t = duration > 0f ? Mathf.Clamp01((time - parms.delay) / duration) : 1f;
+            float t = duration > 0f ? Mathf.Clamp01((time - parms.delay) / duration) : time < parms.delay ? 0f : 1f;
             float eased = 1f - (1f - t) * (1f - t);
             for (int i = 0; i < members.Length; i++)
             {
@@ -213,8 +216,13 @@ namespace Holoville.HOTween
             elapsed += dt;
             int loop = length > 0f ? (int)(elapsed / length) : int.MaxValue;
             bool ended = parms.loops >= 0 && loop >= parms.loops;
-            float time = ended ? length : elapsed - loop * length;
-            if (ended) loop = parms.loops - 1;
+            float time = elapsed - loop * length;
+            if (ended)
+            {
+                // Past the end, so that rounding leaves no tween short of it.
+                loop = parms.loops - 1;
+                time = length + 1f;
+            }
             if (parms.loopType == LoopType.Yoyo && loop % 2 == 1)
             {
                 time = length - time;
