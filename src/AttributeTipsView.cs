@@ -1,7 +1,6 @@
 using com.game.module.test;
 using com.game.manager;
 using System.Collections.Generic;
-using Com.Game.Module.Notify;
 using System.Collections;
 using com.game.vo;
 using UnityEngine;

@@ -12,7 +12,8 @@ namespace com.net
     /// <summary>
     /// TCP connection to the game server. Requests go out framed by NetData.Encode. A reader thread
     /// cuts the incoming bytes into packets (2-byte size of what follows, then frame, msg and body)
-    /// and queues them; the main thread takes them with receive().
+    /// and queues them; the main thread takes them with receive(). lastDelay is the time from a
+    /// request to the first packet that follows it.
     /// </summary>
     public class NetSocket : ISocket
     {
@@ -22,6 +23,13 @@ namespace com.net
         private TcpClient client;
         private NetworkStream stream;
         private readonly Queue<INetData> received = new Queue<INetData>();
+        private readonly System.Diagnostics.Stopwatch sinceRequest = new System.Diagnostics.Stopwatch();
+        private float delay;
+
+        public float lastDelay
+        {
+            get { lock (received) return delay; }
+        }
 
         public bool connected
         {
@@ -69,6 +77,13 @@ namespace com.net
             byte[] packet = NetData.Encode(msdata, frame, msg);
             try
             {
+                lock (received)
+                {
+                    if (!sinceRequest.IsRunning)
+                    {
+                        sinceRequest.Restart();
+                    }
+                }
                 stream.Write(packet, 0, packet.Length);
             }
             catch (IOException e)
@@ -120,6 +135,11 @@ namespace com.net
                 lock (received)
                 {
                     received.Enqueue(new NetData(packet));
+                    if (sinceRequest.IsRunning)
+                    {
+                        delay = (float)sinceRequest.Elapsed.TotalSeconds;
+                        sinceRequest.Reset();
+                    }
                 }
             }
         }

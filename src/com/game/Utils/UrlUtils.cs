@@ -16,5 +16,11 @@ namespace com.game.utils
         {
             return "Effect/Skill/" + id + ".assetbundle";
         }
+
+        /// <summary>An effect shown in the UI, by its id.</summary>
+        public static string GetUIEffectUrl(string id)
+        {
+            return "Effect/UI/" + id + ".assetbundle";
+        }
     }
 }

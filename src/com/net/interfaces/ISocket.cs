@@ -19,5 +19,8 @@ namespace com.net.interfaces
 
         /// <summary>The next packet received, on the caller's thread, or null when there is none yet.</summary>
         INetData receive();
+
+        /// <summary>Seconds between the last request answered and the first packet after it (0 before any).</summary>
+        float lastDelay { get; }
     }
 }

@@ -84,5 +84,11 @@ namespace com.game.module.login
             LoginView.Instance.CloseView();
             Singleton<MapMode>.Instance.EnterMap(msg.mapId);
         }
+
+        /// <summary>Seconds the server took to answer the last request.</summary>
+        public float getLastDelayTime()
+        {
+            return AppNet.gameNet.lastDelay;
+        }
     }
 }

@@ -7,9 +7,13 @@ namespace com.game.module.test
     {
         public event DataUpateHandler dataUpdated;
 
+        private bool showTips;
+
+        /// <summary>True when the module has something for the player (its red dot).</summary>
         public virtual bool ShowTips
         {
-            get { return false; }
+            get { return showTips; }
+            set { showTips = value; }
         }
 
         public void DataUpdate(int code = 0)
@@ -17,6 +21,16 @@ namespace com.game.module.test
             if (dataUpdated != null)
             {
                 dataUpdated(this, code);
+            }
+        }
+
+        public event DataUpateHandlerWithParam dataUpdatedWithParam;
+
+        public void DataUpdateWithParam(int code, object param)
+        {
+            if (dataUpdatedWithParam != null)
+            {
+                dataUpdatedWithParam(this, code, param);
             }
         }
     }

@@ -1,5 +1,6 @@
+using com.game.Manager;
+using Com.Game.Module.Waiting;
 using UnityEngine;
-using com.game.manager;
 
 namespace com.game.module.test
 {
@@ -50,7 +51,20 @@ namespace com.game.module.test
         {
             if (viewObject == null && url != null)
             {
-                AssetManager.Instance.LoadAsset<GameObject>(url, Instantiate);
+                // A waiting view keeps the waiting overlay up until its asset is in.
+                bool overlay = waiting && !WaitingView.Instance.IsOpened;
+                if (overlay)
+                {
+                    WaitingView.Instance.OpenView();
+                }
+                ViewManager.LoadView(url, layerType, delegate(GameObject view)
+                {
+                    gameObject = view;
+                    if (overlay)
+                    {
+                        WaitingView.Instance.CloseView();
+                    }
+                });
             }
             if (viewObject == null)
             {
@@ -67,18 +81,13 @@ namespace com.game.module.test
                 IsOpened = true;
                 ViewManager.Opened(this);
                 RegisterUpdateHandler();
+                if (isShowTween)
+                {
+                    viewObject.transform.localScale = Vector3.one * 0.5f;
+                    TweenScale.Begin(viewObject, 0.2f, Vector3.one);
+                }
             }
             HandleAfterOpenView();
-        }
-
-        private void Instantiate(GameObject prefab)
-        {
-            GameObject view = (GameObject)Object.Instantiate(prefab);
-            view.name = prefab.name;
-            view.transform.SetParent(ViewManager.GetLayer(layerType), false);
-            view.transform.localPosition = Vector3.zero;
-            view.transform.localScale = Vector3.one;
-            gameObject = view;
         }
 
         public virtual void CloseView()
@@ -145,6 +154,90 @@ namespace com.game.module.test
         protected TC FindInChild<TC>(string path = null) where TC : Component
         {
             return NGUITools.FindInChild<TC>(viewObject, path);
+        }
+
+        /// <summary>The id of the game function the view shows (the open-level and rules id), 0 for none.</summary>
+        public virtual int panelID
+        {
+            get { return 0; }
+        }
+
+        public virtual ViewType viewType
+        {
+            get { return ViewType.NormalView; }
+        }
+
+        /// <summary>True for a view that covers the whole screen.</summary>
+        public virtual bool IsFullUI
+        {
+            get { return false; }
+        }
+
+        /// <summary>When true, the waiting overlay shows while the view's asset loads.</summary>
+        public virtual bool waiting
+        {
+            get { return false; }
+        }
+
+        /// <summary>True for a view that shows the player's money beside it.</summary>
+        public virtual bool IsShowMoney
+        {
+            get { return false; }
+        }
+
+        /// <summary>When true, the view grows into place when it opens.</summary>
+        public virtual bool isShowTween
+        {
+            get { return false; }
+        }
+
+        /// <summary>The button a running guide points at in this view.</summary>
+        public Button guideButton;
+
+        /// <summary>Set by a guide: the view calls it once, when its content is next filled.</summary>
+        public ClickCallback updateCallback;
+
+        /// <summary>The handler a view registers on its modes' dataUpdated.</summary>
+        public virtual void DataUpdated(object sender, int code)
+        {
+        }
+
+        /// <summary>Called when the client has logged in again after a lost connection.</summary>
+        public virtual void OnReConnect()
+        {
+        }
+
+        /// <summary>
+        /// Closes the view and lets its object go (destroyed when the view loaded it; a sub-panel's
+        /// belongs to the view that holds it), so that the next open builds it anew.
+        /// </summary>
+        public virtual void Clear()
+        {
+            CloseView();
+            if (viewObject != null)
+            {
+                if (url != null)
+                {
+                    Object.Destroy(viewObject);
+                }
+                gameObject = null;
+                Destroy();
+            }
+        }
+
+        protected Object Instantiate(Object original)
+        {
+            return Object.Instantiate(original);
+        }
+
+        protected void Destroy(Object obj)
+        {
+            Object.Destroy(obj);
+        }
+
+        protected TC FindInChild<TC>(GameObject root, string path) where TC : Component
+        {
+            return NGUITools.FindInChild<TC>(root, path);
         }
     }
 }

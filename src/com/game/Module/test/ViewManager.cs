@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using com.game.manager;
 using UnityEngine;
 
 namespace com.game.module.test
@@ -70,6 +72,20 @@ namespace com.game.module.test
                     view.CloseView();
                 }
             }
+        }
+
+        /// <summary>Loads the view asset at url and hands loaded a copy of it under layer.</summary>
+        public static void LoadView(string url, ViewLayer layer, Action<GameObject> loaded)
+        {
+            AssetManager.Instance.LoadAsset<GameObject>(url, delegate(GameObject prefab)
+            {
+                GameObject view = (GameObject)UnityEngine.Object.Instantiate(prefab);
+                view.name = prefab.name;
+                view.transform.SetParent(GetLayer(layer), false);
+                view.transform.localPosition = Vector3.zero;
+                view.transform.localScale = Vector3.one;
+                loaded(view);
+            });
         }
     }
 }

@@ -1,4 +1,5 @@
 using com.game.Manager;
+using com.game.manager;
 using com.game.module.test;
 
 namespace com.game.Public.Confirm
@@ -17,6 +18,30 @@ namespace com.game.Public.Confirm
             ClickCallback cancelCallback, string cancelText)
         {
             ConfirmView.Instance.Show(tips, okCallback, okText, cancelCallback, cancelText);
+        }
+
+        /// <summary>The kind of alert with an OK and a cancel option.</summary>
+        public const string OK_CANCEL = "OK_CANCEL";
+
+        /// <summary>Offers two options, as ShowSelectOneAlert; type is the alert's kind (OK_CANCEL...).</summary>
+        public void ShowCommonAlert(string tips, string type, ClickCallback okCallback, string okText,
+            ClickCallback cancelCallback, string cancelText)
+        {
+            ConfirmView.Instance.Show(tips, okCallback, okText, cancelCallback, cancelText);
+        }
+
+        /// <summary>OK runs okCallback; cancel only closes the alert.</summary>
+        public void ShowOkCancelAlert(string tips, string type, ClickCallback okCallback)
+        {
+            ShowCommonAlert(tips, type, okCallback, LanguageManager.GetWord("ConfirmView.Ok"), null,
+                LanguageManager.GetWord("ConfirmView.Cancel"));
+        }
+
+        /// <summary>One button, okText (OK when empty), that closes the alert and runs okCallback.</summary>
+        public void ShowOkAlert(string tips, string type, ClickCallback okCallback, string okText)
+        {
+            ConfirmView.Instance.Show(tips, okCallback, okText == string.Empty ? LanguageManager.GetWord("ConfirmView.Ok") : okText,
+                null, null);
         }
     }
 }

@@ -5,8 +5,8 @@ using UnityEngine;
 namespace com.game.Public.Confirm
 {
     /// <summary>
-    /// The alert window: a question and two buttons, each closing the window and running its
-    /// callback.
+    /// The alert window: a question and two buttons (or only the first, when the second has no
+    /// text), each closing the window and running its callback.
     /// </summary>
     public class ConfirmView : BaseView<ConfirmView>
     {
@@ -55,6 +55,7 @@ namespace com.game.Public.Confirm
             tipsLabel.text = tips;
             okLabel.text = okText;
             cancelLabel.text = cancelText;
+            NGUITools.SetActive(FindChild("btn_cancel"), cancelText != null);
         }
 
         private void OkOnClick(GameObject go)
