@@ -39,6 +39,10 @@ namespace com.net
         public bool connect()
         {
             close();
+            lock (received)
+            {
+                sinceRequest.Reset();
+            }
             try
             {
                 client = new TcpClient();
