@@ -3,6 +3,7 @@ using System.Reflection;
 using System.Net.Sockets;
 using com.game;
 using com.game.manager;
+using com.game.module.GiftLuckyRoulette;
 using com.game.module.login;
 using com.game.module.Ping;
 using com.game.module.test;
@@ -227,6 +228,29 @@ namespace Game.Tests
             Assert.False(Game.Active("HighLayer/ConfirmView/btn_cancel"));
             Game.Do("click HighLayer/ConfirmView/btn_ok");
             Assert.True(ok);
+        }
+
+        [Fact]
+        public void ARouletteLogRowTellsWhoWonWhatAndMarksThePlayersOwnWins()
+        {
+            GameObject row = new GameObject("row");
+            new GameObject("name").AddComponent<UILabel>().transform.SetParent(row.transform, false);
+            new GameObject("reward").AddComponent<UILabel>().transform.SetParent(row.transform, false);
+            RouletteRewardLogItem item = new RouletteRewardLogItem();
+            item.buildView(row);
+
+            item.setInfo(new RouletteRewardLogVO { playerName = "Zed", goodsID = 900002, num = 5 });
+            Assert.Equal(("[00ff00]Zed", "[00ff00] won 5Gold"), (Label(row, "name"), Label(row, "reward")));
+            item.setInfo(new RouletteRewardLogVO { playerName = MeVo.instance.Name, goodsID = 900002, num = 1 });
+            Assert.StartsWith("[fed600]", Label(row, "reward"));
+            item.Hide();
+            Assert.False(row.activeSelf);
+            Object.Destroy(row);
+        }
+
+        private static string Label(GameObject row, string path)
+        {
+            return NGUITools.FindInChild<UILabel>(row, path).text;
         }
     }
 }
