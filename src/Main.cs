@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Assets.Plugins.SDKManager;
 using Com.Game.Module.Role;
+using Com.Game.Module.Trump;
 using com.game;
 using com.game.module.login;
 using com.game.module.map;
@@ -40,6 +41,7 @@ public class Main : MonoBehaviour
         Singleton<LoginControl>.Instance.ToString();
         Singleton<MapControl>.Instance.ToString();
         Singleton<RoleControl>.Instance.ToString();
+        Singleton<TrumpControl>.Instance.ToString();
         SelectServerMode.Instance.LoadServerList();
         LoginView.Instance.OpenView();
     }

@@ -26,7 +26,7 @@ namespace Game.Tests
         }
 
         /// <summary>A reply packet as the server sends it: frame, msg, then the body.</summary>
-        private static void Receive(byte frame, byte msg, MemoryStream body)
+        internal static void Receive(byte frame, byte msg, MemoryStream body)
         {
             List<byte> packet = new List<byte> { frame, msg };
             packet.AddRange(body.ToArray());
@@ -34,7 +34,7 @@ namespace Game.Tests
         }
 
         /// <summary>The login reply for role ME on map 1001 at (2.50, 2.50), with hp 900/1000.</summary>
-        private static void LogIn(byte code = 0)
+        internal static void LogIn(byte code = 0)
         {
             MemoryStream body = new MemoryStream();
             proto_util.writeUByte(body, code);

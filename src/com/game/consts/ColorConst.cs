@@ -25,5 +25,12 @@ namespace com.game.consts
         public static readonly Color FIGHT_JINGBI = GOLD_COLOR;
         /// <summary>The colour of damage taken.</summary>
         public static readonly Color Blood = RED_COLOR;
+        /// <summary>The text colours of the UI labels; GRAY_COLOR greys out what cannot be had.</summary>
+        public static readonly Color FONT_WHITE = WHITE_COLOR;
+        public static readonly Color FONT_MILKWHITE = new Color(0xf6 / 255f, 0xf0 / 255f, 0xdc / 255f, 1f);
+        public static readonly Color FONT_GREEN = GREEN_COLOR;
+        public static readonly Color FONT_RED = RED_COLOR;
+        public static readonly Color FONT_YELLOW = new Color(0xfe / 255f, 0xd6 / 255f, 0f, 1f);
+        public static readonly Color GRAY_COLOR = new Color(0.5f, 0.5f, 0.5f, 1f);
     }
 }

@@ -17,5 +17,10 @@ namespace com.game.data
         public int pet_revive;
         /// <summary>The camera's zoom on this map, in hundredths (100: as is).</summary>
         public int zoom = 100;
+        /// <summary>The level a player needs to enter.</summary>
+        public int lvl;
+        public string desc;
+        /// <summary>True where the player takes pets in (a line-up is chosen before entering).</summary>
+        public bool with_trump;
     }
 }

@@ -11,5 +11,7 @@ namespace com.game.data
         public int type;
         /// <summary>The monster's defence while its shield stands.</summary>
         public uint def;
+        /// <summary>The size of the monster's model in a screen, in hundredths.</summary>
+        public int model_radio;
     }
 }

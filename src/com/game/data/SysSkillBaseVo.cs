@@ -19,5 +19,7 @@ namespace com.game.data
         public string spcArg;
         /// <summary>The buffs the skill gives: [target kind, buff id, level] groups (DamageCheck.DoSkillBuff).</summary>
         public string buff_list;
+        public string name;
+        public string desc;
     }
 }

@@ -19,5 +19,7 @@ namespace com.game.data
         public float show_angle;
         /// <summary>The pet's normal skills, by slot: "[id1,id2,id3]" (TrumpLogic.CreateTrumpNormalSkillList).</summary>
         public string normal_skill;
+        /// <summary>The item id of the pet's soul stone (what raising its star costs).</summary>
+        public int soul_id;
     }
 }

@@ -1,3 +1,6 @@
+using System.Globalization;
+using com.u3d.bases.display.character;
+
 namespace com.game.vo
 {
     /// <summary>
@@ -16,5 +19,27 @@ namespace com.game.vo
         public uint serverId;
         public uint gold;
         public uint diamond;
+        /// <summary>The player's guild (0: none) and its name.</summary>
+        public uint guildId;
+        public string guildName = "";
+        /// <summary>The stamina the player has, and the most it can hold.</summary>
+        public uint vigour;
+        public uint vigourFull;
+        /// <summary>When the role was made, in Unix seconds.</summary>
+        public uint regTime;
+        /// <summary>The zone of the player's account on the QQ platform, for its payments.</summary>
+        public uint qqZoneId;
+
+        /// <summary>The player's pet on the map, or null.</summary>
+        public PetDisplay MyPetDisplay
+        {
+            get { return AppMap.Instance.me == null ? null : AppMap.Instance.me.PetDisplay; }
+        }
+
+        /// <summary>The gold in millions, to a tenth (1,990,000: "1.9M"), for a large purse.</summary>
+        public string DiamStr
+        {
+            get { return (gold / 100000 / 10f).ToString("0.#", CultureInfo.InvariantCulture) + "M"; }
+        }
     }
 }

@@ -23,5 +23,17 @@ namespace com.game.vo
         /// <summary>For a follower (a copy fighting beside a player): that player's id, and the time it goes.</summary>
         public uint followMasterId;
         public float followEndTime;
+        /// <summary>The stars of the weapon worn; the costume worn (an equipment id) and its stars; the wing worn and its stars.</summary>
+        public byte WeaponStar;
+        public uint fashionId;
+        public byte FashionStar;
+        public uint WingId;
+        public byte WingStar;
+
+        /// <summary>The role's fight value (FightPoint).</summary>
+        public uint fightPoint
+        {
+            get { return FightPoint; }
+        }
     }
 }

@@ -1,10 +1,11 @@
 using Assets.Scripts.com.game.consts;
+using com.game.manager;
 
 namespace com.game.vo
 {
     /// <summary>
     /// A role's properties by their PropertyConst id (1 hp .. 26 hurt_ratio_earth): read or set.
-    /// An id the role has no property for reads 0 and is not set.
+    /// An id the role has no property for reads 0 and is not set. GetRoleAttr names a property.
     /// </summary>
     public class VoUtils
     {
@@ -73,6 +74,12 @@ namespace com.game.vo
                 case PropertyConst.hurt_ratio_fire: vo.HurtRatioFire = value; break;
                 case PropertyConst.hurt_ratio_earth: vo.HurtRatioEarth = value; break;
             }
+        }
+
+        /// <summary>The name of property id, as the UI shows it (word VoUtils_{id}).</summary>
+        public static string GetRoleAttr(int id)
+        {
+            return LanguageManager.GetWord("VoUtils_" + id);
         }
     }
 }

@@ -26,5 +26,11 @@ namespace Com.Game.Module.Role
             }
             return null;
         }
+
+        /// <summary>The head picture of a job in the CommonIcon atlas: job 1 is "11".</summary>
+        public string GetPlayerHeadSpriteName(byte job)
+        {
+            return job + "1";
+        }
     }
 }

@@ -5,6 +5,7 @@ using com.game.data;
 using com.game.manager;
 using com.game.utils;
 using com.game.vo;
+using com.u3d.bases.display;
 using PCustomDataType;
 using UnityEngine;
 
@@ -81,6 +82,34 @@ namespace Com.Game.Module.Trump
                 + 0.63f * (Get(p, PropertyConst.hit) + Get(p, PropertyConst.dodge) + Get(p, PropertyConst.flex))
                 + 0.5f * Get(p, PropertyConst.crit);
             return (uint)Mathf.Max(0, Mathf.RoundToInt(fight));
+        }
+
+        /// <summary>
+        /// The pet that pTrump describes: its id, name and level, and as stats the properties of
+        /// its open normal skills.
+        /// </summary>
+        public static TrumpVo CreateTrumpVo(PTrump pTrump)
+        {
+            TrumpVo vo = new TrumpVo();
+            vo.Id = pTrump.id;
+            vo.Type = DisplayType.PET;
+            vo.pTrump = pTrump;
+            vo.Name = vo.SysTrump == null ? "" : vo.SysTrump.name;
+            vo.Level = pTrump.level;
+            foreach (KeyValuePair<PropertyConst, int> property in vo.propertyDic)
+            {
+                VoUtils.SetAttrValueById(vo, (int)property.Key, (uint)Mathf.Max(0, property.Value));
+            }
+            return vo;
+        }
+
+        /// <summary>A level 1 pet of config id trumpId, as a screen shows a pet the player may get.</summary>
+        public static TrumpVo CreateTrumpVo(uint trumpId)
+        {
+            PTrump pTrump = new PTrump();
+            pTrump.trumpId = trumpId;
+            pTrump.level = 1;
+            return CreateTrumpVo(pTrump);
         }
 
         private static int Get(Dictionary<PropertyConst, int> properties, PropertyConst type)

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using com.game.manager;
+using com.game.module.main;
 using com.game.module.map;
 using com.game.module.test;
 using com.game.Public.Message;
@@ -15,7 +16,8 @@ namespace com.game.module.login
 {
     /// <summary>
     /// Connects to the chosen server and sends the login request (1.1); its reply fills MeVo and
-    /// puts the player on the map, and the server's settings (1.2) go to GameConfig.
+    /// puts the player on the map with the main UI (MainView), and the server's settings (1.2) go
+    /// to GameConfig.
     /// </summary>
     public class LoginControl : BaseControl<LoginControl>
     {
@@ -83,6 +85,7 @@ namespace com.game.module.login
             me.setAttrByPBaseAttr(msg.attr);
             LoginView.Instance.CloseView();
             Singleton<MapMode>.Instance.EnterMap(msg.mapId);
+            Singleton<MainView>.Instance.OpenView();
         }
     }
 }

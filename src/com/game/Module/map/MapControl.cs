@@ -62,5 +62,11 @@ namespace com.game.module.map
                 (role.Controller as ActionControler).SetMovePath(paths);
             }
         }
+
+        /// <summary>Turns the camera of the UI on or off (off while a fight waits to start).</summary>
+        public void doUICamera(bool on)
+        {
+            MyCamera.UiCamera.enabled = on;
+        }
     }
 }

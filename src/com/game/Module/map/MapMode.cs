@@ -76,5 +76,27 @@ namespace com.game.module.map
             PPath.writeLoop(stream, paths);
             AppNet.gameNet.send(stream, 4, 1);
         }
+
+        /// <summary>When the map the player is on ends, in Unix seconds (a timed map: a duel, an adventure).</summary>
+        public static int EndTimestamp;
+        /// <summary>How long the map lasts, in seconds; 999999: it does not end, and no countdown shows.</summary>
+        public static uint expire;
+
+        /// <summary>
+        /// Moves the player to map mapId: where he stands now with keepPosition, else at (x, y) in
+        /// map units.
+        /// </summary>
+        public void changeScene(uint mapId, bool keepPosition = true, float x = 0f, float y = 0f)
+        {
+            if (keepPosition && AppMap.Instance.me != null)
+            {
+                x = AppMap.Instance.me.GoBase.transform.position.x;
+                y = AppMap.Instance.me.GoBase.transform.position.z;
+            }
+            MeVo.instance.X = x;
+            MeVo.instance.Y = y;
+            MeVo.instance.mapId = mapId;
+            EnterMap(mapId);
+        }
     }
 }
