@@ -26,7 +26,7 @@ namespace com.game.vo
         public uint vigour;
         public uint vigourFull;
         /// <summary>When the role was made, in Unix seconds.</summary>
-        public uint regTime;
+        public int regTime;
         /// <summary>The zone of the player's account on the QQ platform, for its payments.</summary>
         public uint qqZoneId;
 

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.IO;
 using com.game.manager;
 using com.game.vo;
@@ -10,11 +9,12 @@ namespace Com.Game.Module.Role
     /// <summary>
     /// A role's model shown in a screen, not on the map: the body of its job, playing its actions,
     /// wearing the weapon, costume and wing given (equipment ids, 0 for none, with their stars).
-    /// Each worn piece is a child of the model named after its part, with the piece's model.
+    /// The weapon and costume are children of the model named after their part, with the piece's
+    /// model; the wing (GoWing) is a child of the root, beside the model.
     /// </summary>
     public class RoleDisplay : BaseDisplay
     {
-        private readonly Dictionary<string, GameObject> worn = new Dictionary<string, GameObject>();
+        public GameObject GoWing;
 
         /// <summary>Builds the model; callback gets the root object (GoBase) once it is there.</summary>
         public void CreateRole(byte job, uint weaponId, byte weaponStar, uint fashionId, byte fashionStar, uint wingId, byte wingStar, LoadAssetFinish<GameObject> callback)
@@ -45,7 +45,11 @@ namespace Com.Game.Module.Role
             PlayerVo vo = GetMeVoByType<PlayerVo>();
             vo.WingId = wingId;
             vo.WingStar = star;
-            Wear("wing", wingId);
+            if (GoWing != null)
+            {
+                Object.Destroy(GoWing);
+            }
+            GoWing = GoBase == null ? null : Wear(GoBase, "wing", wingId);
         }
 
         protected override void AddScript(GameObject go)
@@ -54,34 +58,25 @@ namespace Com.Game.Module.Role
             action.InitAnimation(Path.GetFileNameWithoutExtension(ModelUrl));
             BoxCollider = GoCloth.GetComponent<BoxCollider>();
             PlayerVo vo = GetMeVoByType<PlayerVo>();
-            Wear("weapon", vo.WeaponId);
-            Wear("fashion", vo.fashionId);
-            Wear("wing", vo.WingId);
+            Wear(GoCloth, "weapon", vo.WeaponId);
+            Wear(GoCloth, "fashion", vo.fashionId);
+            ChangeWing(vo.WingId, vo.WingStar);
         }
 
-        private void Wear(string part, uint equipId)
+        /// <summary>The model of equipment equipId put under parent as part, or null for 0.</summary>
+        private static GameObject Wear(GameObject parent, string part, uint equipId)
         {
-            if (GoCloth == null)
+            GameObject piece = null;
+            if (equipId != 0)
             {
-                return;
+                AssetManager.Instance.LoadAsset<GameObject>("Model/Equip/" + equipId + ".assetbundle", delegate(GameObject model)
+                {
+                    piece = (GameObject)Object.Instantiate(model);
+                    piece.name = part;
+                    piece.transform.SetParent(parent.transform, false);
+                });
             }
-            GameObject old;
-            if (worn.TryGetValue(part, out old))
-            {
-                Object.Destroy(old);
-                worn.Remove(part);
-            }
-            if (equipId == 0)
-            {
-                return;
-            }
-            AssetManager.Instance.LoadAsset<GameObject>("Model/Equip/" + equipId + ".assetbundle", delegate(GameObject model)
-            {
-                GameObject piece = (GameObject)Object.Instantiate(model);
-                piece.name = part;
-                piece.transform.SetParent(GoCloth.transform, false);
-                worn[part] = piece;
-            });
+            return piece;
         }
     }
 }
