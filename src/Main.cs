@@ -44,6 +44,7 @@ public class Main : MonoBehaviour
         Singleton<LoginControl>.Instance.ToString();
         Singleton<MapControl>.Instance.ToString();
         Singleton<RoleControl>.Instance.ToString();
+        Singleton<GoodsControl>.Instance.ToString();
         Singleton<TrumpControl>.Instance.ToString();
         SelectServerMode.Instance.LoadServerList();
         LoginView.Instance.OpenView();

@@ -59,6 +59,16 @@ namespace Proto
             return read(msdata, 8);
         }
 
+        public static bool readBool(MemoryStream msdata)
+        {
+            return read(msdata, 1) != 0;
+        }
+
+        public static int readInt(MemoryStream msdata)
+        {
+            return (int)read(msdata, 4);
+        }
+
         public static string readString(MemoryStream msdata)
         {
             int len = (int)read(msdata, 2);
@@ -113,6 +123,33 @@ namespace Proto
             foreach (uint value in list)
             {
                 writeUInt(msdata, value);
+            }
+        }
+
+        public static void readLoopUInt(MemoryStream msdata, List<uint> list)
+        {
+            int cnt = readShort(msdata);
+            for (int i = 0; i < cnt; i++)
+            {
+                list.Add(readUInt(msdata));
+            }
+        }
+
+        public static void readLoopUShort(MemoryStream msdata, List<ushort> list)
+        {
+            int cnt = readShort(msdata);
+            for (int i = 0; i < cnt; i++)
+            {
+                list.Add(readUShort(msdata));
+            }
+        }
+
+        public static void readLoopUByte(MemoryStream msdata, List<byte> list)
+        {
+            int cnt = readShort(msdata);
+            for (int i = 0; i < cnt; i++)
+            {
+                list.Add(readUByte(msdata));
             }
         }
     }

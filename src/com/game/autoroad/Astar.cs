@@ -72,20 +72,20 @@ namespace com.game.autoroad
         public Tile.Node checkNode(Vector2 pos, int radius)
         {
             int cx = (int)pos.x, cy = (int)pos.y;
-            for (int r = 0; r <= radius; r++)
+            Tile.Node nearest = null;
+            int best = int.MaxValue;
+            for (int dx = -radius; dx <= radius; dx++)
             {
-                for (int dx = -r; dx <= r; dx++)
+                for (int dy = -radius; dy <= radius; dy++)
                 {
-                    for (int dy = -r; dy <= r; dy++)
+                    if (dx * dx + dy * dy < best && Map.isCanMoveByTile(cx + dx, cy + dy))
                     {
-                        if (Mathf.Max(Mathf.Abs(dx), Mathf.Abs(dy)) == r && Map.isCanMoveByTile(cx + dx, cy + dy))
-                        {
-                            return new Tile.Node(cx + dx, cy + dy);
-                        }
+                        best = dx * dx + dy * dy;
+                        nearest = new Tile.Node(cx + dx, cy + dy);
                     }
                 }
             }
-            return null;
+            return nearest;
         }
 
         /// <summary>True when every tile on the straight line between the two world points is walkable.</summary>

@@ -11,7 +11,11 @@ namespace com.game.manager
     {
         private readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
-        public void LoadAsset<T>(string url, LoadAssetFinish<T> callback, object param = null) where T : Object
+        /// <summary>
+        /// Hands the asset at url to callback, loading it on first use. isUI (a UI asset) and keep
+        /// (keep it loaded) are the callers' hints; every asset is kept here, so they change nothing.
+        /// </summary>
+        public void LoadAsset<T>(string url, LoadAssetFinish<T> callback, object param = null, bool isUI = false, bool keep = true) where T : Object
         {
             Object asset;
             if (!cache.TryGetValue(url, out asset))

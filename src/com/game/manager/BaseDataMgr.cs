@@ -76,6 +76,39 @@ namespace com.game.manager
         /// <summary>The row with that id of table typeName, which is T's table.</summary>
         public T GetDataByTypeAndId<T>(string typeName, uint id) where T : class { return typeName == typeof(T).Name ? GetDataById<T>(id) : null; }
 
+        /// <summary>The awaken level lvl of wing wingId, or null.</summary>
+        public SysWingAwakeVo GetWingAwakenVo(uint wingId, byte lvl)
+        {
+            foreach (object row in GetDicByType<SysWingAwakeVo>().Values)
+            {
+                SysWingAwakeVo vo = (SysWingAwakeVo)row;
+                if (vo.wing_id == wingId && vo.lv == lvl)
+                {
+                    return vo;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// What pieces combine into: for each goods whose formula is "[material, count]", the
+        /// material's id gives that goods' id.
+        /// </summary>
+        public Dictionary<uint, uint> getCompositeRelations()
+        {
+            Dictionary<uint, uint> relations = new Dictionary<uint, uint>();
+            foreach (object row in GetDicByType<SysItemVo>().Values)
+            {
+                SysItemVo vo = (SysItemVo)row;
+                int[] formula = com.game.utils.StringUtils.GetArrayStringToInt(vo.formula);
+                if (formula.Length >= 2)
+                {
+                    relations[(uint)formula[0]] = (uint)vo.id;
+                }
+            }
+            return relations;
+        }
+
         private static Dictionary<uint, object> Load(Type type)
         {
             Dictionary<uint, object> table = new Dictionary<uint, object>();

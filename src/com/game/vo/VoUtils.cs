@@ -1,5 +1,8 @@
 using Assets.Scripts.com.game.consts;
+using com.game.consts;
 using com.game.manager;
+using Com.Game.Module.Role;
+using PCustomDataType;
 
 namespace com.game.vo
 {
@@ -80,6 +83,23 @@ namespace com.game.vo
         public static string GetRoleAttr(int id)
         {
             return LanguageManager.GetWord("VoUtils_" + id);
+        }
+
+        /// <summary>The bag kind of a goods or equipment id: its table row's type (0 for an unknown id).</summary>
+        public static GoodsMode.GoodsType GetGoodsType(uint goodsId)
+        {
+            return (GoodsMode.GoodsType)GoodsConst.GetGoodsOrEquipColorTypes((int)goodsId)[1];
+        }
+
+        public static GoodsMode.GoodsType GetGoodsType(PGoods goods)
+        {
+            return GetGoodsType(goods.goodsId);
+        }
+
+        /// <summary>The subtype of a goods or equipment id's table row (0 for an unknown id).</summary>
+        public static byte GetGoodsSubType(uint goodsId)
+        {
+            return (byte)GoodsConst.GetGoodsOrEquipColorTypes((int)goodsId)[2];
         }
     }
 }
