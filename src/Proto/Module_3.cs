@@ -11,5 +11,11 @@ namespace Proto
         public static void write_3_2(MemoryStream msdata)
         {
         }
+
+        /// <summary>Another player's role, equipment and guild: his id.</summary>
+        public static void write_3_20(MemoryStream msdata, uint roleId)
+        {
+            proto_util.writeUInt(msdata, roleId);
+        }
     }
 }

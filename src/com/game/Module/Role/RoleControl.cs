@@ -1,6 +1,7 @@
 using System.IO;
 using com.game;
 using com.game.module.test;
+using com.game.Public.Message;
 using com.game.vo;
 using com.net.interfaces;
 using com.u3d.bases.display.character;
@@ -10,13 +11,14 @@ namespace Com.Game.Module.Role
 {
     /// <summary>
     /// The role's replies: a role's stats changed (3.10: the role's id, then a list of attribute
-    /// type u8 and value i32, types as PlayerBattleAttribute).
+    /// type u8 and value i32, types as PlayerBattleAttribute); another player as others see him (3.20).
     /// </summary>
     public class RoleControl : BaseControl<RoleControl>
     {
         protected override void NetListener()
         {
             AppNet.main.addCMD("778", Fun_3_10);
+            AppNet.main.addCMD("788", Fun_3_20);
         }
 
         private void Fun_3_10(INetData data)
@@ -39,6 +41,25 @@ namespace Com.Game.Module.Role
                     vo.SetAttributeValue(type, value);
                 }
             }
+        }
+
+        /// <summary>Asks for the player roleId as others see him (3.20).</summary>
+        public void RequestOtherInfo(uint roleId)
+        {
+            MemoryStream stream = new MemoryStream();
+            Module_3.write_3_20(stream, roleId);
+            AppNet.gameNet.send(stream, 3, 20);
+        }
+
+        private void Fun_3_20(INetData data)
+        {
+            RoleOtherInfoMsg_3_20 msg = new RoleOtherInfoMsg_3_20();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+            }
+            Singleton<RoleMode>.Instance.SetOtherInfo(msg.code == 0 ? msg.info : null);
         }
     }
 }

@@ -32,5 +32,17 @@ namespace Com.Game.Module.Role
         {
             return job + "1";
         }
+
+        /// <summary>DataUpdate code: another player's info came in (otherInfo; null when the server refused).</summary>
+        public const int UPDATE_OTHER_INFO = 20;
+
+        /// <summary>The player last asked for (3.20), as others see him.</summary>
+        public PRank otherInfo;
+
+        public void SetOtherInfo(PRank info)
+        {
+            otherInfo = info;
+            DataUpdate(UPDATE_OTHER_INFO);
+        }
     }
 }
