@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Assets.Plugins.SDKManager;
 using Com.Game.Module.Role;
+using Com.Game.Module.TopList;
 using Com.Game.Module.Trump;
 using com.game;
 using com.game.module.login;
@@ -46,6 +47,7 @@ public class Main : MonoBehaviour
         Singleton<RoleControl>.Instance.ToString();
         Singleton<GoodsControl>.Instance.ToString();
         Singleton<TrumpControl>.Instance.ToString();
+        Singleton<RankControl>.Instance.ToString();
         SelectServerMode.Instance.LoadServerList();
         LoginView.Instance.OpenView();
     }

@@ -4,7 +4,11 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using com.game;
+using com.game.module.SystemData;
+using com.game.module.test;
 using Com.Game.Module.Role;
+using Com.Game.Module.TopList;
+using Com.Game.Module.Waiting;
 using PCustomDataType;
 using Proto;
 using Xunit;
@@ -78,6 +82,109 @@ namespace Game.Tests
             rank.data.Add(value);
             rank.goodsList.AddRange(equips);
             return rank;
+        }
+
+        private static void RankPage(ushort type, byte page, byte pageSum, ushort pos, params PRank[] rows)
+        {
+            WorldTests.Receive(20, 1, new MemoryStream(Bytes(s =>
+            {
+                proto_util.writeUShort(s, type);
+                proto_util.writeUByte(s, page);
+                proto_util.writeUByte(s, pageSum);
+                proto_util.writeUShort(s, pos);
+                PRank.writeLoop(s, new List<PRank>(rows));
+            })));
+        }
+
+        [Fact]
+        public void TheRankingsAskEachBoardPageByPageAndShowItsRowsTheSelectedPlayerAndOwnPlace()
+        {
+            const string Role = "MiddleLayer/TopListView/role/";
+            const string Rows = Role + "right/container/oncenter/";
+            try
+            {
+                using (Server server = new Server())
+                {
+                    TopListView.Instance.OpenView();
+                    Assert.Equal("20.1 000101", server.Next());
+                    Assert.True(WaitingView.Instance.IsOpened);
+                    RankPage(1, 1, 2, 5, Ranked(7, "Alice", 40), Ranked(8, "Bob", 38));
+                    Assert.False(WaitingView.Instance.IsOpened);
+                    Assert.Equal(("Alice", "40", "Bob", "5"), (Game.Label(Rows + "0000/name"), Game.Label(Rows + "0000/zhanli"), Game.Label(Rows + "0001/name"), Game.Label(Role + "right/self/numvalue")));
+                    Assert.Equal("Lv.30Alice", Game.Label(Role + "left/name"));
+
+                    // "More" asks for page 2, whose rows come after the first page's; then there is no more.
+                    Game.Do("click " + Rows + "z");
+                    Assert.Equal("20.1 000102", server.Next());
+                    RankPage(1, 2, 2, 5, Ranked(9, "Cid", 35));
+                    Assert.Equal("Cid", Game.Label(Rows + "0002/name"));
+                    Assert.False(Game.Active(Rows + "z"));
+                    Game.Do("click " + Rows + "0001");
+                    Assert.Equal("Lv.30Bob", Game.Label(Role + "left/name"));
+
+                    // The realm board names each realm; the guild board shows the guilds, and an empty one its placeholder.
+                    Game.Do("click MiddleLayer/TopListView/tabs/4");
+                    Assert.Equal("20.1 000401", server.Next());
+                    RankPage(4, 1, 1, 0, Ranked(7, "Alice", 2));
+                    Assert.Equal(("Adept", "Not ranked"), (Game.Label(Rows + "0000/zhanli"), Game.Label(Role + "right/self/numvalue")));
+                    Game.Do("click MiddleLayer/TopListView/tabs/3");
+                    Assert.Equal("20.1 000301", server.Next());
+                    Assert.False(RoleRankView.Instance.IsOpened);
+                    RankPage(3, 1, 1, 0);
+                    Assert.True(Game.Active("MiddleLayer/TopListView/none"));
+                }
+            }
+            finally
+            {
+                TopListView.Instance.CloseView();
+                WaitingView.Instance.CloseView();
+            }
+        }
+
+        [Fact]
+        public void TheOpeningEventListsEachBoardsRewardsByPlaceCountsDownAndLooksAtItsBoard()
+        {
+            const string View = "MiddleLayer/TopListActivitiesView/";
+            List<int> codes = new List<int>();
+            DataUpateHandler listen = (sender, code) => codes.Add(code);
+            RankMode.Instance.dataUpdated += listen;
+            try
+            {
+                WorldTests.Receive(20, 2, new MemoryStream(Bytes(s => proto_util.writeUInt(s, (uint)ServerTime.Instance.Timestamp + 3600))));
+                Assert.True(RankMode.Instance.IsShow);
+                Assert.Equal(new List<int> { 110 }, codes);
+                TopListActivitiesView.Instance.OpenView();
+                Game.Do("wait 1.1");
+                // The fight value event: places 1, 2-3 and 4-10, each with its goods.
+                Assert.Equal(("Fight value ranking", "Place 1", "Place 2-3", "Place 4-10"), (Game.Label(View + "activities/title"),
+                    Game.Label(View + "activities/items/grid/0/value"), Game.Label(View + "activities/items/grid/1/value"), Game.Label(View + "activities/items/grid/2/value")));
+                ItemContainer reward = Commands.Find(View + "activities/items/grid/0/item1").GetComponent<ItemContainer>();
+                Assert.Equal((110001u, 20u), (reward.GoodsId, reward.itemCount()));
+                Assert.StartsWith("0d 0", Game.Label(View + "activities/time"));
+                Game.Do("click " + View + "function/grid/20001");
+                Assert.Equal(("Level ranking", "Place 2-10"), (Game.Label(View + "activities/title"), Game.Label(View + "activities/items/grid/1/value")));
+                Assert.False(Game.Active(View + "activities/items/grid/2"));
+
+                // Once it has ended, "look" shows the level board as the event left it.
+                WorldTests.Receive(20, 2, new MemoryStream(Bytes(s => proto_util.writeUInt(s, (uint)ServerTime.Instance.Timestamp - 1))));
+                Game.Do("wait 0.1");
+                Assert.Equal("The event has ended", Game.Label(View + "activities/time"));
+                using (Server server = new Server())
+                {
+                    Game.Do("click " + View + "activities/look");
+                    Assert.Equal("20.1 000101", server.Next());
+                }
+                Assert.False(TopListActivitiesView.Instance.IsOpened);
+                Assert.True(TopListView.Instance.IsOpened && TopListView.Instance.isKaifuData);
+            }
+            finally
+            {
+                RankMode.Instance.dataUpdated -= listen;
+                RankMode.Instance.SetActivityEndTime(0);
+                TopListActivitiesView.Instance.CloseView();
+                TopListView.Instance.CloseView();
+                WaitingView.Instance.CloseView();
+            }
         }
 
         [Fact]

@@ -2,7 +2,6 @@ using com.game.consts;
 using com.game.data;
 using com.game.manager;
 using com.game.module.test;
-using com.game.module.Tips;
 using Com.Game.Module.Manager;
 using Com.Game.Module.Role;
 using com.game.utils;
@@ -11,18 +10,15 @@ using Com.Game.Utils;
 using com.game.vo;
 using com.game;
 using com.u3d.bases.display.character;
-using com.net.u3d;
 using com.game.module.SystemData;
 using UnityEngine;
 using System.Collections.Generic;
 using System;
 using PCustomDataType;
-using Module.Log;
 using Com.Game.Module.Waiting;
 using Com.Game.Module.Tips;
 using com.game.module.effect;
 using Assets.Scripts.com.game.module.Tips;
-using Com.Game.Module.Effect;
 using Proto;
 
 namespace Com.Game.Module.TopList
