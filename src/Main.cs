@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Assets.Plugins.SDKManager;
+using Com.Game.Module.Friend;
 using Com.Game.Module.Role;
 using Com.Game.Module.TopList;
 using Com.Game.Module.Trump;
@@ -48,6 +49,7 @@ public class Main : MonoBehaviour
         Singleton<GoodsControl>.Instance.ToString();
         Singleton<TrumpControl>.Instance.ToString();
         Singleton<RankControl>.Instance.ToString();
+        Singleton<FriendControl>.Instance.ToString();
         SelectServerMode.Instance.LoadServerList();
         LoginView.Instance.OpenView();
     }

@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using com.game;
 using com.game.module.SystemData;
 using com.game.module.test;
+using Com.Game.Module.Friend;
 using Com.Game.Module.Role;
 using Com.Game.Module.TopList;
 using Com.Game.Module.Waiting;
@@ -48,7 +49,7 @@ namespace Game.Tests
             {
                 byte[] size = Read(2);
                 byte[] packet = Read(size[0] << 8 | size[1]);
-                return packet[6] + "." + packet[7] + " " + Convert.ToHexString(packet, 8, packet.Length - 8).ToLowerInvariant();
+                return (packet[6] + "." + packet[7] + " " + Convert.ToHexString(packet, 8, packet.Length - 8).ToLowerInvariant()).TrimEnd();
             }
 
             private byte[] Read(int count)
@@ -184,6 +185,67 @@ namespace Game.Tests
                 TopListActivitiesView.Instance.CloseView();
                 TopListView.Instance.CloseView();
                 WaitingView.Instance.CloseView();
+            }
+        }
+
+        private static void Players<TP>(byte msg, params TP[] players) where TP : PRelationApply
+        {
+            WorldTests.Receive(12, msg, new MemoryStream(Bytes(s =>
+            {
+                proto_util.writeShort(s, (short)players.Length);
+                foreach (TP player in players)
+                {
+                    player.write(s);
+                }
+            })));
+        }
+
+        [Fact]
+        public void TheFriendsWindowListsFriendsAndRequestsAndASearchIsSentOnlyWhenLongEnoughAndNotTooSoon()
+        {
+            const string View = "MiddleLayer/FriendView/";
+            const string Near = View + "FirendRecommend/";
+            try
+            {
+                using (Server server = new Server())
+                {
+                    FriendControl.Instance.OpenView(FriendViewType.MyFriend);
+                    Assert.Equal(("12.1", "12.2"), (server.Next(), server.Next()));
+                    Players(1, new PRelationInfo { roleId = 2001, name = "Alice", lvl = 30, fightpoint = 9000, vip = 2 });
+                    Players(2, new PRelationApply { roleId = 2002, name = "Bob", lvl = 8 });
+                    Game.Do("wait 0.1");
+                    Assert.Equal(("Alice", "Lv.30"), (Game.Label(View + "MyFirend/scrollView/grid/2001/name"), Game.Label(View + "MyFirend/scrollView/grid/2001/lv")));
+                    Assert.True(FriendMode.Instance.ShowTips && Game.Active(View + "function/btn_menu_3/tips"));
+
+                    // The recommend tab asks for the players nearby.
+                    Game.Do("click " + View + "function/btn_menu_2");
+                    Assert.False(Game.Active(View + "MyFirend"));
+                    Assert.Equal("12.3", server.Next());
+                    Players(3, new PRelationNear { roleId = 2003, name = "Cid", lvl = 20 }, new PRelationNear { roleId = 2004, name = "Dee", lvl = 21 });
+                    Assert.Equal(("Cid", "Dee"), (Game.Label(Near + "scrollView/grid/2003/name"), Game.Label(Near + "scrollView/grid/2004/name")));
+
+                    // One letter is too short. A name is looked for; a find who is a friend shows as the friend.
+                    Game.Do("type " + Near + "txt_found A");
+                    Game.Do("click " + Near + "btn_search");
+                    Assert.Equal("Enter at least 2 characters", Game.Label("TopLayer/Message"));
+                    Game.Do("type " + Near + "txt_found Alice");
+                    Game.Do("click " + Near + "btn_search");
+                    Assert.Equal("12.4 0005416c696365", server.Next());
+                    Players(4, new PRelationNear { roleId = 2001, name = "Alice", lvl = 1 });
+                    Assert.Equal("Lv.30", Game.Label(Near + "scrollView/grid/2001/lv"));
+                    Assert.False(Game.Active(Near + "scrollView/grid/2004"));
+
+                    // Another search within 3 s waits; an empty field shows the players nearby again.
+                    Game.Do("click " + Near + "btn_search");
+                    Assert.StartsWith("You can search again in ", Game.Label("TopLayer/Message"));
+                    Game.Do("type " + Near + "txt_found ");
+                    Assert.Equal("Cid", Game.Label(Near + "scrollView/grid/2003/name"));
+                }
+            }
+            finally
+            {
+                FriendView.Instance.CloseView();
+                FriendMode.Instance.SetApplyList(new List<PRelationApply>());
             }
         }
 

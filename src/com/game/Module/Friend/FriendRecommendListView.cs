@@ -4,7 +4,6 @@ using com.game.manager;
 using com.game.module.test;
 using com.game.Public.Message;
 using com.game.utils;
-using Com.Game.Module.mail;
 using Com.Game.Module.Role;
 using UnityEngine;
 

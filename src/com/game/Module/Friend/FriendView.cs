@@ -1,8 +1,6 @@
 using com.game.manager;
 using com.game.module.test;
-using Com.Game.Module.mail;
 using Com.Game.Module.Role;
-using com.u3d.bases.debug;
 using UnityEngine;
 namespace Com.Game.Module.Friend
 {
