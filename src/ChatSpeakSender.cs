@@ -4,13 +4,10 @@ using System.Collections.Generic;
 using MoPhoGames.USpeak.Core;
 using MoPhoGames.USpeak.Interface;
 
-using com.game.soundConfig;
 using com.game.sound;
 using com.game.Public.Message;
 using com.game.module.test;
-using Mogo.Util;
 using Com.Game.Utils;
-using Com.Game.Module.Hud;
 using Com.Game.Module.Chat;
 using com.game.Public;
 

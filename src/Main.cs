@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Assets.Plugins.SDKManager;
+using Com.Game.Module.Chat;
 using Com.Game.Module.Friend;
 using Com.Game.Module.Role;
 using Com.Game.Module.TopList;
@@ -50,6 +51,7 @@ public class Main : MonoBehaviour
         Singleton<TrumpControl>.Instance.ToString();
         Singleton<RankControl>.Instance.ToString();
         Singleton<FriendControl>.Instance.ToString();
+        Singleton<ChatControl>.Instance.ToString();
         SelectServerMode.Instance.LoadServerList();
         LoginView.Instance.OpenView();
     }

@@ -5,13 +5,16 @@ using System.Net;
 using System.Net.Sockets;
 using com.game;
 using com.game.module.SystemData;
+using com.game.utils;
 using com.game.module.test;
+using Com.Game.Module.Chat;
 using Com.Game.Module.Friend;
 using Com.Game.Module.Role;
 using Com.Game.Module.TopList;
 using Com.Game.Module.Waiting;
 using PCustomDataType;
 using Proto;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -268,6 +271,141 @@ namespace Game.Tests
             WorldTests.Receive(3, 20, new MemoryStream(new byte[] { 1 }));
             Assert.False(OtherInfoView.Instance.IsOpened);
             Assert.Equal("The request failed.", Game.Label("TopLayer/Message"));
+        }
+
+        private static void ChatLine(byte chatType, uint senderId, string name, string content)
+        {
+            WorldTests.Receive(11, 1, new MemoryStream(Bytes(s =>
+            {
+                proto_util.writeUByte(s, chatType);
+                proto_util.writeUInt(s, senderId);
+                proto_util.writeString(s, name);
+                proto_util.writeUByte(s, 2);
+                proto_util.writeUShort(s, 30);
+                proto_util.writeUByte(s, 3);
+                proto_util.writeUInt(s, 9001);
+                proto_util.writeString(s, content);
+            })));
+        }
+
+        private const string Chat = "MiddleLayer/ChatView/";
+
+        private static void CloseChat()
+        {
+            ChatView.Instance.CloseView();
+            SeeOtherInfoAlert.Instance.CloseView();
+            OtherInfoView.Instance.CloseView();
+            ChatMode.Instance.recMsgList.Clear();
+            ChatMode.Instance.mainViewRecMsgList.Clear();
+        }
+
+        [Fact]
+        public void ChatLinesReceivedShowAndALineTypedIsSentButNotAnEmptyOneNorAnAdvertisement()
+        {
+            try
+            {
+                ChatLine(1, 7, "Alice", "hello");
+                Singleton<ChatControl>.Instance.OpenChatUI();
+                Assert.Equal(("World", "[World] [url=roleName]Alice[/url]: hello"), (Game.Label(Chat + "channel"), Game.Label(Chat + "lines/grid/0/content")));
+                ChatLine(1, 10001, "Hero", "hi");
+                Assert.Equal("[World] [url=roleName]Hero[/url]: hi", Game.Label(Chat + "lines/grid/1/content"));
+                using (Server server = new Server())
+                {
+                    Game.Do("click " + Chat + "btn_send");
+                    Game.Do("type " + Chat + "input QQ 1234567890 5555");
+                    Game.Do("click " + Chat + "btn_send");
+                    Assert.Equal("That looks like an advertisement: not sent", Game.Label("TopLayer/Message"));
+                    Game.Do("type " + Chat + "input hi all");
+                    Game.Do("click " + Chat + "btn_send");
+                    Assert.Equal("11.1 01000000000006686920616c6c", server.Next());
+                    Assert.Equal("", ChatView.Instance.gameObject.GetComponentInChildren<UIInput>().value);
+                }
+            }
+            finally
+            {
+                CloseChat();
+            }
+        }
+
+        [Fact]
+        public void AnotherPlayersLineOpensHisCardWhoseChatButtonOpensAPrivateChatAndSeeInfoAsksForHim()
+        {
+            const string Card = "MiddleLayer/OtherInfoAlertView/window/";
+            try
+            {
+                ChatLine(1, 10001, "Hero", "me");
+                ChatLine(2, 7, "Alice", "psst");
+                Singleton<ChatControl>.Instance.OpenChatUI();
+                Game.Do("click " + Chat + "lines/grid/0/content");
+                Assert.False(SeeOtherInfoAlert.Instance.IsOpened);
+                Game.Do("click " + Chat + "lines/grid/1/content");
+                Assert.Equal(("Alice", "30", "9001", "3"), (Game.Label(Card + "name"), Game.Label(Card + "head/lv"), Game.Label(Card + "zhanli/zhanliTxt"), Game.Label(Card + "btn_vip/Label")));
+                using (Server server = new Server())
+                {
+                    Game.Do("click " + Card + "btn_chat");
+                    Assert.False(SeeOtherInfoAlert.Instance.IsOpened);
+                    Assert.Equal("To Alice", Game.Label(Chat + "channel"));
+                    Game.Do("type " + Chat + "input hey");
+                    Game.Do("click " + Chat + "btn_send");
+                    Assert.Equal("11.1 02000000070003686579", server.Next());
+
+                    // The main screen's button opens the card of the last player who spoke; "see info" asks for him.
+                    ChatView.Instance.CloseView();
+                    Game.Do("click NoneLayer/MainView/SeeOtherInfoAlert");
+                    Game.Do("click " + Card + "btn_seeInfo");
+                    Assert.Equal("3.20 00000007", server.Next());
+                    Assert.True(OtherInfoView.Instance.IsOpened);
+                }
+            }
+            finally
+            {
+                CloseChat();
+            }
+        }
+
+        [Fact]
+        public void TheVoiceButtonSaysNothingWasRecordedWithoutAMicrophoneAndARecordedChunkGoesAsAVoiceMessage()
+        {
+            try
+            {
+                Singleton<ChatControl>.Instance.OpenChatUI();
+                Button voice = Commands.Find(Chat + "btn_sound").GetComponent<Button>();
+                voice.onPress(voice.gameObject, true);
+                PlayerLoop.RunFrame(1f / 30);
+                ChatSpeakSender speaker = Commands.Find("/ChatSpeakSender").GetComponent<ChatSpeakSender>();
+                Assert.True(speaker.ShouldSend() && Game.Active(Chat + "soundBegin"));
+                voice.onPress(voice.gameObject, false);
+                Assert.Equal("Nothing was recorded: there is no microphone", Game.Label("TopLayer/Message"));
+                Assert.False(speaker.ShouldSend() || Game.Active(Chat + "soundBegin"));
+                using (Server server = new Server())
+                {
+                    // Dragged up, a recording is dropped; one that lasts 10 s goes by itself.
+                    voice.onPress(voice.gameObject, true);
+                    voice.onDrag(voice.gameObject, new Vector2(0, 60));
+                    Assert.Equal("Release to cancel", Game.Label(Chat + "soundBegin/label"));
+                    speaker.USpeakOnSerializeAudio(new byte[] { 9 });
+                    voice.onPress(voice.gameObject, false);
+                    voice.onPress(voice.gameObject, true);
+                    speaker.USpeakOnSerializeAudio(new byte[] { 1, 2, 3 });
+                    PlayerLoop.Run(10.1f);
+                    Assert.Equal("11.2 01000000000003010203", server.Next());
+                    Assert.False(Game.Active(Chat + "soundBegin"));
+                }
+            }
+            finally
+            {
+                CloseChat();
+            }
+        }
+
+        [Fact]
+        public void TheChatFilterFlagsLinesMostlyOfTheAdvertisementSampleOrWithFifteenOfItsCharacters()
+        {
+            Assert.False(ChatFilterUtil.isAdvertisement("QQ1"));
+            Assert.True(ChatFilterUtil.isAdvertisement("QQ 1234567890 5555"));
+            Assert.False(ChatFilterUtil.isAdvertisement("call me at 123, ok?"));
+            Assert.True(ChatFilterUtil.isAdvertisement("meet at room 12345 and 67890 or 13579 today"));
+            Assert.False(ChatFilterUtil.isAdvertisement("!!!! ???? .... ,,,,"));
         }
     }
 }

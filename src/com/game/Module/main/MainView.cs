@@ -1,4 +1,8 @@
 using com.game.module.test;
+using com.game.vo;
+using Com.Game.Module.Chat;
+using Com.Game.Module.Role;
+using UnityEngine;
 
 namespace com.game.module.main
 {
@@ -24,6 +28,19 @@ namespace com.game.module.main
             {
                 FindChild("roleMenu").SetActive(false);
             }
+        }
+
+        protected override void Init()
+        {
+            // The card of the last player who spoke in chat.
+            FindInChild<Button>("SeeOtherInfoAlert").onClick = delegate(GameObject go)
+            {
+                ChatVo line = Singleton<ChatMode>.Instance.recMsgList.FindLast(vo => vo.senderId != MeVo.instance.Id);
+                if (line != null)
+                {
+                    Singleton<SeeOtherInfoAlert>.Instance.OpenView(line.ToPlayerVo());
+                }
+            };
         }
     }
 }

@@ -1,0 +1,61 @@
+using System.Collections.Generic;
+using com.game.manager;
+using com.game.module.test;
+using UnityEngine;
+
+namespace Com.Game.Module.Chat
+{
+    /// <summary>
+    /// The chat lines the server passed on: the last MAX_LINES for the chat window, the last
+    /// MAIN_VIEW_LINES for the main screen's ticker; each new line tells the views by
+    /// UPDATE_MAIN_CHAT_CONTENT. A line's row shows its channel, its sender as a role link
+    /// (ChatConstant) and its words.
+    /// </summary>
+    public class ChatMode : BaseMode<ChatMode>
+    {
+        public const byte CHAT_WORLD = 1;
+        public const byte CHAT_PRIVATE = 2;
+        public const int MAX_LINES = 50;
+        public const int MAIN_VIEW_LINES = 6;
+
+        public readonly int UPDATE_MAIN_CHAT_CONTENT = 1;
+
+        public List<ChatVo> recMsgList = new List<ChatVo>();
+        public List<ChatVo> mainViewRecMsgList = new List<ChatVo>();
+
+        private readonly Dictionary<GameObject, ChatVo> itemLines = new Dictionary<GameObject, ChatVo>();
+
+        public void AddChat(ChatVo vo)
+        {
+            Add(recMsgList, vo, MAX_LINES);
+            Add(mainViewRecMsgList, vo, MAIN_VIEW_LINES);
+            DataUpdate(UPDATE_MAIN_CHAT_CONTENT);
+        }
+
+        private static void Add(List<ChatVo> list, ChatVo vo, int max)
+        {
+            list.Add(vo);
+            if (list.Count > max)
+            {
+                list.RemoveAt(0);
+            }
+        }
+
+        /// <summary>Shows line vo in the row go (its child "content"), which then stands for that line.</summary>
+        public void setChatItem(GameObject go, ChatVo vo)
+        {
+            UILabel content = NGUITools.FindInChild<UILabel>(go, "content");
+            string role = "[url=" + ChatConstant.LINK_TAG_ROLE + "]" + vo.senderName + "[/url]";
+            content.text = LanguageManager.GetWord("ChatMode_" + vo.chatType).Replace(ChatConstant.roleTag, role) + vo.content;
+            itemLines[content.gameObject] = vo;
+        }
+
+        /// <summary>The line a row's "content" shows, or null.</summary>
+        public ChatVo GetChatItem(GameObject content)
+        {
+            ChatVo vo;
+            itemLines.TryGetValue(content, out vo);
+            return vo;
+        }
+    }
+}
