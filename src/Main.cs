@@ -46,6 +46,7 @@ public class Main : MonoBehaviour
         Singleton<RoleControl>.Instance.ToString();
         Singleton<GoodsControl>.Instance.ToString();
         Singleton<TrumpControl>.Instance.ToString();
+        Singleton<TrumpChoiceControl>.Instance.ToString();
         SelectServerMode.Instance.LoadServerList();
         LoginView.Instance.OpenView();
     }

@@ -7,8 +7,8 @@ namespace PCustomDataType
 {
     /// <summary>
     /// One pet as the server sends it: its unique id, its config id (trumpId), the place it is kept
-    /// (location), level and exp, stars and quality, fight value, talent skill, rent end time, and
-    /// the levels of its normal skills (skills: slot 1..3 and level).
+    /// (location), level and exp, stars and quality, fight value, talent skill, rent end time, the
+    /// levels of its normal skills (skills: slot 1..3 and level) and the equipment it wears.
     /// </summary>
     [Serializable]
     public class PTrump
@@ -24,6 +24,8 @@ namespace PCustomDataType
         public uint talentSkill;
         public uint rentUnixtime;
         public List<PPetSkill> skills = new List<PPetSkill>();
+        /// <summary>The equipment the pet wears: slot (1 to 5) and goods id.</summary>
+        public List<PKeyValue> embedItems = new List<PKeyValue>();
 
         public void read(MemoryStream msdata)
         {
@@ -39,6 +41,8 @@ namespace PCustomDataType
             rentUnixtime = proto_util.readUInt(msdata);
             skills = new List<PPetSkill>();
             PPetSkill.readLoop(msdata, skills);
+            embedItems = new List<PKeyValue>();
+            PKeyValue.readLoop(msdata, embedItems);
         }
 
         public void write(MemoryStream msdata)
@@ -54,6 +58,7 @@ namespace PCustomDataType
             proto_util.writeUInt(msdata, talentSkill);
             proto_util.writeUInt(msdata, rentUnixtime);
             PPetSkill.writeLoop(msdata, skills);
+            PKeyValue.writeLoop(msdata, embedItems);
         }
 
         public static void readLoop(MemoryStream msdata, List<PTrump> p)

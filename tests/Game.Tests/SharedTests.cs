@@ -155,10 +155,12 @@ namespace Game.Tests
             Assert.True(AppNet.gameNet.connect());
             using (TcpClient server = listener.AcceptTcpClient())
             {
+                // The delay an earlier test's reply left stands until this reply comes.
+                float before = Singleton<LoginControl>.Instance.getLastDelayTime();
                 AppNet.gameNet.send(new System.IO.MemoryStream(), 255, 2);
                 System.Threading.Thread.Sleep(150);
                 server.GetStream().Write(new byte[] { 0, 2, 255, 2 }, 0, 4);
-                Game.RunUntil(() => Singleton<LoginControl>.Instance.getLastDelayTime() > 0);
+                Game.RunUntil(() => Singleton<LoginControl>.Instance.getLastDelayTime() != before);
             }
             listener.Stop();
             Assert.InRange(Singleton<LoginControl>.Instance.getLastDelayTime(), 0.15f, 1f);

@@ -3,6 +3,9 @@ using com.game.data;
 using com.game.manager;
 using com.game.module.test;
 using com.game.Public.UICommon;
+using com.game.vo;
+using Com.Game.Module.Trump;
+using PCustomDataType;
 using UnityEngine;
 
 namespace Com.Game.Module.Manager
@@ -47,6 +50,29 @@ namespace Com.Game.Module.Manager
             UISprite frame = NGUITools.FindInChild<UISprite>(slot, "pzk");
             frame.atlas = Singleton<AtlasManager>.Instance.GetAtlas("common");
             frame.spriteName = UIUtils.getItemFrameNameByColor(color);
+        }
+
+        /// <summary>
+        /// Draws the slot for the player's pet (or a pet of the rent list) with that unique id: its
+        /// icon and the frame of its quality; an empty slot for an unknown id.
+        /// </summary>
+        public void InitItemByUId(GameObject slot, uint uid, ItemType type)
+        {
+            PTrump pTrump = null;
+            TrumpVo vo = Singleton<TrumpMode>.Instance.GetTrumpById(uid);
+            if (vo != null)
+            {
+                pTrump = vo.pTrump;
+            }
+            else
+            {
+                pTrump = Singleton<TrumpChoiceMode>.Instance.getRentPTrumpById(uid);
+            }
+            InitItem(slot, pTrump == null ? EMPTY_ICON : pTrump.trumpId, type);
+            if (pTrump != null)
+            {
+                NGUITools.FindInChild<UISprite>(slot, "pzk").spriteName = TrumpLogic.GetTrumpColorBorder(pTrump.quality);
+            }
         }
     }
 }

@@ -6,7 +6,6 @@ using com.game.data;
 using com.game.manager;
 using com.game.sound;
 using com.net.interfaces;
-using Game.Module.Talent;
 using Proto;
 using System.IO;
 using UnityEngine;
@@ -14,7 +13,6 @@ using com.net;
 using Com.Game.Module.Role;
 using com.game;
 using com.game.module.map;
-using BaseCommon;
 
 namespace Com.Game.Module.Trump
 {
@@ -116,7 +114,7 @@ namespace Com.Game.Module.Trump
         public void SendRequest36_3()
         {
             MemoryStream stream = new MemoryStream();
-            Module_36.write_36_3(stream, Singleton<TrumpChoiceMode>.Instance.getChoiceData((byte)TrumpChoiceType.OnCopyCave).activeList);
+            Module_36.write_36_3(stream, Singleton<TrumpChoiceMode>.Instance.getChoiceData((byte)TrumpChoiceType.OnPvpDuel).activeList);
             AppNet.gameNet.send(stream, 36, 3);
         }
 
@@ -179,6 +177,12 @@ namespace Com.Game.Module.Trump
             }
 
             Singleton<TrumpChoiceView>.Instance.show(type, callBack);
+        }
+
+        /// <summary>Sends the saved line-up of that kind (38.20), as SendRequest38_20(byte).</summary>
+        public void SendRequest38_20(TrumpChoiceType type)
+        {
+            SendRequest38_20((byte)type);
         }
     }
 }

@@ -349,5 +349,11 @@ namespace Com.Game.Module.Trump
             }
             return false;
         }
+
+        /// <summary>The HP of the pet in the line-up of that kind, as getPetHp(byte, uint).</summary>
+        public uint getPetHp(TrumpChoiceType type, uint petId)
+        {
+            return getPetHp((byte)type, petId);
+        }
     }
 }

@@ -5,7 +5,6 @@ using com.game.manager;
 using com.game.module.Guide;
 using com.game.module.test;
 using com.game.Public;
-using com.game.Public.DataStatistics;
 using com.game.Public.Message;
 using com.game.Public.UICommon;
 using com.game.vo;

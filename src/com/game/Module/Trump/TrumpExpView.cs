@@ -7,13 +7,11 @@ using UnityEngine;
 using com.game.vo;
 using PCustomDataType;
 using com.game.Public.Message;
-using com.game.Public.DataStatistics;
 using com.game.manager;
 using com.game;
 using Assets.Scripts.com.game.module.Tips;
 using Com.Game.Module.Role;
 using Com.Game.Module.Manager;
-using Com.Game.Module.Guide;
 using Com.Game.Module.Tips;
 using com.game.module.Guide;
 

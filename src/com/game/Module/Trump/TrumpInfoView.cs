@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Com.Game.Consts;
 using Com.Game.Module.Manager;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
@@ -111,6 +110,7 @@ namespace Com.Game.Module.Trump
             btnUpgrade = NGUITools.FindInChild<Button>(gameObject, "info/function/upgrade");
             btnUpgrade.onClick = OnUpgradeClick;
             petTips = NGUITools.FindChild(Singleton<TrumpView>.Instance.gameObject, "tips/labeltips");
+            equipTip = NGUITools.FindChild(gameObject, "info/equipTip");
             NGUITools.FindInChild<Button>(gameObject, "info/stone/add").onClick = OnAddStoneClick;
             loadEffect(this.FindInChild<Transform>("info/function/evolve/background").gameObject);
             loadEffect(this.FindInChild<Transform>("info/function/upgrade/background").gameObject);

@@ -3,6 +3,9 @@ using Assets.Scripts.com.game.consts;
 using com.game.consts;
 using com.game.data;
 using com.game.manager;
+using com.game.Public.UICommon;
+using com.game.module.test;
+using Com.Game.Module.Role;
 using com.game.utils;
 using com.game.vo;
 using com.u3d.bases.display;
@@ -116,6 +119,131 @@ namespace Com.Game.Module.Trump
         {
             int value;
             return properties != null && properties.TryGetValue(type, out value) ? value : 0;
+        }
+
+        /// <summary>
+        /// The pet that fights of a battle list (38.13): the list's companion (SysTrump.control),
+        /// with hp as its current HP when setHp (at most its full HP), else full; a dead one has none.
+        /// mapId is the map the list was sent for. Null when the list holds no companion.
+        /// </summary>
+        public static TrumpVo GeneralActiveTrumpVo(List<PTrump> trumpList, uint hp, bool setHp, bool isDead, uint mapId = 0)
+        {
+            foreach (PTrump pTrump in trumpList)
+            {
+                SysTrumpVo sysTrump = BaseDataMgr.instance.GetSysTrump(pTrump.trumpId);
+                if (sysTrump != null && sysTrump.control)
+                {
+                    TrumpVo vo = CreateTrumpVo(pTrump);
+                    vo.CurHp = isDead ? 0 : (setHp ? System.Math.Min(hp, vo.Hp) : vo.Hp);
+                    return vo;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>The frame of a pet of that quality (1 white .. 7 dark gold), as an item of that colour has.</summary>
+        public static string GetTrumpColorBorder(byte quality)
+        {
+            return UIUtils.getItemFrameNameByColor(quality);
+        }
+
+        /// <summary>The most stars a pet may have.</summary>
+        public const int MaxStar = 7;
+        /// <summary>The highest quality (7 dark gold).</summary>
+        public const int MaxQuality = 7;
+
+        /// <summary>The exp that fills pet level level (SysTrumpGropUp), 0 past the last level.</summary>
+        public static int GetMaxExp(int level)
+        {
+            SysTrumpGropUp row = BaseDataMgr.instance.GetDataById<SysTrumpGropUp>((uint)level);
+            return row == null ? 0 : row.exp;
+        }
+
+        /// <summary>The exp items that feed pets (goods of type 5, subtype 1; their value is their exp).</summary>
+        public static List<SysItemVo> SysTrumpExpGoods
+        {
+            get
+            {
+                List<SysItemVo> list = new List<SysItemVo>();
+                foreach (object row in BaseDataMgr.instance.GetDicByType<SysItemVo>().Values)
+                {
+                    SysItemVo vo = (SysItemVo)row;
+                    if (vo.type == 5 && vo.subtype == 1)
+                    {
+                        list.Add(vo);
+                    }
+                }
+                return list;
+            }
+        }
+
+        /// <summary>
+        /// The soul stones that a pet of config id trumpId with star stars needs: for its next star
+        /// when next, else for the one it has (SysTrumpStar, the same for every pet); 0 for none.
+        /// </summary>
+        public static int GetNeedStone(int trumpId, int star, bool next)
+        {
+            SysTrumpStar row = BaseDataMgr.instance.GetDataById<SysTrumpStar>((uint)(next ? star + 1 : star));
+            return row == null ? 0 : row.stone;
+        }
+
+        /// <summary>True when the pet may gain a star: below MaxStar, with its soul stones in the bag.</summary>
+        public static bool CanEvolve(PTrump pTrump)
+        {
+            SysTrumpVo sysTrump = BaseDataMgr.instance.GetSysTrump(pTrump.trumpId);
+            return pTrump.star < MaxStar && sysTrump != null
+                && Singleton<GoodsMode>.Instance.getGoodsCountInBag((uint)sysTrump.soul_id) >= GetNeedStone(sysTrump.id, pTrump.star, true);
+        }
+
+        /// <summary>True when the pet may rise a quality: below MaxQuality, wearing all five items.</summary>
+        public static bool CanUpgrade(PTrump pTrump)
+        {
+            if (pTrump.quality >= MaxQuality)
+            {
+                return false;
+            }
+            for (int pos = 1; pos <= 5; pos++)
+            {
+                if (CheckEquip(pTrump, pos) != (int)EquipState.WEARED)
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>The goods id that slot pos (1 to 5) of the pet takes at its quality, 0 for none.</summary>
+        public static int GetNeedEquip(PTrump pTrump, int pos)
+        {
+            SysTrumpQuality row = BaseDataMgr.instance.GetDataById<SysTrumpQuality>(pTrump.quality);
+            int[] equips = row == null ? new int[0] : StringUtils.GetStringToInt(row.equips);
+            return pos >= 1 && pos <= equips.Length ? equips[pos - 1] : 0;
+        }
+
+        /// <summary>The EquipState of slot pos (1 to 5) of the pet, as an int.</summary>
+        public static int CheckEquip(PTrump pTrump, int pos)
+        {
+            if (pTrump.embedItems.Exists(item => item.key == pos && item.val > 0))
+            {
+                return (int)EquipState.WEARED;
+            }
+            int needEquip = GetNeedEquip(pTrump, pos);
+            SysItemVo item = BaseDataMgr.instance.getGoodsVo((uint)needEquip);
+            if (item == null)
+            {
+                return (int)EquipState.FORVER_LOCK;
+            }
+            GoodsMode bag = Singleton<GoodsMode>.Instance;
+            if (bag.getGoodsCountInBag((uint)needEquip) > 0)
+            {
+                return item.lvl > pTrump.level ? (int)EquipState.TIME_LOCK : (int)EquipState.PICFREEEQUIP;
+            }
+            int[] formula = StringUtils.GetStringToInt(item.formula);
+            if (formula.Length >= 2 && bag.getGoodsCountInBag((uint)formula[0]) >= formula[1])
+            {
+                return (int)EquipState.WEAR_TEMP;
+            }
+            return (int)EquipState.PICNOTENOUGH;
         }
     }
 }

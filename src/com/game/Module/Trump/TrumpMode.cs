@@ -101,5 +101,29 @@ namespace Com.Game.Module.Trump
             pTrump.level = (ushort)magnif;
             pTrump.star = (byte)index;
         }
+
+        /// <summary>The pets' skill points (38.9), and when they came (Time.time) for the countdown.</summary>
+        public Proto.TrumpSkillPointMsg_38_9 skillPointInfo = new Proto.TrumpSkillPointMsg_38_9();
+        public float skillPointTime;
+
+        /// <summary>
+        /// Puts the server's new data of one pet in place (trumpVoOld keeps it as it was) and tells
+        /// the views: code, then UPDATE_ATTR for the screens that redraw the pet.
+        /// </summary>
+        public void UpdateTrump(PTrump pTrump, int code)
+        {
+            int index = GetTrumpIndexById(pTrump.id);
+            if (index < 0)
+            {
+                return;
+            }
+            trumpVoOld = AllTrumps[index];
+            AllTrumps[index] = TrumpLogic.CreateTrumpVo(pTrump);
+            DataUpdate(code);
+            if (code != UPDATE_ATTR)
+            {
+                DataUpdate(UPDATE_ATTR);
+            }
+        }
     }
 }

@@ -1,14 +1,9 @@
 using UnityEngine;
 
-using Com.Game.Manager;
 using com.game.module.test;
 using Com.Game.Module.Manager;
-using com.game.module.bag;
 using Com.Game;
 using com.game.vo;
-using Com.Game.Data;
-using Com.Game.Tips;
-using Com.Game.Module.Bag;
 using Com.Game.Module.Tips;
 using com.game.manager;
 using com.game.sound;

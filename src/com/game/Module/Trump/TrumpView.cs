@@ -1,12 +1,7 @@
-using Com.Game.Data;
-using com.game.module.bag;
 using com.game.module.test;
-using Com.Game.Module.Bag;
-using Com.Game.Tips;
 using com.game.vo;
 using UnityEngine;
 using Com.Game.Module.Tips;
-using Com.Game.Manager;
 using Com.Game.Module.Manager;
 using com.game.manager;
 using Com.Game;

@@ -4,6 +4,7 @@ using com.game.data;
 using com.game.module.test;
 using com.net.interfaces;
 using com.u3d.bases.display;
+using com.u3d.bases.display.character;
 using com.u3d.bases.display.controler;
 using PCustomDataType;
 using Proto;
@@ -67,6 +68,16 @@ namespace com.game.module.map
         public void doUICamera(bool on)
         {
             MyCamera.UiCamera.enabled = on;
+        }
+
+        /// <summary>A pet on the map died: it leaves the map (none for null).</summary>
+        public void DoPetDeath(PetDisplay pet)
+        {
+            if (pet != null)
+            {
+                AppMap.Instance.petList.Remove(pet);
+                pet.Dispose();
+            }
         }
     }
 }
