@@ -1,11 +1,13 @@
 using System.Collections.Generic;
 using Assets.Plugins.SDKManager;
+using Com.Game.Module.Guild;
 using Com.Game.Module.Role;
 using Com.Game.Module.Trump;
 using com.game;
 using com.game.module.login;
 using com.game.module.map;
 using com.game.module.test;
+using com.game.module.tiangong;
 using com.game.start;
 using com.game.vo;
 using com.net;
@@ -47,6 +49,8 @@ public class Main : MonoBehaviour
         Singleton<GoodsControl>.Instance.ToString();
         Singleton<TrumpControl>.Instance.ToString();
         Singleton<TrumpChoiceControl>.Instance.ToString();
+        Singleton<GuildControl>.Instance.ToString();
+        Singleton<TianGongControl>.Instance.ToString();
         SelectServerMode.Instance.LoadServerList();
         LoginView.Instance.OpenView();
     }

@@ -136,5 +136,16 @@ namespace com.game.manager
             }
             return table;
         }
+
+        /// <summary>Every TianGong suit, in a new list.</summary>
+        public List<SysTianGongSuitVo> GetTianGongSuitList()
+        {
+            List<SysTianGongSuitVo> list = new List<SysTianGongSuitVo>();
+            foreach (object row in GetDicByType<SysTianGongSuitVo>().Values)
+            {
+                list.Add((SysTianGongSuitVo)row);
+            }
+            return list;
+        }
     }
 }

@@ -1,4 +1,8 @@
 using com.game.module.test;
+using Com.Game.Module.Guild;
+using Com.Game.Module.Trump;
+using com.game.module.tiangong.view;
+using UnityEngine;
 
 namespace com.game.module.main
 {
@@ -24,6 +28,21 @@ namespace com.game.module.main
             {
                 FindChild("roleMenu").SetActive(false);
             }
+        }
+
+        /// <summary>The buttons of the screens that nothing on the main UI opens yet, each named after its screen.</summary>
+        protected override void Init()
+        {
+            FindInChild<Button>("TrumpView").onClick = delegate { Singleton<TrumpView>.Instance.OpenView(); };
+            FindInChild<Button>("TianGongView").onClick = delegate { Singleton<TianGongView>.Instance.OpenView(); };
+            FindInChild<Button>("AllRentView").onClick = delegate
+            {
+                if (Singleton<AllRentView>.Instance.gameObject == null)
+                {
+                    ViewManager.LoadView("UI/Guild/AllRentView.assetbundle", ViewLayer.MiddleLayer, delegate(GameObject go) { Singleton<AllRentView>.Instance.gameObject = go; });
+                }
+                Singleton<AllRentView>.Instance.OpenView();
+            };
         }
     }
 }

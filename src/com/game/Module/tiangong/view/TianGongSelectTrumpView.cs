@@ -30,7 +30,7 @@ namespace com.game.module.tiangong.view
         public override void Destroy()
         {
             this.itemList.Clear();
-            this.itemList = null;
+            this.currSelectTrump = null;
         }
 
         protected override void HandleAfterOpenView()
