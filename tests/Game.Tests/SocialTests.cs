@@ -136,6 +136,20 @@ namespace Game.Tests
                     Assert.False(RoleRankView.Instance.IsOpened);
                     RankPage(3, 1, 1, 0);
                     Assert.True(Game.Active("MiddleLayer/TopListView/none"));
+
+                    // The pet board: a row's pet, and the selected one's stars and equipment by slot.
+                    Game.Do("click MiddleLayer/TopListView/tabs/6");
+                    Assert.Equal("20.1 000601", server.Next());
+                    PRank pet = Ranked(7, "Alice", 0);
+                    pet.trump.Add(new PTrump { id = 501, trumpId = 123, level = 7, star = 3, quality = 1, fightPoint = 777, talentSkill = 2001 });
+                    pet.trump[0].embedItems.Add(new PKeyValue { key = 2, val = 110001 });
+                    RankPage(6, 1, 1, 1, pet);
+                    const string Pet = "MiddleLayer/TopListView/pet/";
+                    Assert.Equal(("Lv.7", "777"), (Game.Label(Pet + "right/list/container/oncenter/0000/lv"), Game.Label(Pet + "right/list/container/oncenter/0000/zhanli")));
+                    Assert.Contains("Flame Fox", Game.Label(Pet + "left/top/name"));
+                    Assert.True(Game.Active(Pet + "left/top/stars/3") && !Game.Active(Pet + "left/top/stars/4"));
+                    Assert.Equal(110001u, Commands.Find(Pet + "left/zhuanbei/2").GetComponent<ItemContainer>().GoodsId);
+                    Assert.False(Game.Active(Pet + "left/zhuanbei/2/Label") || !Game.Active(Pet + "left/zhuanbei/1/Label"));
                 }
             }
             finally

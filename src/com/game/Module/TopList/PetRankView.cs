@@ -15,7 +15,6 @@ using com.game.utils;
 using Com.Game.Module.Trump;
 using Proto;
 using com.game.module.effect;
-using com.game.module.bag;
 
 namespace Com.Game.Module.TopList
 {

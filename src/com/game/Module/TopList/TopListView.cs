@@ -8,8 +8,8 @@ namespace Com.Game.Module.TopList
 {
     /// <summary>
     /// The rankings window: one tab button per board (tabs/1 level, 2 fight value, 3 guild, 4
-    /// realm, 5 charm), each showing its board in the sub-panel that draws it (RoleRankView,
-    /// GuildRankView). Every opening asks the boards anew; a board's first page is asked for when
+    /// realm, 5 charm, 6 pet), each showing its board in the sub-panel that draws it (RoleRankView,
+    /// GuildRankView, PetRankView). Every opening asks the boards anew; a board's first page is asked for when
     /// its tab first shows, and "more" asks for the next page.
     /// </summary>
     public class TopListView : BaseView<TopListView>
@@ -19,6 +19,9 @@ namespace Com.Game.Module.TopList
 
         /// <summary>True when the rankings were opened from the ended opening event: its boards show no refresh time.</summary>
         public bool isKaifuData;
+
+        private const int TYPE_GUILD = 3;
+        private const int TYPE_PET = 6;
 
         private int curType = 1;
 
@@ -58,8 +61,10 @@ namespace Com.Game.Module.TopList
             noneObj.SetActive(false);
             RoleRankView.Instance.gameObject = FindChild("role");
             GuildRankView.Instance.gameObject = FindChild("guild");
+            PetRankView.Instance.gameObject = FindChild("pet");
             RoleRankView.Instance.gameObject.SetActive(false);
             GuildRankView.Instance.gameObject.SetActive(false);
+            PetRankView.Instance.gameObject.SetActive(false);
             for (int type = 1; type <= RankMode.TYPE_COUNT; type++)
             {
                 FindInChild<Button>("tabs/" + type).onClick = delegate(GameObject go) { ShowType(int.Parse(go.name)); };
@@ -77,6 +82,7 @@ namespace Com.Game.Module.TopList
         {
             RoleRankView.Instance.CloseView();
             GuildRankView.Instance.CloseView();
+            PetRankView.Instance.CloseView();
         }
 
         public override void RegisterUpdateHandler()
@@ -110,27 +116,28 @@ namespace Com.Game.Module.TopList
         {
             curType = type;
             noneObj.SetActive(false);
-            if (type == 3)
-            {
-                RoleRankView.Instance.CloseView();
-                GuildRankView.Instance.OpenView();
-            }
-            else
-            {
-                GuildRankView.Instance.CloseView();
-                RoleRankView.Instance.OpenView();
-            }
+            RoleRankView.Instance.CloseView();
+            GuildRankView.Instance.CloseView();
+            PetRankView.Instance.CloseView();
             SetRank(rankInfoDataList[type - 1]);
         }
 
+        /// <summary>Shows msg (null: asks for it) in the sub-panel of the board on show.</summary>
         private void SetRank(RankInfoMsg_20_1 msg)
         {
-            if (curType == 3)
+            if (curType == TYPE_GUILD)
             {
+                GuildRankView.Instance.OpenView();
                 GuildRankView.Instance.SetRank((ushort)curType, msg);
+            }
+            else if (curType == TYPE_PET)
+            {
+                PetRankView.Instance.OpenView();
+                PetRankView.Instance.SetRank((ushort)curType, msg);
             }
             else
             {
+                RoleRankView.Instance.OpenView();
                 RoleRankView.Instance.SetRank((ushort)curType, msg);
             }
         }
