@@ -1,51 +1,22 @@
 using System.Collections.Generic;
 using com.game.module.test;
+using PCustomDataType;
 
 namespace Com.Game.Module.Friend
 {
     /// <summary>
-    /// The requests tab: a row a player who asks to befriend the player (FriendMode.applyList), redrawn when the requests reply comes in.
+    /// The requests tab: a row a player who asks to befriend the player (FriendMode.applyList).
     /// </summary>
-    public class FriendApplyListView : BaseView<FriendApplyListView>
+    public class FriendApplyListView : FriendListTabView<FriendApplyListView>
     {
-        private List<FriendListItem> rows;
-
-        public override ViewLayer layerType
+        protected override IReadOnlyList<PRelationApply> List
         {
-            get { return ViewLayer.NoneLayer; }
+            get { return Singleton<FriendMode>.Instance.applyList; }
         }
 
-        protected override void Init()
+        protected override int UpdateCode
         {
-            rows = new List<FriendListItem>();
-        }
-
-        protected override void HandleAfterOpenView()
-        {
-            updateView();
-        }
-
-        public override void RegisterUpdateHandler()
-        {
-            Singleton<FriendMode>.Instance.dataUpdated += DataUpdated;
-        }
-
-        public override void CancelUpdateHandler()
-        {
-            Singleton<FriendMode>.Instance.dataUpdated -= DataUpdated;
-        }
-
-        public override void DataUpdated(object sender, int code)
-        {
-            if (code == FriendMode.UPDATE_APPLY)
-            {
-                updateView();
-            }
-        }
-
-        private void updateView()
-        {
-            FriendListItem.ShowList(rows, FindInChild<UIGrid>("scrollView/grid"), FindChild("none"), Singleton<FriendMode>.Instance.applyList);
+            get { return FriendMode.UPDATE_APPLY; }
         }
     }
 }

@@ -39,7 +39,7 @@ namespace Com.Game.Module.Friend
         /// Shows list in rows under grid, adding rows as the list outgrows them and hiding the rest;
         /// none shows while the list is empty.
         /// </summary>
-        public static void ShowList<TP>(List<FriendListItem> rows, UIGrid grid, GameObject none, List<TP> list) where TP : PRelationApply
+        public static void ShowList(List<FriendListItem> rows, UIGrid grid, GameObject none, IReadOnlyList<PRelationApply> list)
         {
             for (int i = rows.Count; i < list.Count; i++)
             {

@@ -1,51 +1,22 @@
 using System.Collections.Generic;
 using com.game.module.test;
+using PCustomDataType;
 
 namespace Com.Game.Module.Friend
 {
     /// <summary>
-    /// The player's friends tab: a row a friend (FriendMode.friendList), redrawn when the friends reply comes in.
+    /// The player's friends tab: a row a friend (FriendMode.friendList).
     /// </summary>
-    public class MyFriendListView : BaseView<MyFriendListView>
+    public class MyFriendListView : FriendListTabView<MyFriendListView>
     {
-        private List<FriendListItem> rows;
-
-        public override ViewLayer layerType
+        protected override IReadOnlyList<PRelationApply> List
         {
-            get { return ViewLayer.NoneLayer; }
+            get { return Singleton<FriendMode>.Instance.friendList; }
         }
 
-        protected override void Init()
+        protected override int UpdateCode
         {
-            rows = new List<FriendListItem>();
-        }
-
-        protected override void HandleAfterOpenView()
-        {
-            updateView();
-        }
-
-        public override void RegisterUpdateHandler()
-        {
-            Singleton<FriendMode>.Instance.dataUpdated += DataUpdated;
-        }
-
-        public override void CancelUpdateHandler()
-        {
-            Singleton<FriendMode>.Instance.dataUpdated -= DataUpdated;
-        }
-
-        public override void DataUpdated(object sender, int code)
-        {
-            if (code == FriendMode.UPDATE_FRIEND)
-            {
-                updateView();
-            }
-        }
-
-        private void updateView()
-        {
-            FriendListItem.ShowList(rows, FindInChild<UIGrid>("scrollView/grid"), FindChild("none"), Singleton<FriendMode>.Instance.friendList);
+            get { return FriendMode.UPDATE_FRIEND; }
         }
     }
 }
