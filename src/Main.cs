@@ -1,11 +1,16 @@
 using System.Collections.Generic;
 using Assets.Plugins.SDKManager;
+using Com.Game.Module.Chat;
+using Com.Game.Module.Friend;
+using Com.Game.Module.Guild;
 using Com.Game.Module.Role;
+using Com.Game.Module.TopList;
 using Com.Game.Module.Trump;
 using com.game;
 using com.game.module.login;
 using com.game.module.map;
 using com.game.module.test;
+using com.game.module.tiangong;
 using com.game.start;
 using com.game.vo;
 using com.net;
@@ -46,6 +51,12 @@ public class Main : MonoBehaviour
         Singleton<RoleControl>.Instance.ToString();
         Singleton<GoodsControl>.Instance.ToString();
         Singleton<TrumpControl>.Instance.ToString();
+        Singleton<TrumpChoiceControl>.Instance.ToString();
+        Singleton<GuildControl>.Instance.ToString();
+        Singleton<TianGongControl>.Instance.ToString();
+        Singleton<RankControl>.Instance.ToString();
+        Singleton<FriendControl>.Instance.ToString();
+        Singleton<ChatControl>.Instance.ToString();
         SelectServerMode.Instance.LoadServerList();
         LoginView.Instance.OpenView();
     }
