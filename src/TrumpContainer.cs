@@ -6,7 +6,7 @@ using Com.Game.Module.Trump;
 
 /// <summary>
 /// A pet slot: the pet's icon and the frame of its quality (children "icon" and "pzk"), its level
-/// ("lv"), and a highlight ("hightlight") for the chosen one; grey while not enabled.
+/// ("lv"), and a highlight ("hightlight") for the chosen one.
 /// </summary>
 public class TrumpContainer : Button
 {
@@ -41,9 +41,9 @@ public class TrumpContainer : Button
         }
     }
 
-    /// <summary>Draws the pet in colour (enabled) or in grey.</summary>
+    /// <summary>Whether the slot takes touches, as a button's isEnabled.</summary>
     public void setEnabled(bool enabled)
     {
-        NGUITools.SetSpriteGray(NGUITools.FindInChild<UISprite>(gameObject, "icon"), !enabled);
+        isEnabled = enabled;
     }
 }

@@ -61,6 +61,7 @@ namespace com.game.module.tiangong.view
             this.lab_exp = base.FindInChild<UILabel>("bar_exp/lab_exp");
             this.bar_exp = base.FindInChild<UIProgressBar>("bar_exp");
             this.goodsItemViewTemplate = base.FindChild("panel/grid/GoodsItemView");
+            this.goodsItemViewTemplate.SetActive(false);
             this.grid = base.FindInChild<UIGrid>("panel/grid");
             // setInfo must run before createItemView, because each row keeps a reference to
             // this.vo.

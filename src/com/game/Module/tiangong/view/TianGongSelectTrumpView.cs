@@ -46,6 +46,7 @@ namespace com.game.module.tiangong.view
             this.FindInChild<Button>("btn_close").onClick = go => this.CloseView();
             this.grid = base.FindInChild<UIGrid>("panel/grid");
             this.btn_fabao_Template = base.FindChild("panel/grid/btn_fabao");
+            this.btn_fabao_Template.SetActive(false);
             this.img_gou = base.FindInChild<UISprite>("panel/img_gou");
             this.btn_ok = base.FindInChild<Button>("btn_ok");
             this.btn_ok.onClick = new UIWidgetContainer.VoidDelegate(this.OnSelectOK);
