@@ -575,5 +575,88 @@ namespace Game.Tests
                 Clear();
             }
         }
+
+        [Fact]
+        public void TheBattleListMakesItsCompanionThePlayersFightingPetWithItsHp()
+        {
+            WorldTests.LogIn();
+            try
+            {
+                // The fox with skill 3 at level 1 has 100 HP; the list's hp 30 is its HP now.
+                PTrump fox = Fox();
+                fox.skills.Add(new PPetSkill { id = 3, lvl = 1 });
+                Reply(38, 13, b =>
+                {
+                    proto_util.writeUByte(b, 0);
+                    PTrump.writeLoop(b, new List<PTrump> { Pet(601, 201), fox });
+                    proto_util.writeUInt(b, 30);
+                    proto_util.writeUInt(b, 1001);
+                });
+                Assert.Equal((501u, 30u, 100u), (MeVo.instance.ActiveTrump.Id, MeVo.instance.ActiveTrump.CurHp, MeVo.instance.ActiveTrump.Hp));
+                Assert.Equal(2, TrumpChoiceMode.Instance.trumpList.Count);
+                Reply(38, 13, b => { proto_util.writeUByte(b, 0); PTrump.writeLoop(b, new List<PTrump>()); proto_util.writeUInt(b, 0); proto_util.writeUInt(b, 0); });
+                Assert.Null(MeVo.instance.ActiveTrump);
+            }
+            finally
+            {
+                MeVo.instance.ActiveTrump = null;
+                TrumpChoiceMode.Instance.trumpList.Clear();
+            }
+        }
+
+        [Fact]
+        public void AtLevelNineTheGuidePointsAtACompanionThenAnArtifactAndEndsWithTheLineUp()
+        {
+            WorldTests.LogIn();
+            try
+            {
+                MeVo.instance.Level = 9;
+                Pets(Fox(), Pet(601, 201));
+                Singleton<TrumpChoiceControl>.Instance.OpenTurmpChoiceView(TrumpChoiceType.OnPvpDuel, () => { });
+                Game.Do("click " + CHOICE.Replace("xianchong/", "function/btn_menu_1"));
+                LineUp(TrumpChoiceType.OnPvpDuel);
+                Assert.True(com.game.module.Guide.GuideModel.Instance.IsShowGuide);
+                Assert.Equal("501", TrumpChoiceView.Instance.btnGuideFabao.name);
+                Game.Do("click " + CHOICE + "xinxi/lingbao/ScrolView/grid/501");
+                Assert.Equal("601", TrumpChoiceView.Instance.btnGuideFabao.name);
+                Assert.Equal(TrumpChoiceView.Instance.btnGuideFabao.transform.position, Commands.Find("TopLayer/GuideView/arrow").transform.position);
+                Game.Do("click " + CHOICE + "xinxi/btn_fight");
+                Assert.False(com.game.module.Guide.GuideModel.Instance.IsShowGuide);
+            }
+            finally
+            {
+                MeVo.instance.Level = 12;
+                com.game.module.Guide.GuideView.Instance.CloseView();
+                TrumpChoiceView.Instance.CloseView();
+                LineUp(TrumpChoiceType.OnPvpDuel);
+                Clear();
+            }
+        }
+
+        [Fact]
+        public void APetIsShownInWorldChatOnceInFiveSeconds()
+        {
+            WorldTests.LogIn();
+            try
+            {
+                using (Server server = new Server())
+                {
+                    Pets(Fox());
+                    Game.Do("click NoneLayer/MainView/TrumpView");
+                    Game.Do("click MiddleLayer/TrumpView/trumplist/grid/0");
+                    Game.Do("click " + INFO + "btn_show");
+                    Assert.Equal(new byte[] { 0, 0, 1, 245, 1 }, server.Next(38, 21));
+                    Game.Do("click " + INFO + "btn_show");
+                    Assert.Equal("Wait a moment before showing it again.", Game.Label("TopLayer/Message"));
+                    PlayerLoop.Run(5.1f);
+                    Game.Do("click " + INFO + "btn_show");
+                    Assert.Equal(new byte[] { 0, 0, 1, 245, 1 }, server.Next(38, 21));
+                }
+            }
+            finally
+            {
+                Clear();
+            }
+        }
     }
 }

@@ -2,37 +2,14 @@ using System.Collections.Generic;
 using System.Text;
 using Assets.Scripts.com.game.consts;
 using com.game.vo;
-using UnityEngine;
 
 namespace Com.Game.Module.Trump
 {
     /// <summary>
     /// The stats tab of the pet info: the pet's stats, one a line, and its description.
     /// </summary>
-    public class TrumpPropertyView
+    public class TrumpPropertyView : TrumpInfoTab
     {
-        private GameObject gameObject;
-        private TweenPlay tweenPlay;
-
-        public void initView(GameObject go)
-        {
-            gameObject = go;
-            tweenPlay = go.AddMissingComponent<TweenPlay>();
-            go.SetActive(false);
-        }
-
-        public void PlayForward()
-        {
-            gameObject.SetActive(true);
-            tweenPlay.PlayForward();
-        }
-
-        public void PlayReverse()
-        {
-            tweenPlay.PlayReverse();
-            gameObject.SetActive(false);
-        }
-
         public void SetPetProperty(TrumpVo vo)
         {
             StringBuilder text = new StringBuilder();

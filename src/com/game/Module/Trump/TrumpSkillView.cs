@@ -12,30 +12,9 @@ namespace Com.Game.Module.Trump
     /// The skills tab of the pet info: the talent skill and the three normal skills (their icon and
     /// level, a tip while held), and the pets' skill points with the time to the next one.
     /// </summary>
-    public class TrumpSkillView
+    public class TrumpSkillView : TrumpInfoTab
     {
         public TrumpVo currentTrumpVo;
-        public TweenPlay tweenPlay;
-        private GameObject gameObject;
-
-        public void initView(GameObject go)
-        {
-            gameObject = go;
-            tweenPlay = go.AddMissingComponent<TweenPlay>();
-            go.SetActive(false);
-        }
-
-        public void PlayForward()
-        {
-            gameObject.SetActive(true);
-            tweenPlay.PlayForward();
-        }
-
-        public void PlayReverse()
-        {
-            tweenPlay.PlayReverse();
-            gameObject.SetActive(false);
-        }
 
         /// <summary>Slot 1 shows the talent skill, slots 2 to 4 the normal skills (a locked one without level).</summary>
         public void SetPetSkill(TrumpVo vo)
@@ -78,9 +57,16 @@ namespace Com.Game.Module.Trump
             UpdateTimeInfo();
         }
 
-        /// <summary>The time left to the next skill point; once it has come the countdown stops.</summary>
+        /// <summary>
+        /// The time left to the next skill point (nothing while the tab's panel is gone with its
+        /// screen); once it has come the countdown stops.
+        /// </summary>
         public void UpdateTimeInfo()
         {
+            if (gameObject == null)
+            {
+                return;
+            }
             TrumpMode mode = Singleton<TrumpMode>.Instance;
             int left = Mathf.CeilToInt(mode.skillPointInfo.countdown - (Time.time - mode.skillPointTime));
             if (left <= 0)
