@@ -10,7 +10,6 @@ using com.game.vo;
 using com.game.data;
 using com.game.module.map;
 using com.game.module.test;
-using com.game.module.fuben;
 using com.game.module.SystemData;
 using Proto;
 using PCustomDataType;

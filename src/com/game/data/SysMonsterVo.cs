@@ -13,5 +13,7 @@ namespace com.game.data
         public uint def;
         /// <summary>The size of the monster's model in a screen, in hundredths.</summary>
         public int model_radio;
+        /// <summary>The monster's head picture.</summary>
+        public int icon;
     }
 }

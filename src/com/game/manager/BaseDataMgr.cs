@@ -136,5 +136,19 @@ namespace com.game.manager
             }
             return table;
         }
+
+        public SysDungeonTree GetSysDungeonTree(uint id) { return GetDataById<SysDungeonTree>(id); }
+        public SysMonsterVo getSysMonsterVo(uint id) { return GetDataById<SysMonsterVo>(id); }
+
+        /// <summary>Every row of table T, in file order.</summary>
+        public List<T> GetDataListByType<T>()
+        {
+            List<T> list = new List<T>();
+            foreach (object row in GetDicByType<T>().Values)
+            {
+                list.Add((T)row);
+            }
+            return list;
+        }
     }
 }

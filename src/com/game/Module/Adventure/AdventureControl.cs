@@ -1,7 +1,7 @@
 using System;
 using Com.Game.Module.Copy;
 using Com.Game.Module.Role;
-using Com.Game.Module.SystemData;
+using com.game.module.SystemData;
 using Com.Game.Module.Trump;
 using Com.Game.Module.Waiting;
 using com.game;
@@ -11,7 +11,6 @@ using com.game.Public.Message;
 using com.game.module.map;
 using com.game.module.test;
 using com.game.vo;
-using com.game.vo.community_island;
 using com.net;
 using com.net.interfaces;
 using com.u3d.bases.display.character;

@@ -2,17 +2,15 @@ using com.game.data;
 using com.game.manager;
 using com.game.module.battle;
 using com.game.module.map;
-using com.game.ui;
 using com.game.utils;
 using com.game.vo;
 using UnityEngine;
 using Com.Game.Module.Manager;
 using com.game.module.test;
-using com.game.vo.community_island;
 using Com.Game.Module.Role;
 using Com.Game.Module.Copy;
 using Proto;
-using Com.Game.Module.SystemData;
+using com.game.module.SystemData;
 
 namespace Com.Game.Module.Adventure
 {

@@ -1,7 +1,6 @@
 using Com.Game.Module.Manager;
 using Com.Game.Module.Tips;
 using Com.Game.Module.Trump;
-using com.game.cfg;
 using com.game.data;
 using com.game.manager;
 using com.game.module.test;

@@ -1,35 +1,23 @@
 using Assets.Scripts.com.game.module.StateLevel;
-using Com.Game.Manager;
-using Com.Game.Module.Forge;
 using Com.Game.Module.Trump;
-using Com.Game.Module.Trump.FateMake;
-using Com.Game.Public.AlertPurchase;
 using com.game.Public.Confirm;
 using com.game.module.test;
 using UnityEngine;
 using com.game.utils;
 using com.game.manager;
-using com.game.Public.Menu;
 using com.game.Public.Message;
 using com.game.vo;
 using Proto;
 using Com.Game.Module.Role;
-using Com.Game.Module.BackPack;
 using Assets.Scripts.com.game.consts;
-using Com.Game.Module.Guide;
 using com.game.module.map;
-using Com.Game.Module.Map;
 using com.game.consts;
 using com.game.Public.Rules;
 using Com.Game.Module.Adventure;
 using Com.Game.Module.Arena;
-using Com.Game.Module.Engage;
 using Com.Game.Module.Friend;
 using Com.Game.Module.GuardShengZong;
-using Com.Game.Module.Huodong;
 using Com.Game.Module.Manager;
-using Com.Game.Module.ZhengBa;
-using Com.Game.Module.Huodong.HuoDongTips;
 
 namespace Com.Game.Module.Boss
 {

@@ -4,7 +4,6 @@ using com.game.module.test;
 using Proto;
 using System.IO;
 using com.game.manager;
-using com.game.module.Exploration;
 using com.game.module.SystemData;
 using com.game.module.Experience;
 

@@ -8,8 +8,6 @@ using com.game.module.test;
 using com.game.Public.Message;
 using com.game.utils;
 using UnityEngine;
-using Com.Game.Module.Experience;
-using com.game.module.Battle;
 
 namespace Com.Game.Module.Exploration
 {

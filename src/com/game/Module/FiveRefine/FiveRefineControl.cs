@@ -1,6 +1,5 @@
 using com.game;
 using com.net.interfaces;
-using com.u3d.bases.debug;
 using System.Collections.Generic;
 using Proto;
 using PCustomDataType;

@@ -7,7 +7,6 @@ using Proto;
 using PCustomDataType;
 using com.game.module.SystemData;
 using com.game.module.map;
-using com.game.module.fuben;
 using System.IO;
 
 namespace Com.Game.Module.FiveRefine

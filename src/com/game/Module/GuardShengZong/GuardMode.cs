@@ -26,5 +26,15 @@ namespace Com.Game.Module.GuardShengZong
             baseAttrs.TryGetValue(id, out vo);
             return vo;
         }
+
+        /// <summary>The wave the fight starts at, of waveSum waves (the five-element trial's stages are fought as waves).</summary>
+        public ushort wave;
+        public ushort waveSum;
+
+        public void UpdateWaveInfo(ushort wave, ushort waveSum)
+        {
+            this.wave = wave;
+            this.waveSum = waveSum;
+        }
     }
 }

@@ -1,7 +1,6 @@
 using com.game;
 using com.game.module.SystemData;
 using com.game.module.test;
-using com.game.ui;
 using com.game.vo;
 using Com.Game.Module.Manager;
 using Com.Game.Module.Role;

@@ -2,7 +2,6 @@ using com.game.Public.Confirm;
 using com.game.module.test;
 using System.Collections.Generic;
 using com.game.vo;
-using Village.util;
 using PCustomDataType;
 using UnityEngine;
 using com.game.manager;
@@ -11,7 +10,6 @@ using Com.Game.Module.Trump;
 using Com.Game.Module.Guild;
 using com.game.consts;
 using Com.Game.Module.Waiting;
-using Com.Game.Module.Notify;
 
 namespace Com.Game.Module.TeamCopy
 {

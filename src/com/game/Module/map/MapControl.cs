@@ -68,5 +68,16 @@ namespace com.game.module.map
         {
             MyCamera.UiCamera.enabled = on;
         }
+
+        /// <summary>
+        /// The timed map the player is on ends seconds from now: MapMode's end and length change,
+        /// and its views are told (MapMode code 2).
+        /// </summary>
+        public void ChangeDungeonLeftTime(int seconds)
+        {
+            MapMode.EndTimestamp = com.game.module.SystemData.ServerTime.Instance.Timestamp + seconds;
+            MapMode.expire = (uint)seconds;
+            Singleton<MapMode>.Instance.DataUpdate(2);
+        }
     }
 }

@@ -40,5 +40,15 @@ namespace com.u3d.bases.controller
                 MeController.GoHealth.GetComponent<UILabel>().text = curHp + "/" + vo.Hp;
             }
         }
+
+        /// <summary>Turns the role's fighting by itself on or off; off also stops it where it stands.</summary>
+        public void SetAi(bool value)
+        {
+            SetHalfAi(value);
+            if (!value && MeController != null)
+            {
+                MeController.StopWalk(false);
+            }
+        }
     }
 }

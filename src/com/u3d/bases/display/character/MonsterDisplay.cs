@@ -41,13 +41,28 @@ namespace com.u3d.bases.display.character
             deathController.MeController = controller;
             controller.DeathController = deathController;
 
-            AiControllerBase aiController = go.AddComponent<AiControllerBase>();
+            AiControllerBase aiController = go.AddComponent<MonsterAiController>();
             aiController.MeController = controller;
             controller.AiController = aiController;
 
             BoxCollider = GoCloth.GetComponent<BoxCollider>();
             SetStandClothGoPosition();
             MonsterVo.Controller = controller;
+        }
+
+        /// <summary>
+        /// A display of vo's monster for a screen, not put on the map: its root object at once, its
+        /// model when loaded (then vo's ModelLoadCallBack runs).
+        /// </summary>
+        public static MonsterDisplay CreateMonster(MonsterVo vo)
+        {
+            if (vo.MonsterVO == null)
+            {
+                vo.MonsterVO = com.game.manager.BaseDataMgr.instance.getSysMonsterVo(vo.monsterId);
+            }
+            MonsterDisplay monster = new MonsterDisplay();
+            monster.SetVo(vo);
+            return monster;
         }
     }
 }
