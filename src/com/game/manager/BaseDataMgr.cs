@@ -137,6 +137,17 @@ namespace com.game.manager
             return table;
         }
 
+        /// <summary>Every TianGong suit, in a new list.</summary>
+        public List<SysTianGongSuitVo> GetTianGongSuitList()
+        {
+            List<SysTianGongSuitVo> list = new List<SysTianGongSuitVo>();
+            foreach (object row in GetDicByType<SysTianGongSuitVo>().Values)
+            {
+                list.Add((SysTianGongSuitVo)row);
+            }
+            return list;
+        }
+
         public SysDungeonTree GetSysDungeonTree(uint id) { return GetDataById<SysDungeonTree>(id); }
         public SysMonsterVo getSysMonsterVo(uint id) { return GetDataById<SysMonsterVo>(id); }
 
