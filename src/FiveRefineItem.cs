@@ -1,3 +1,4 @@
+using com.game.module.effect;
 using System;
 using UnityEngine;
 using com.u3d.bases.display;

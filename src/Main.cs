@@ -51,6 +51,13 @@ public class Main : MonoBehaviour
         Singleton<TrumpChoiceControl>.Instance.ToString();
         Singleton<GuildControl>.Instance.ToString();
         Singleton<TianGongControl>.Instance.ToString();
+        Singleton<Com.Game.Module.PvpDuel.PVPDuelControl>.Instance.ToString();
+        Singleton<Com.Game.Module.Adventure.AdventureControl>.Instance.ToString();
+        Singleton<Com.Game.Module.Boss.BossControl>.Instance.ToString();
+        Singleton<Com.Game.Module.SummonBoss.SummonBossControl>.Instance.ToString();
+        Singleton<Com.Game.Module.FiveRefine.FiveRefineControl>.Instance.ToString();
+        Singleton<Com.Game.Module.TeamCopy.TeamCopyControl>.Instance.ToString();
+        Singleton<Com.Game.Module.Copy.CopyControl>.Instance.ToString();
         SelectServerMode.Instance.LoadServerList();
         LoginView.Instance.OpenView();
     }

@@ -11,5 +11,10 @@ namespace Proto
         public static void write_43_1(MemoryStream msdata)
         {
         }
+
+        /// <summary>The guild's members (for a team made with them).</summary>
+        public static void write_43_2(MemoryStream msdata)
+        {
+        }
     }
 }

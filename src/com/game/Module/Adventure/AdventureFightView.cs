@@ -93,7 +93,7 @@ namespace Com.Game.Module.Adventure
         protected override void HandleBeforeCloseView()
         {
             base.HandleBeforeCloseView();
-            vp_Timer.CancelAll("UpdateTimeArena");
+            vp_Timer.CancelAll("UpdateAdventureFightViewLeftTime");
         }
         #endregion
 

@@ -15,7 +15,6 @@ using com.game.consts;
 using com.game.Public.Rules;
 using Com.Game.Module.Adventure;
 using Com.Game.Module.Arena;
-using Com.Game.Module.Friend;
 using Com.Game.Module.GuardShengZong;
 using Com.Game.Module.Manager;
 

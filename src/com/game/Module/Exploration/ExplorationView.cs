@@ -7,6 +7,7 @@ using com.game.module.SystemData;
 using com.game.module.test;
 using com.game.Public.Message;
 using com.game.utils;
+using Proto;
 using UnityEngine;
 
 namespace Com.Game.Module.Exploration

@@ -7,6 +7,8 @@ namespace com.game.module.Guide
     public enum GuideType
     {
         None = 0,
-        guide27_fabaofirst = 27
+        guide27_fabaofirst = 27,
+        /// <summary>The team dungeons' guide: their stage group's first star box (CopyPointView.btn_box1).</summary>
+        TEAMCOPY = 91
     }
 }

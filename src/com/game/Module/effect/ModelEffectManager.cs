@@ -20,5 +20,17 @@ namespace com.game.module.effect
                 }
             }
         }
+
+        /// <summary>Tints every material of the model and its children with color (its alpha kept).</summary>
+        public static void ShowSpriteColorEffect(GameObject model, Color color)
+        {
+            foreach (Renderer renderer in model.GetComponentsInChildren<Renderer>(true))
+            {
+                foreach (Material material in renderer.materials)
+                {
+                    material.color = new Color(color.r, color.g, color.b, material.color.a);
+                }
+            }
+        }
     }
 }

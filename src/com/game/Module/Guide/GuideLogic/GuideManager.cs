@@ -15,7 +15,8 @@ namespace com.game.module.Guide.GuideLogic
 
         private readonly Dictionary<GuideType, GuideBase> logics = new Dictionary<GuideType, GuideBase>
         {
-            { GuideType.guide27_fabaofirst, new GuideBase(() => Singleton<TrumpChoiceView>.Instance.btnGuideFabao) }
+            { GuideType.guide27_fabaofirst, new GuideBase(() => Singleton<TrumpChoiceView>.Instance.btnGuideFabao) },
+            { GuideType.TEAMCOPY, new GuideBase(() => Singleton<Com.Game.Module.Copy.CopyPointView>.Instance.btn_box1) }
         };
 
         /// <summary>The guide of that type, or null.</summary>

@@ -41,7 +41,7 @@ namespace com.u3d.bases.display.character
             deathController.MeController = controller;
             controller.DeathController = deathController;
 
-            AiControllerBase aiController = go.AddComponent<MonsterAiController>();
+            AiControllerBase aiController = go.AddComponent<AiControllerBase>();
             aiController.MeController = controller;
             controller.AiController = aiController;
 

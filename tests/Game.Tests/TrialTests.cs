@@ -1,0 +1,600 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using com.game.manager;
+using com.game.module.Experience;
+using com.game.module.map;
+using com.game.module.SystemData;
+using com.game.module.test;
+using com.game.vo;
+using Com.Game.Module.Adventure;
+using Com.Game.Module.Boss;
+using Com.Game.Module.ClimbTower;
+using Com.Game.Module.Copy;
+using Com.Game.Module.Exploration;
+using Com.Game.Module.FiveRefine;
+using Com.Game.Module.PvpDuel;
+using Com.Game.Module.Role;
+using Com.Game.Module.SummonBoss;
+using Com.Game.Module.TeamCopy;
+using Com.Game.Module.Trump;
+using PCustomDataType;
+using Proto;
+using UnityEngine;
+using Xunit;
+using Type = ExperienceView.ExperienceItemType;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The trials: the hub and the screens its tiles open, the duel, adventure, the caves, the
+    /// five-element trial, team dungeons, summon and world bosses and the dungeon map, with the
+    /// requests they send and the replies through their controls.
+    /// </summary>
+    public class TrialTests
+    {
+        private const string Hub = "MiddleLayer/ExperienceView/";
+        private const string Duel = "MiddleLayer/PVPDuelView/";
+
+        public TrialTests()
+        {
+            Game.Start();
+            WorldTests.LogIn();
+        }
+
+        private static void Receive(byte frame, byte msg, Action<MemoryStream> write)
+        {
+            MemoryStream body = new MemoryStream();
+            write(body);
+            WorldTests.Receive(frame, msg, body);
+        }
+
+        /// <summary>The next request the server got that starts with prefix ("frame.msg body"), the others skipped.</summary>
+        private static string Next(SocialTests.Server server, string prefix)
+        {
+            string request;
+            while (!(request = server.Next()).StartsWith(prefix))
+            {
+            }
+            return request;
+        }
+
+        private static void Open(Type type)
+        {
+            Singleton<ExperienceMode>.Instance.OpenExperieItem(type);
+            PlayerLoop.RunFrame(1f / 30);
+        }
+
+        /// <summary>A panel that the screen holding it hands its object (here a blank one).</summary>
+        private static GameObject Panel(string name)
+        {
+            GameObject panel = null;
+            AssetManager.Instance.LoadAsset<GameObject>("UI/Test/" + name + ".assetbundle", p => panel = (GameObject)UnityEngine.Object.Instantiate(p));
+            return panel;
+        }
+
+        [Fact]
+        public void TheHubShowsTheTrialsLockedBelowTheirLevelAndATileOpensItsScreen()
+        {
+            // The hub's prefab holds its eleven tiles.
+            AssetManager.Instance.LoadAsset<GameObject>(ExperienceView.Instance.url, delegate(GameObject prefab)
+            {
+                for (int i = 0; i <= 10; i++)
+                {
+                    prefab.transform.Find("Items/" + i + "/icon");
+                }
+            });
+            MeVo.instance.Level = 24;
+            try
+            {
+                ExperienceView.Instance.OpenView();
+                Assert.Equal("Opens at level 25", Game.Label(Hub + "Items/3/open"));
+                Assert.Equal("Opens at level 30", Game.Label(Hub + "Items/10/open"));
+                Assert.False(Game.Active(Hub + "Items/9/open"));
+                Assert.False(Game.Active(Hub + "Items/0/open"));
+                Game.Do("click " + Hub + "Items/2/icon");
+                Assert.True(ClimbTowerView.Instance.IsOpened);
+                Assert.False(ExperienceView.Instance.IsOpened);
+            }
+            finally
+            {
+                MeVo.instance.Level = 12;
+                ClimbTowerView.Instance.CloseView();
+                ExperienceView.Instance.CloseView();
+            }
+        }
+
+        [Fact]
+        public void TheGuardNeedsAGuildAndTheQuizItsOpeningTime()
+        {
+            Open(Type.GUARD);
+            Assert.Equal("Join a guild first", Game.Label("TopLayer/Message"));
+            Open(Type.QUIZ);
+            Assert.Equal("The quiz is not open now", Game.Label("TopLayer/Message"));
+            Assert.Equal(1001u, MeVo.instance.mapId);
+        }
+
+        [Fact]
+        public void TheDuelLobbyShowsTheRankAndStartsAndCancelsTheSearch()
+        {
+            MeVo.instance.Level = 30;
+            try
+            {
+                using (SocialTests.Server server = new SocialTests.Server())
+                {
+                    Receive(36, 2, b => proto_util.writeUByte(b, 1));
+                    Open(Type.PVP_DUEL);
+                    Assert.Equal("36.1 ", Next(server, "36.1"));
+                    Receive(36, 1, b =>
+                    {
+                        proto_util.writeUInt(b, 1200);
+                        proto_util.writeUShort(b, 7);
+                        PPvpDuelRank.writeLoop(b, new List<PPvpDuelRank> { new PPvpDuelRank { rank = 1, name = "Lan", winTimes = 3, score = 2000 } });
+                        PActiveTrump.writeLoop(b, new List<PActiveTrump>());
+                    });
+                    Assert.Equal(("1200", "7", "Lan", "2000"), (Game.Label(Duel + "longhu/myjf"), Game.Label(Duel + "longhu/mypm"), Game.Label(Duel + "longhu/panel/list/01/name"), Game.Label(Duel + "longhu/panel/list/01/fen")));
+                    Game.Do("click " + Duel + "btn_start");
+                    Assert.Equal("36.5 ", Next(server, "36.5"));
+                    Receive(36, 5, b => proto_util.writeUByte(b, 0));
+                    Assert.True(Game.Active(Duel + "matching"));
+                    Game.Do("click " + Duel + "matching/btn_cel");
+                    Assert.Equal("36.6 ", Next(server, "36."));
+                    Receive(36, 6, b => proto_util.writeUByte(b, 0));
+                    Assert.False(Game.Active(Duel + "matching"));
+                }
+            }
+            finally
+            {
+                MeVo.instance.Level = 12;
+                Receive(36, 2, b => proto_util.writeUByte(b, 0));
+                PVPDuelView.Instance.CloseView();
+            }
+        }
+
+        [Fact]
+        public void TheDuelRewardsMarkTheRowThatCoversThePlayersRank()
+        {
+            Receive(36, 1, b =>
+            {
+                proto_util.writeUInt(b, 1200);
+                proto_util.writeUShort(b, 7);
+                PPvpDuelRank.writeLoop(b, new List<PPvpDuelRank>());
+                PActiveTrump.writeLoop(b, new List<PActiveTrump>());
+            });
+            PVPDuelRankView.Instance.OpenView();
+            try
+            {
+                // The rows are copies of the first; the one marked has its "select" shown.
+                List<string> marked = new List<string>();
+                foreach (Transform row in Commands.Find("TopLayer/PVPDuelRankView/panel/grid").transform)
+                {
+                    foreach (UISprite sprite in row.gameObject.GetComponentsInChildren<UISprite>(true))
+                    {
+                        if (sprite.name == "select" && sprite.gameObject.activeSelf)
+                        {
+                            marked.Add(row.gameObject.GetComponentsInChildren<UILabel>(true)[0].text);
+                        }
+                    }
+                }
+                Assert.Equal(new[] { "4th - 10th" }, marked);
+                Assert.Equal("My rank: 7", Game.Label("TopLayer/PVPDuelRankView/lab_myRank"));
+            }
+            finally
+            {
+                PVPDuelRankView.Instance.CloseView();
+            }
+        }
+
+        [Fact]
+        public void ADuelResultShowsAndItsOkLeavesTheFight()
+        {
+            using (SocialTests.Server server = new SocialTests.Server())
+            {
+                Receive(36, 9, b => { proto_util.writeUByte(b, 1); proto_util.writeUInt(b, 30); });
+                Assert.Equal(("Victory", "+30"), (Game.Label("TopLayer/PvPDuelResultView/result"), Game.Label("TopLayer/PvPDuelResultView/score")));
+                Game.Do("click TopLayer/PvPDuelResultView/btn_ok");
+                Assert.Equal("8.2 ", Next(server, "8."));
+                Assert.False(PvPDuelResultView.Instance.IsOpened);
+            }
+        }
+
+        [Fact]
+        public void TheDuelFightHudCountsDownTheMapsTimeAndSaysItIsReady()
+        {
+            UILabel time = new GameObject("time").AddComponent<UILabel>();
+            MapMode.EndTimestamp = ServerTime.Instance.Timestamp + 125;
+            MapMode.expire = 125;
+            using (SocialTests.Server server = new SocialTests.Server())
+            {
+                PVPFightView.Instance.gameObject = Panel("PVPFightView");
+                PVPFightView.Instance.SetObjects(time, new GameObject("stop").AddComponent<Button>());
+                PVPFightView.Instance.OpenView();
+                Assert.Equal("36.10 ", Next(server, "36."));
+                Assert.Contains(time.text, new[] { "02:05", "02:04" });
+            }
+            PVPFightView.Instance.CloseView();
+            MapMode.expire = 0;
+        }
+
+        /// <summary>The adventures (40.1): a beaten bandit, then Li (level 27, Azure Hall) to fight; a fight lasts 90 s.</summary>
+        private static void Adventures()
+        {
+            Receive(40, 1, b =>
+            {
+                proto_util.writeUByte(b, 0);
+                List<PAdventureInfo> list = new List<PAdventureInfo>
+                {
+                    new PAdventureInfo { adventureId = 1, level = 24, name = "Wu", guildName = "", job = 2, status = 3 },
+                    new PAdventureInfo { adventureId = 2, level = 27, name = "Li", guildName = "Azure Hall", job = 3, status = 2 }
+                };
+                list[1].trumps.Add(new PTrump { id = 1, trumpId = 123, level = 10, star = 3 });
+                proto_util.writeShort(b, (short)list.Count);
+                foreach (PAdventureInfo info in list)
+                {
+                    proto_util.writeUInt(b, info.adventureId);
+                    proto_util.writeUShort(b, info.level);
+                    proto_util.writeString(b, info.name);
+                    proto_util.writeString(b, info.guildName);
+                    proto_util.writeUByte(b, info.job);
+                    proto_util.writeUByte(b, info.status);
+                    PTrump.writeLoop(b, info.trumps);
+                }
+                proto_util.writeUShort(b, 90);
+            });
+        }
+
+        [Fact]
+        public void TheAdventureScreenAsksForTheAdventuresAndShowsTheOpponentToFight()
+        {
+            const string Info = "MiddleLayer/AdventureView/info/";
+            using (SocialTests.Server server = new SocialTests.Server())
+            {
+                Open(Type.ADVENTURE);
+                Assert.Equal("40.1 ", Next(server, "40."));
+            }
+            Adventures();
+            Assert.Equal(("LV.27Li  (2/15)", "Guild: Azure Hall"), (Game.Label(Info + "name"), Game.Label(Info + "gonghui")));
+            Assert.True(Game.Active(Info + "btn_ks") && Game.Active(Info + "kuang1/Sprite") && !Game.Active(Info + "kuang2/Sprite"));
+            AdventureView.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheAdventureFightHudCountsDownAndItsTimerStopsWhenItCloses()
+        {
+            UILabel time = new GameObject("time").AddComponent<UILabel>();
+            MeVo.instance.mapId = 17001;
+            try
+            {
+                Adventures();
+                using (SocialTests.Server server = new SocialTests.Server())
+                {
+                    Singleton<AdventureMode>.Instance.ApplyAdventureDo(2);
+                    Assert.Equal("40.2 00000002", Next(server, "40."));
+                }
+                Receive(40, 2, b =>
+                {
+                    proto_util.writeUByte(b, 0);
+                    proto_util.writeShort(b, 0);
+                    proto_util.writeShort(b, 1);
+                    new PBaseAttr { hpCur = 700, hpFull = 800, mpCur = 50, mpFull = 100 }.write(b);
+                    b.Write(new byte[15], 0, 15);
+                    proto_util.writeShort(b, 0);
+                });
+                AdventureFightView.Instance.gameObject = Panel("AdventureFightView");
+                AdventureFightView.Instance.SetObjects(time, new GameObject("stop").AddComponent<Button>());
+                AdventureFightView.Instance.OpenView();
+                Assert.Contains(time.text, new[] { "01:30", "01:29" });
+                Assert.Equal(("700/800", "27"), (AdventureFightView.Instance.gameObject.transform.Find("sld_hp/hp").GetComponent<UILabel>().text, AdventureFightView.Instance.gameObject.transform.Find("lv").GetComponent<UILabel>().text));
+
+                // Closed, its countdown no longer runs: a longer fight does not show.
+                AdventureFightView.Instance.CloseView();
+                MapMode.EndTimestamp += 600;
+                for (int i = 0; i < 4; i++)
+                {
+                    PlayerLoop.RunFrame(0.5f);
+                }
+                Assert.Contains(time.text, new[] { "01:30", "01:29" });
+            }
+            finally
+            {
+                MeVo.instance.mapId = 1001;
+                AdventureFightView.Instance.CloseView();
+                MapMode.expire = 0;
+            }
+        }
+
+        /// <summary>The caves (8.30): entries used, refresh price, caves, seconds to wait.</summary>
+        private static void Caves(byte used, int coolTime)
+        {
+            Receive(8, 30, b =>
+            {
+                proto_util.writeUByte(b, used);
+                proto_util.writeUInt(b, 20);
+                proto_util.writeLoopUInt(b, new List<uint> { 1, 2, 3 });
+                proto_util.writeUInt(b, (uint)coolTime);
+            });
+        }
+
+        [Fact]
+        public void TheCavesShowThreeCavesARefreshChangesThemAndEnteringOneOpensTheLineUp()
+        {
+            const string Caves3 = "MiddleLayer/ExplorationView/MianView/";
+            Receive(38, 1, b => PTrump.writeLoop(b, new List<PTrump> { new PTrump { id = 501, trumpId = 123, level = 5, star = 1 } }));
+            try
+            {
+                using (SocialTests.Server server = new SocialTests.Server())
+                {
+                    Open(Type.EXPLORATION);
+                    Caves(3, 0);
+                    Assert.Equal(("3/10", "20", "Fox Den", "Ember Pit"), (Game.Label(Caves3 + "count"), Game.Label(Caves3 + "jinbi/num"), Game.Label(Caves3 + "copy_1/title"), Game.Label(Caves3 + "copy_3/title")));
+                    Game.Do("click " + Caves3 + "btn_refresh");
+                    Assert.Equal("8.31 ", Next(server, "8.31"));
+                    Receive(8, 31, b =>
+                    {
+                        proto_util.writeUByte(b, 0);
+                        proto_util.writeUInt(b, 40);
+                        proto_util.writeLoopUInt(b, new List<uint> { 2, 3, 4 });
+                    });
+                    Assert.Equal(("40", "Frost Grotto", "Moss Cave"), (Game.Label(Caves3 + "jinbi/num"), Game.Label(Caves3 + "copy_1/title"), Game.Label(Caves3 + "copy_3/title")));
+                    Game.Do("click " + Caves3 + "copy_1/btn_fight");
+                    Assert.True(TrumpChoiceView.Instance.IsOpened);
+                }
+            }
+            finally
+            {
+                TrumpChoiceView.Instance.CloseView();
+                ExplorationView.Instance.CloseView();
+                Receive(38, 1, b => PTrump.writeLoop(b, new List<PTrump>()));
+            }
+        }
+
+        [Fact]
+        public void ACaveIsNotEnteredWithNoEntriesLeftNorWhileTheCavesCoolDown()
+        {
+            const string Fight = "click MiddleLayer/ExplorationView/MianView/copy_1/btn_fight";
+            try
+            {
+                Open(Type.EXPLORATION);
+                Caves(3, 300);
+                Game.Do(Fight);
+                Assert.Equal("The caves are cooling down", Game.Label("TopLayer/Message"));
+                Caves(10, 300);
+                Game.Do(Fight);
+                Assert.Equal("No entries left today", Game.Label("TopLayer/Message"));
+                Assert.False(TrumpChoiceView.Instance.IsOpened);
+            }
+            finally
+            {
+                Caves(0, 0);
+                ExplorationView.Instance.CloseView();
+            }
+        }
+
+        [Fact]
+        public void TheFiveElementTrialShowsItsEnergyKeepsItsStagesAndTakesAStagesReward()
+        {
+            const string Five = "MiddleLayer/FiveRefineView/";
+            try
+            {
+                using (SocialTests.Server server = new SocialTests.Server())
+                {
+                    Open(Type.SUMMON_FIVE_REFINE);
+                    Assert.Equal("8.41 ", Next(server, "8.41"));
+                    Receive(8, 40, b => proto_util.writeUByte(b, 120));
+                    Receive(8, 41, b =>
+                    {
+                        proto_util.writeShort(b, 5);
+                        for (uint i = 0; i < 5; i++)
+                        {
+                            proto_util.writeUInt(b, 93001 + i);
+                            proto_util.writeUShort(b, (ushort)(i == 2 ? 6 : 3));
+                            proto_util.writeUShort(b, 5);
+                        }
+                    });
+                    Assert.Equal("120/200", Game.Label(Five + "energy"));
+                    Assert.Equal(new ushort[] { 3, 3, 6, 3, 3 }, FiveRefineMode.Instance.refineList.ConvertAll(t => t.wave));
+
+                    // A stage was fought (8.42): its reward is taken free (8.43, type 0).
+                    Receive(8, 42, b =>
+                    {
+                        proto_util.writeUInt(b, 93001);
+                        proto_util.writeUShort(b, 4);
+                        proto_util.writeUShort(b, 5);
+                        PKeyValue.writeLoop(b, new List<PKeyValue> { new PKeyValue { key = 110001, val = 2 } });
+                    });
+                    Assert.Equal(4, FiveRefineMode.Instance.GetRefineInfo(93001).wave);
+                    Assert.Equal("Spirit Essence", Game.Label("TopLayer/FiveRefineRewardView/name"));
+                    Game.Do("click TopLayer/FiveRefineRewardView/btn_free");
+                    Assert.Equal("8.43 00", Next(server, "8.43"));
+                    Receive(8, 43, b => proto_util.writeUByte(b, 0));
+                    Assert.Equal("Reward taken", Game.Label("TopLayer/Message"));
+
+                    // The energy is never above 200.
+                    Receive(8, 40, b => proto_util.writeUByte(b, 250));
+                    Assert.Equal("200/200", Game.Label(Five + "energy"));
+                }
+            }
+            finally
+            {
+                FiveRefineView.Instance.CloseView();
+            }
+        }
+
+        [Fact]
+        public void TheTeamDungeonsListTheirDungeonsAndTriesAndLookForATeamForTheOneChosen()
+        {
+            const string Team = "MiddleLayer/TeamCopyView/";
+            MeVo.instance.Level = 30;
+            try
+            {
+                using (SocialTests.Server server = new SocialTests.Server())
+                {
+                    Open(Type.TEAM_COPY);
+                    Assert.Equal("8.50 ", Next(server, "8.50"));
+                    Receive(8, 50, b =>
+                    {
+                        proto_util.writeUByte(b, 2);
+                        proto_util.writeUByte(b, 3);
+                        proto_util.writeBool(b, true);
+                        proto_util.writeShort(b, 2);
+                        proto_util.writeUInt(b, 2);
+                        proto_util.writeUByte(b, 1);
+                        proto_util.writeUInt(b, 1);
+                        proto_util.writeUByte(b, 1);
+                    });
+                    Assert.Equal("Tries left: [00ff00]2/3[-]", Game.Label(Team + "num"));
+                    Assert.Equal("Opens at level 40", Game.Label(Team + "scrollView/grid/item/lock"));
+                    Assert.Equal("Demon Cave", Game.Label(Team + "scrollView/grid/item(Clone)/name"));
+                    Assert.True(Game.Active(Team + "scrollView/grid/item(Clone)/select"));
+
+                    // Below the fight value advised, the search starts once confirmed.
+                    Game.Do("click " + Team + "btn_SingleMatch");
+                    Game.Do("click HighLayer/ConfirmView/btn_ok");
+                    Assert.Equal("8.51 0100000001", Next(server, "8.51"));
+                    Receive(8, 51, b => proto_util.writeUByte(b, 0));
+                    Assert.True(Game.Active(Team + "matching"));
+                }
+            }
+            finally
+            {
+                MeVo.instance.Level = 12;
+                TeamCopyView.Instance.CloseView();
+            }
+        }
+
+        [Fact]
+        public void TheSummonLogsShowWhoSummonedAndARoundRewardShowsTheDamageAndGoods()
+        {
+            try
+            {
+                using (SocialTests.Server server = new SocialTests.Server())
+                {
+                    SummonBossHistoryView.Instance.OpenView(SummonBossMode.BossTypeWeapon);
+                    Assert.Equal("47.6 01", Next(server, "47."));
+                }
+                Receive(47, 6, b =>
+                {
+                    proto_util.writeUByte(b, 1);
+                    proto_util.writeShort(b, 1);
+                    proto_util.writeUInt(b, 1001);
+                    proto_util.writeString(b, "Lan");
+                    proto_util.writeUByte(b, 9);
+                    proto_util.writeUByte(b, 5);
+                    PKeyValue.writeLoop(b, new List<PKeyValue> { new PKeyValue { key = 900002, val = 500 } });
+                    PKeyValue.writeLoop(b, new List<PKeyValue>());
+                });
+                Assert.Equal("[03cc04]Lan[-] summoned at [03cc04]09:05[-] the boss [FF0000]Blade Demon[-] and got [03cc04]500[-] x [FF7800]Gold[-]", Game.Label("TopUILabyer/SummonBossHistoryView/ScrolView/grid/item/content"));
+                Receive(47, 4, b =>
+                {
+                    proto_util.writeUInt(b, 8800);
+                    PKeyValue.writeLoop(b, new List<PKeyValue> { new PKeyValue { key = 900002, val = 300 } });
+                });
+                Assert.Equal(("8800", "Gold"), (Game.Label("MiddleLayer/SummonBossRewardView/window/body/Damage/Value"), Game.Label("MiddleLayer/SummonBossRewardView/window/body/Award/itemName")));
+            }
+            finally
+            {
+                SummonBossHistoryView.Instance.CloseView();
+                SummonBossRewardView.Instance.CloseView();
+            }
+        }
+
+        [Fact]
+        public void TheWorldBossShowsItsEntriesAndItsDamageRankingInOrderWithMedalsForTheFirstThree()
+        {
+            const string Rank = "MiddleLayer/WorldBossView/topList/";
+            try
+            {
+                Receive(22, 1, b =>
+                {
+                    proto_util.writeUByte(b, 2);
+                    proto_util.writeBool(b, false);
+                    proto_util.writeUInt(b, 0);
+                    proto_util.writeString(b, "20:00-20:30");
+                    proto_util.writeUByte(b, 0);
+                    proto_util.writeUInt(b, 50);
+                    proto_util.writeUInt(b, 1001);
+                });
+                using (SocialTests.Server server = new SocialTests.Server())
+                {
+                    Open(Type.BOSS);
+                    Assert.Equal("Entries left: 2", Game.Label("MiddleLayer/WorldBossView/open/leftTime"));
+                    Assert.Equal("22.3 ", Next(server, "22."));
+                    Receive(22, 3, b =>
+                    {
+                        proto_util.writeUShort(b, 5);
+                        proto_util.writeUInt(b, 12000);
+                        proto_util.writeShort(b, 4);
+                        string[] names = { "Lan", "Mo", "Yun", "Shi" };
+                        for (int i = 0; i < 4; i++)
+                        {
+                            proto_util.writeUInt(b, (uint)(20001 + i));
+                            proto_util.writeString(b, names[i]);
+                            proto_util.writeUByte(b, 1);
+                            proto_util.writeUInt(b, (uint)(50000 - i * 10000));
+                        }
+                    });
+                    Assert.Equal(("5", "12000"), (Game.Label(Rank + "myNum"), Game.Label(Rank + "myFightNum")));
+                    Assert.Equal(("[u]Lan[-]", "50000", "30000"), (Game.Label(Rank + "Items/grid/0/btn_name/Label"), Game.Label(Rank + "Items/grid/0/fightNum"), Game.Label(Rank + "Items/grid/0/gold")));
+                    Assert.Equal(("[u]Shi[-]", "20000", "4"), (Game.Label(Rank + "Items/grid/3/btn_name/Label"), Game.Label(Rank + "Items/grid/3/fightNum"), Game.Label(Rank + "Items/grid/3/num")));
+                    UISprite third = Commands.Find(Rank + "Items/grid/2/num").GetComponent<UISprite>();
+                    Assert.True(third.enabled && third.spriteName == "icon_LVthree");
+                    Assert.False(Commands.Find(Rank + "Items/grid/3/num").GetComponent<UISprite>().enabled);
+
+                    // A name shows that player's card.
+                    Game.Do("click " + Rank + "Items/grid/1/btn_name");
+                    Assert.Equal("3.20 00004e22", Next(server, "3.20"));
+                }
+            }
+            finally
+            {
+                OtherInfoView.Instance.CloseView();
+                BossView.Instance.CloseView();
+            }
+        }
+
+        [Fact]
+        public void TheDungeonMapShowsItsStagesStarsAndBoxesAndRefusesAStageAboveThePlayersLevel()
+        {
+            const string Page = "MiddleLayer/CopyView/pointView/panelMiddle/grid/11/pointContianer/";
+            const string Boxes = "MiddleLayer/CopyView/pointView/panelTop/jiangli/box/";
+            Receive(8, 1, b =>
+            {
+                PKeyValue.writeLoop(b, new List<PKeyValue> { new PKeyValue { key = 20001, val = 3 }, new PKeyValue { key = 20002, val = 1 } });
+                PKeyValue.writeLoop(b, new List<PKeyValue>());
+            });
+            try
+            {
+                Singleton<CopyControl>.Instance.RunAndOpenCopy(20002, false);
+                for (int i = 0; i < 3; i++)
+                {
+                    PlayerLoop.RunFrame(1f / 30);
+                }
+                Assert.Equal(("Wolf Den", "Wolf King"), (Game.Label(Page + "20001/lvName"), Game.Label(Page + "20003/lvName")));
+                Assert.True(Game.Active(Page + "20001/star/3") && Game.Active(Page + "20002/star/1") && !Game.Active(Page + "20002/star/2"));
+
+                // The elite stages open once the first chapter's stages all have stars.
+                Assert.False(Game.Active("MiddleLayer/CopyView/pointView/panelTop/buttons/btn_jy"));
+
+                // Stage 20003 is open (20002 has a star) but needs level 40.
+                Game.Do("click " + Page + "20003");
+                Assert.Equal("Reach level 40 to enter", Game.Label("TopLayer/Message"));
+                Assert.False(CopyDetailView.Instance.IsOpened);
+
+                // Four stars of nine: the first box (3 stars) can be taken, the second (6) not yet.
+                using (SocialTests.Server server = new SocialTests.Server())
+                {
+                    Game.Do("click " + Boxes + "2");
+                    Assert.Equal("Not enough stars yet", Game.Label("MiddleLayer/CopyView/pointView/AllStarsRewardView/status"));
+                    Game.Do("click " + Boxes + "1");
+                    Assert.Equal("8.3 0000000b01", Next(server, "8."));
+                }
+                Receive(8, 3, b => { proto_util.writeUByte(b, 0); proto_util.writeUInt(b, 11); proto_util.writeUByte(b, 1); });
+                Assert.True(Game.Active(Boxes + "1/hightlight") && !Game.Active(Boxes + "2/hightlight"));
+            }
+            finally
+            {
+                CopyView.Instance.CloseView();
+            }
+        }
+    }
+}
