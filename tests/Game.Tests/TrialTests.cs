@@ -336,6 +336,10 @@ namespace Game.Tests
                         proto_util.writeLoopUInt(b, new List<uint> { 2, 3, 4 });
                     });
                     Assert.Equal(("40", "Frost Grotto", "Moss Cave"), (Game.Label(Caves3 + "jinbi/num"), Game.Label(Caves3 + "copy_1/title"), Game.Label(Caves3 + "copy_3/title")));
+
+                    // A refresh the server refuses leaves the caves as they are.
+                    Receive(8, 31, b => proto_util.writeUByte(b, 1));
+                    Assert.Equal(("The request failed.", "Frost Grotto"), (Game.Label("TopLayer/Message"), Game.Label(Caves3 + "copy_1/title")));
                     Game.Do("click " + Caves3 + "copy_1/btn_fight");
                     Assert.True(TrumpChoiceView.Instance.IsOpened);
                 }
