@@ -1,3 +1,4 @@
+using com.game.module.effect;
 using System;
 using UnityEngine;
 using com.u3d.bases.display;
@@ -10,7 +11,6 @@ using com.game.vo;
 using com.game.data;
 using com.game.module.map;
 using com.game.module.test;
-using com.game.module.fuben;
 using com.game.module.SystemData;
 using Proto;
 using PCustomDataType;

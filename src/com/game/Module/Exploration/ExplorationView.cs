@@ -7,9 +7,8 @@ using com.game.module.SystemData;
 using com.game.module.test;
 using com.game.Public.Message;
 using com.game.utils;
+using Proto;
 using UnityEngine;
-using Com.Game.Module.Experience;
-using com.game.module.Battle;
 
 namespace Com.Game.Module.Exploration
 {
