@@ -53,7 +53,7 @@ namespace Game.Tests
         private static string Next(SocialTests.Server server, string prefix)
         {
             string request;
-            while (!(request = server.Next()).StartsWith(prefix))
+            while (!((request = server.Next()) + " ").StartsWith(prefix))
             {
             }
             return request;
@@ -124,7 +124,7 @@ namespace Game.Tests
                 {
                     Receive(36, 2, b => proto_util.writeUByte(b, 1));
                     Open(Type.PVP_DUEL);
-                    Assert.Equal("36.1 ", Next(server, "36.1"));
+                    Assert.Equal("36.1", Next(server, "36.1"));
                     Receive(36, 1, b =>
                     {
                         proto_util.writeUInt(b, 1200);
@@ -134,11 +134,11 @@ namespace Game.Tests
                     });
                     Assert.Equal(("1200", "7", "Lan", "2000"), (Game.Label(Duel + "longhu/myjf"), Game.Label(Duel + "longhu/mypm"), Game.Label(Duel + "longhu/panel/list/01/name"), Game.Label(Duel + "longhu/panel/list/01/fen")));
                     Game.Do("click " + Duel + "btn_start");
-                    Assert.Equal("36.5 ", Next(server, "36.5"));
+                    Assert.Equal("36.5", Next(server, "36.5"));
                     Receive(36, 5, b => proto_util.writeUByte(b, 0));
                     Assert.True(Game.Active(Duel + "matching"));
                     Game.Do("click " + Duel + "matching/btn_cel");
-                    Assert.Equal("36.6 ", Next(server, "36."));
+                    Assert.Equal("36.6", Next(server, "36."));
                     Receive(36, 6, b => proto_util.writeUByte(b, 0));
                     Assert.False(Game.Active(Duel + "matching"));
                 }
@@ -193,7 +193,7 @@ namespace Game.Tests
                 Receive(36, 9, b => { proto_util.writeUByte(b, 1); proto_util.writeUInt(b, 30); });
                 Assert.Equal(("Victory", "+30"), (Game.Label("TopLayer/PvPDuelResultView/result"), Game.Label("TopLayer/PvPDuelResultView/score")));
                 Game.Do("click TopLayer/PvPDuelResultView/btn_ok");
-                Assert.Equal("8.2 ", Next(server, "8."));
+                Assert.Equal("8.2", Next(server, "8."));
                 Assert.False(PvPDuelResultView.Instance.IsOpened);
             }
         }
@@ -209,7 +209,7 @@ namespace Game.Tests
                 PVPFightView.Instance.gameObject = Panel("PVPFightView");
                 PVPFightView.Instance.SetObjects(time, new GameObject("stop").AddComponent<Button>());
                 PVPFightView.Instance.OpenView();
-                Assert.Equal("36.10 ", Next(server, "36."));
+                Assert.Equal("36.10", Next(server, "36."));
                 Assert.Contains(time.text, new[] { "02:05", "02:04" });
             }
             PVPFightView.Instance.CloseView();
@@ -250,7 +250,7 @@ namespace Game.Tests
             using (SocialTests.Server server = new SocialTests.Server())
             {
                 Open(Type.ADVENTURE);
-                Assert.Equal("40.1 ", Next(server, "40."));
+                Assert.Equal("40.1", Next(server, "40."));
             }
             Adventures();
             Assert.Equal(("LV.27Li  (2/15)", "Guild: Azure Hall"), (Game.Label(Info + "name"), Game.Label(Info + "gonghui")));
@@ -328,7 +328,7 @@ namespace Game.Tests
                     Caves(3, 0);
                     Assert.Equal(("3/10", "20", "Fox Den", "Ember Pit"), (Game.Label(Caves3 + "count"), Game.Label(Caves3 + "jinbi/num"), Game.Label(Caves3 + "copy_1/title"), Game.Label(Caves3 + "copy_3/title")));
                     Game.Do("click " + Caves3 + "btn_refresh");
-                    Assert.Equal("8.31 ", Next(server, "8.31"));
+                    Assert.Equal("8.31", Next(server, "8.31"));
                     Receive(8, 31, b =>
                     {
                         proto_util.writeUByte(b, 0);
@@ -383,7 +383,7 @@ namespace Game.Tests
                 using (SocialTests.Server server = new SocialTests.Server())
                 {
                     Open(Type.SUMMON_FIVE_REFINE);
-                    Assert.Equal("8.41 ", Next(server, "8.41"));
+                    Assert.Equal("8.41", Next(server, "8.41"));
                     Receive(8, 40, b => proto_util.writeUByte(b, 120));
                     Receive(8, 41, b =>
                     {
@@ -434,7 +434,7 @@ namespace Game.Tests
                 using (SocialTests.Server server = new SocialTests.Server())
                 {
                     Open(Type.TEAM_COPY);
-                    Assert.Equal("8.50 ", Next(server, "8.50"));
+                    Assert.Equal("8.50", Next(server, "8.50"));
                     Receive(8, 50, b =>
                     {
                         proto_util.writeUByte(b, 2);
@@ -522,7 +522,7 @@ namespace Game.Tests
                 {
                     Open(Type.BOSS);
                     Assert.Equal("Entries left: 2", Game.Label("MiddleLayer/WorldBossView/open/leftTime"));
-                    Assert.Equal("22.3 ", Next(server, "22."));
+                    Assert.Equal("22.3", Next(server, "22."));
                     Receive(22, 3, b =>
                     {
                         proto_util.writeUShort(b, 5);
