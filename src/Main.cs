@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using Assets.Plugins.SDKManager;
+using Assets.Scripts.com.game.module.Alchemy;
+using Assets.Scripts.com.game.module.Alchemy.Polish;
 using Com.Game.Module.Role;
 using Com.Game.Module.Trump;
 using com.game;
@@ -46,6 +48,8 @@ public class Main : MonoBehaviour
         Singleton<RoleControl>.Instance.ToString();
         Singleton<GoodsControl>.Instance.ToString();
         Singleton<TrumpControl>.Instance.ToString();
+        Singleton<AlchemyControl>.Instance.ToString();
+        Singleton<RuneControl>.Instance.ToString();
         SelectServerMode.Instance.LoadServerList();
         LoginView.Instance.OpenView();
     }

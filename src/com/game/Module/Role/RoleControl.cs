@@ -1,4 +1,5 @@
 using System.IO;
+using Assets.Scripts.com.game.module.Alchemy;
 using com.game;
 using com.game.module.test;
 using com.game.vo;
@@ -10,13 +11,16 @@ namespace Com.Game.Module.Role
 {
     /// <summary>
     /// The role's replies: a role's stats changed (3.10: the role's id, then a list of attribute
-    /// type u8 and value i32, types as PlayerBattleAttribute).
+    /// type u8 and value i32, types as PlayerBattleAttribute), the worn equipment (3.3) and the
+    /// player's money (3.4).
     /// </summary>
     public class RoleControl : BaseControl<RoleControl>
     {
         protected override void NetListener()
         {
             AppNet.main.addCMD("778", Fun_3_10);
+            AppNet.main.addCMD("771", Fun_3_3);
+            AppNet.main.addCMD("772", Fun_3_4);
         }
 
         private void Fun_3_10(INetData data)
@@ -39,6 +43,23 @@ namespace Com.Game.Module.Role
                     vo.SetAttributeValue(type, value);
                 }
             }
+        }
+
+        private void Fun_3_3(INetData data)
+        {
+            RoleEquipMsg_3_3 msg = new RoleEquipMsg_3_3();
+            msg.read(data.GetMemoryStream());
+            Singleton<RoleMode>.Instance.updateEquip(msg.equipList);
+        }
+
+        private void Fun_3_4(INetData data)
+        {
+            RoleFortuneMsg_3_4 msg = new RoleFortuneMsg_3_4();
+            msg.read(data.GetMemoryStream());
+            MeVo.instance.gold = msg.gold;
+            MeVo.instance.diamond = msg.diamond;
+            Singleton<AlchemyMode>.Instance.NeedReCheckTips = true;
+            Singleton<RoleMode>.Instance.DataUpdate(Singleton<RoleMode>.Instance.UPDATE_FORTUNE);
         }
     }
 }

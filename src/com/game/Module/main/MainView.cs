@@ -1,4 +1,7 @@
+using Assets.Scripts.com.game.module.Alchemy;
+using Assets.Scripts.com.game.module.Role.Goods;
 using com.game.module.test;
+using UnityEngine;
 
 namespace com.game.module.main
 {
@@ -24,6 +27,12 @@ namespace com.game.module.main
             {
                 FindChild("roleMenu").SetActive(false);
             }
+        }
+
+        protected override void Init()
+        {
+            FindInChild<Button>("AlchemyView").onClick = delegate(GameObject go) { AlchemyView.Instance.OpenView(); };
+            FindInChild<Button>("GoodsView").onClick = delegate(GameObject go) { GoodsView.Instance.OpenView(); };
         }
     }
 }

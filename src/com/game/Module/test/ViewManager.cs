@@ -40,7 +40,7 @@ namespace com.game.module.test
 
         public static void Opened(IView view)
         {
-            if (!openViews.Contains(view))
+            if (!openViews.Contains(view) && !unregistered.Contains(view))
             {
                 openViews.Add(view);
             }
@@ -86,6 +86,21 @@ namespace com.game.module.test
                 view.transform.localScale = Vector3.one;
                 loaded(view);
             });
+        }
+
+        private static readonly List<IView> unregistered = new List<IView>();
+
+        /// <summary>
+        /// Takes a view off the manager's books for good: a panel that another view holds opens and
+        /// closes with it, and gets neither Update nor CloseAllView as a window of its own.
+        /// </summary>
+        public static void UnRegister(IView view)
+        {
+            openViews.Remove(view);
+            if (!unregistered.Contains(view))
+            {
+                unregistered.Add(view);
+            }
         }
     }
 }

@@ -2,18 +2,13 @@ using UnityEngine;
 using com.game;
 using com.game.module.test;
 
-using Mir;
 using Assets.Scripts.com.game.module.Alchemy.Polish;
-using com.game.module.Bag;
-using Com.Game.Module.Role.Goods;
 using com.game.vo;
 using Com.Game.Module.Role.Equip;
 using Assets.Scripts.com.game.module.Role.Role;
 using Com.Game.Module.Waiting;
-using Com.Game.Module.Panel;
 using Assets.Scripts.com.game.module.Role.Goods;
 using System;
-using sysmsg;
 using com.game.Public.Confirm;
 using System.Collections;
 using System.Collections.Generic;
