@@ -1,6 +1,6 @@
 using System.IO;
 using com.game;
-using Com.Net.interfaces;
+using com.net.interfaces;
 using com.game.module.test;
 using com.game.manager;
 using com.game.Public.Message;

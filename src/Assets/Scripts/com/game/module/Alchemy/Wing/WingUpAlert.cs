@@ -113,13 +113,13 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
             item1.setTipsActive(false);
             item1.setGoods((uint)oldVo.id,0);
             item1.updateGoodsSprite();
-            item1.setItemCount(0);
+            item1.setItemCount(0, false);
 
             ItemContainer item2 = NGUITools.FindChild(gameObject, "info/2").AddMissingComponent<ItemContainer>().initContainer();
             item2.setTipsActive(false);
             item2.setGoods((uint)newVo.id, 0);
             item2.updateGoodsSprite();
-            item2.setItemCount(0);
+            item2.setItemCount(0, false);
 
 
             // Old level goes through a localized format string; the new level is shown as a plain
