@@ -17,7 +17,11 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
+        /// <summary>
+        /// The device the player runs on: a setting, the environment variable PLATFORM (a
+        /// RuntimePlatform name such as Android) when it is set, else the desktop player.
+        /// </summary>
+        public static RuntimePlatform platform = Enum.TryParse(Environment.GetEnvironmentVariable("PLATFORM"), out RuntimePlatform set) ? set : RuntimePlatform.LinuxPlayer;
         public static string version = "1.0";
         public static int targetFrameRate = 30;
         public static bool runInBackground = true;

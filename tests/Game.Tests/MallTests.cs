@@ -1,6 +1,17 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Assets.Plugins.SDKManager;
+using com.game;
 using com.game.consts;
 using com.game.module.Mall;
 using com.game.module.Store;
+using com.game.module.login;
+using com.game.start;
+using com.net.interfaces;
+using Com.Game.Module.Waiting;
+using PCustomDataType;
+using Proto;
 using UnityEngine;
 using Xunit;
 
@@ -10,11 +21,81 @@ namespace Game.Tests
     /// The mall, top-up and rewards: the shops, the mall's pay and first-purchase tabs, the VIP
     /// offers, the point exchange, sign-in, gifts, the roulette and buying gold.
     /// </summary>
-    public class MallTests
+    public class MallTests : IDisposable
     {
+        /// <summary>The connection while a test runs: it keeps each request as "frame.msg hexbody".</summary>
+        private sealed class Requests : ISocket
+        {
+            public readonly List<string> sent = new List<string>();
+            public bool connected { get { return true; } }
+            public bool connect() { return true; }
+            public void close() { }
+            public INetData receive() { return null; }
+            public float lastDelay { get { return 0; } }
+
+            public void send(MemoryStream msdata, byte frame, byte msg)
+            {
+                sent.Add((frame + "." + msg + " " + Convert.ToHexString(msdata.ToArray()).ToLowerInvariant()).Trim());
+            }
+        }
+
+        private readonly ISocket socket;
+        private readonly Requests requests = new Requests();
+        private readonly int sdkType = SDKManager.instance.SDKType;
+        private readonly FUNCTION_MODE funcMode = GameConfig.FuncMode;
+
         public MallTests()
         {
             Game.Start();
+            WorldTests.LogIn();
+            socket = AppNet.gameNet;
+            AppNet.gameNet = requests;
+            // What AppFacde.InitAfterIntoScene does on entering the world: the mall's control
+            // listens (and asks for its first offers, behind the waiting overlay).
+            MallControl.Instance.ToString();
+            WaitingView.Instance.CloseView();
+            requests.sent.Clear();
+        }
+
+        public void Dispose()
+        {
+            AppNet.gameNet = socket;
+            SDKManager.instance.SDKType = sdkType;
+            SDKManager.instance.answersPaid = false;
+            GameConfig.initMoneyMode();
+            GameConfig.setKeyStringDic(new List<PKeyString> { new PKeyString { key = 100, val = ((int)funcMode).ToString() } });
+            MallMainView.Instance.CloseView();
+            WaitingView.Instance.CloseView();
+            PlayerLoop.RunFrame(1f / 30);
+        }
+
+        private static string Message
+        {
+            get { return Game.Label("TopLayer/Message"); }
+        }
+
+        /// <summary>The player's payments (45.3): the amounts bought once and the month card's days.</summary>
+        private static void PayInfo(ushort monthCardDays, params uint[] bought)
+        {
+            MemoryStream body = new MemoryStream();
+            proto_util.writeLoopUInt(body, new List<uint>(bought));
+            proto_util.writeUShort(body, monthCardDays);
+            WorldTests.Receive(45, 3, body);
+        }
+
+        private static void FirstPayState(MallMode.FirstPayStatus state)
+        {
+            WorldTests.Receive(29, 9, new MemoryStream(new byte[] { (byte)state }));
+        }
+
+        private static List<string> Rows(string grid)
+        {
+            List<string> names = new List<string>();
+            foreach (Transform row in Commands.Find(grid).transform)
+            {
+                names.Add(row.name);
+            }
+            return names;
         }
 
         [Fact]
@@ -39,6 +120,133 @@ namespace Game.Tests
             }
             PlayerLoop.RunFrame(1f / 30);
             Assert.False(StoreShopView.Instance.IsOpened);
+        }
+
+        [Fact]
+        public void TheMallOpensOnTopUpWithThePayModesPackagesTheMonthCardLastWhileItRunsAndTheBonusesOfThePayInfo()
+        {
+            GameConfig.setKeyStringDic(new List<PKeyString> { new PKeyString { key = 100, val = "1" } });
+            PayInfo(5, 6);
+            MallMainView.Instance.OpenView(MallMainView.OpenType.Pay);
+            PlayerLoop.RunFrame(1f / 30);
+            const string grid = "TopLayer/MallView/pay/scrollView/grid/";
+            Assert.Equal(new List<string> { "2", "3", "4", "1" }, Rows(grid));
+            Assert.Equal("Month card: 300 diamonds", Game.Label(grid + "1/name"));
+            Assert.Equal("[03cc04]First time: +300 diamonds", Game.Label(grid + "3/desc"));
+            // 6 was bought before: no first-time bonus, and no plain bonus either.
+            Assert.Equal("", Game.Label(grid + "2/desc"));
+            Assert.Equal("6 yuan", Game.Label(grid + "2/price"));
+
+            // The month card is sold again only with 3 days or fewer left.
+            Game.Do("click " + grid + "1");
+            Assert.Equal("Your month card has more than 3 days left.", Message);
+            Assert.False(Game.Active("HighLayer/ConfirmView"));
+
+            // The English version sells its own packages, in dollars; with no card running, the
+            // month card keeps its place.
+            MallMainView.Instance.CloseView();
+            SDKManager.instance.SDKType = SDKChannelConstants.SDK_BAIDU_ENG;
+            GameConfig.initMoneyMode();
+            PayInfo(0);
+            MallMainView.Instance.OpenView(MallMainView.OpenType.Pay);
+            PlayerLoop.RunFrame(1f / 30);
+            Assert.Equal(new List<string> { "11", "12" }, Rows(grid));
+            Assert.Equal("$4.99", Game.Label(grid + "12/price"));
+        }
+
+        [Fact]
+        public void BuyingAPackageAsksToConfirmThenTheTestServerRefusesPaymentAndNothingReachesTheStoreOrServer()
+        {
+            PayInfo(0);
+            MallMainView.Instance.OpenView(MallMainView.OpenType.Pay);
+            PlayerLoop.RunFrame(1f / 30);
+            int reports = SDKManager.instance.reports.Count;
+            Game.Do("click TopLayer/MallView/pay/scrollView/grid/3");
+            Assert.Equal("Spend 30 yuan on 300 diamonds?", Game.Label("HighLayer/ConfirmView/tips"));
+            Game.Do("click HighLayer/ConfirmView/btn_ok");
+            Assert.Equal(RunMode.TEST_SERVER, AppStart.RunMode);
+            Assert.Equal("No payment on the test server.", Message);
+
+            // An English build first asks the payment channel, then meets the same refusal.
+            SDKManager.instance.SDKType = SDKChannelConstants.SDK_OFFICIAL_ENGLISH;
+            AppStart.SDKType = SDKChannelConstants.SDK_OFFICIAL_ENGLISH;
+            try
+            {
+                Game.Do("click TopLayer/MallView/pay/scrollView/grid/3");
+                Game.Do("click HighLayer/ConfirmView/btn_ok");
+                Game.Do("click TopLayer/PaySelectView/GooglePayBtn");
+            }
+            finally
+            {
+                AppStart.SDKType = sdkType;
+            }
+            Assert.Equal("google", PayView.Instance.PayChannel);
+            Assert.Equal("No payment on the test server.", Message);
+            Assert.Equal(reports, SDKManager.instance.reports.Count);
+            Assert.Empty(requests.sent);
+        }
+
+        [Fact]
+        public void AStorePaymentAnsweredUnpaidReportsNothingAndOnlyAPaidOneIsReportedToTheServer()
+        {
+            SDKManager.instance.SDKType = SDKChannelConstants.SDK_YINGYONGBAO;
+            SDKManager.instance.payCallback = PayView.Instance.PayComplete;
+            SDKManager.instance.SDKPay(new SDKPayData { amount = 30, productNum = "300" });
+            Assert.Empty(requests.sent);
+
+            SDKManager.instance.answersPaid = true;
+            SDKManager.instance.SDKPay(new SDKPayData { amount = 30, productNum = "300" });
+            Assert.Single(requests.sent);
+            Assert.StartsWith("45.4 ", requests.sent[0]);
+        }
+
+        [Fact]
+        public void TheFirstPurchaseButtonGoesToTopUpBeforeAPurchaseClaimsAfterItAndIsOffOnceClaimed()
+        {
+            const string button = "TopLayer/MallView/firstpay/right/btn_pay";
+            FirstPayState(MallMode.FirstPayStatus.CANNOT);
+            MallMainView.Instance.OpenView(MallMainView.OpenType.FirstPay);
+            PlayerLoop.RunFrame(1f / 30);
+            Assert.Equal("Dragon Blade", Game.Label("TopLayer/MallView/firstpay/left/name"));
+            Assert.Equal("Top up", Game.Label(button + "/Label"));
+            Game.Do("click " + button);
+            Assert.True(PayView.Instance.IsOpened);
+            Assert.False(FirstPayView.Instance.IsOpened);
+
+            // Payment closed: the button only says so.
+            LoginMode.Instance.PaymentOpened = false;
+            try
+            {
+                MallMainView.Instance.CloseView();
+                MallMainView.Instance.OpenView(MallMainView.OpenType.FirstPay);
+                PlayerLoop.RunFrame(1f / 30);
+                Assert.False(Game.Active("TopLayer/MallView/function/grid/1btn_menu_chongzhi"));
+                Assert.Equal("Payment closed", Game.Label(button + "/Label"));
+                Game.Do("click " + button);
+                Assert.Equal("Payment is closed.", Message);
+            }
+            finally
+            {
+                LoginMode.Instance.PaymentOpened = true;
+            }
+
+            FirstPayState(MallMode.FirstPayStatus.CANGET);
+            Assert.Equal("Claim", Game.Label(button + "/Label"));
+            Assert.True(Game.Active("TopLayer/MallView/function/grid/0btn_menu_firstpay/hhhd"));
+            Game.Do("click " + button);
+            Assert.Equal(new List<string> { "29.10" }, requests.sent);
+            WorldTests.Receive(29, 10, new MemoryStream(new byte[] { 0, 0 }));
+            Assert.False(MallMainView.Instance.IsOpened);
+            Assert.Equal("Dragon Blade", Game.Label("HighLayer/CommonGetTreasureView/name"));
+            Assert.Equal(MallMode.FirstPayStatus.HASGET, MallMode.Instance.firstPayStatus);
+            Game.Do("click HighLayer/CommonGetTreasureView/btn_ok");
+
+            // Claimed: the tab is gone and the mall opens on top-up.
+            MallMainView.Instance.OpenView(MallMainView.OpenType.FirstPay);
+            PlayerLoop.RunFrame(1f / 30);
+            Assert.False(Game.Active("TopLayer/MallView/function/grid/0btn_menu_firstpay"));
+            Assert.True(PayView.Instance.IsOpened);
+            FirstPayState(MallMode.FirstPayStatus.CANNOT);
         }
     }
 }

@@ -180,6 +180,8 @@ namespace Game.Tests
             Game.Do("click HighLayer/ConfirmView/btn_ok");
             Assert.False(ConfirmView.Instance.IsOpened);
             Assert.Equal(1, called);
+            Assert.True(com.game.module.Mall.MallMainView.Instance.IsOpened);
+            com.game.module.Mall.MallMainView.Instance.CloseView();
         }
 
         [Fact]

@@ -18,5 +18,8 @@ namespace Assets.Plugins.SDKManager
         public const int SDK_BAIDU_ENG = 15;
         public const int SDK_TCL_ENG = 16;
         public const int SDK_APUS_ENG = 17;
+
+        // Tencent's store (Yingyongbao).
+        public const int SDK_YINGYONGBAO = 21;
     }
 }

@@ -22,5 +22,11 @@ namespace com.game.consts
             return sdkType == SDK_OFFICIAL_ENGLISH || sdkType == SDK_OFFICIAL_ENGLISH2 || sdkType == SDK_OFFICIAL_ENGLISH_AD
                 || sdkType == SDK_CHANGYOU_ENG || sdkType == SDK_BAIDU_ENG || sdkType == SDK_TCL_ENG || sdkType == SDK_APUS_ENG;
         }
+
+        /// <summary>True when the build sells in the English version's pay mode (prices in US dollars).</summary>
+        public static bool IsEngMob()
+        {
+            return GameConfig.Money_Pay_MODE == MONEY_PAY_MODE.MOB_EN;
+        }
     }
 }

@@ -136,5 +136,7 @@ namespace com.game.manager
             }
             return table;
         }
+
+        public SysVipInfoVo GetVIPInfoVo(uint lvl) { return GetDataById<SysVipInfoVo>(lvl); }
     }
 }

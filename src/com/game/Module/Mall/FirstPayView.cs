@@ -10,10 +10,8 @@ using com.game.module.test;
 using com.game.module.login;
 using com.game.Public.Message;
 using Com.Game.Module.Role;
-using Main;
 using Assets.Scripts.com.game.module.Tips;
 
-using Assets.Scripts.Game.SwitchData;
 using Com.Game.Module.Waiting;
 
 namespace com.game.module.Mall

@@ -1,7 +1,6 @@
 using System.IO;
 using com.game.data;
 using com.game.Public.Message;
-using com.game.datas;
 using com.game.utils;
 using com.game.module.test;
 using Proto;
@@ -12,7 +11,7 @@ using Com.Game.Module.Waiting;
 using Com.Game.Module.CommonNewItemsAlert;
 using com.game.vo;
 using Assets.Plugins.SDKManager;
-using Main;
+using static Main;
 using LitJson;
 
 namespace com.game.module.Mall

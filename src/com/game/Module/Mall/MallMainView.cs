@@ -1,7 +1,7 @@
 using UnityEngine;
 using com.game.module.test;
 using com.game.module.login;
-using Main;
+using static Main;
 using Assets.Plugins.SDKManager;
 using com.game.manager;
 using com.game.vo;

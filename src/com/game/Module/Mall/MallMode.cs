@@ -11,7 +11,6 @@ using Com.Game.Module.CommonNewItemsAlert;
 using com.game;
 using com.game.start;
 using Assets.Plugins.Payment;
-using Com.Game.Module.CommonHintView;
 using com.game.vo;
 using com.game.module.GetTrumpEffectView;
 using Com.Game.Module.Tips;
@@ -19,7 +18,6 @@ using Assets.Scripts.com.game.module.Tips;
 using LitJson;
 using com.game.module.SystemData;
 using UnityEngine;
-using Main;
 
 namespace com.game.module.Mall
 {
@@ -243,7 +241,7 @@ namespace com.game.module.Mall
             AppNet.gameNet.send(stream, 15, 1);
         }
 
-        public void ApplyLimitInfo(byte page,bool force)
+        public void ApplyLimitInfo(byte page,bool force = false)
         {
             if (!force)
             {

@@ -10,7 +10,6 @@ using com.game.vo;
 using Com.Game.Module.Manager;
 using Com.Game.Module.Waiting;
 using com.game.module.effect;
-using com.game.module.PropTips;
 using com.game.data;
 using com.game.manager;
 

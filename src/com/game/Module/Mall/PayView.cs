@@ -8,7 +8,6 @@ using com.game.manager;
 using com.game.consts;
 using com.game.vo;
 using Com.Game.Module.Manager;
-using com.game.module.PropTips;
 using com.game.Public.Confirm;
 using System;
 using com.game.data;

@@ -11,5 +11,11 @@ namespace com.game.module.login
         public readonly int UPDATE_SERVER = 1;
 
         public string serverName = "";
+
+        /// <summary>False when the server has closed payment for the player: the mall hides its top-up.</summary>
+        public bool PaymentOpened = true;
+
+        /// <summary>What the channel's sign-in gives to pass back with each payment (none here).</summary>
+        public string PayExtentInfo = "";
     }
 }
