@@ -11,5 +11,11 @@ namespace Proto
         public static void write_3_2(MemoryStream msdata)
         {
         }
+
+        /// <summary>A point balance: the shop type (1 PvP, 2 tower).</summary>
+        public static void write_3_51(MemoryStream msdata, byte type)
+        {
+            proto_util.writeUByte(msdata, type);
+        }
     }
 }

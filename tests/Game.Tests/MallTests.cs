@@ -9,6 +9,8 @@ using com.game.module.Store;
 using com.game.module.login;
 using com.game.start;
 using com.net.interfaces;
+using Com.Game.Module.CommonNewItemsAlert;
+using Com.Game.Module.Exchange;
 using Com.Game.Module.Waiting;
 using PCustomDataType;
 using Proto;
@@ -53,6 +55,7 @@ namespace Game.Tests
             // What AppFacde.InitAfterIntoScene does on entering the world: the mall's control
             // listens (and asks for its first offers, behind the waiting overlay).
             MallControl.Instance.ToString();
+            ExchangeControl.Instance.ToString();
             WaitingView.Instance.CloseView();
             requests.sent.Clear();
         }
@@ -247,6 +250,90 @@ namespace Game.Tests
             Assert.False(Game.Active("TopLayer/MallView/function/grid/0btn_menu_firstpay"));
             Assert.True(PayView.Instance.IsOpened);
             FirstPayState(MallMode.FirstPayStatus.CANNOT);
+        }
+
+        [Fact]
+        public void TheVipOffersListTheirPageAndBuyingOneSendsItsRequestUnlessTheVipLevelIsTooLow()
+        {
+            MallShopView.Instance.OpenView(MallShopView.OpenType.Vip, StoreShopConst.StoreType.SHOPTYPE_ARENA);
+            try
+            {
+                Assert.Equal(new List<string> { "15.2 03" }, requests.sent);
+                MemoryStream body = new MemoryStream();
+                proto_util.writeUByte(body, 3);
+                PLimitGoods.writeLoop(body, new List<PLimitGoods>
+                {
+                    new PLimitGoods { id = 2, order = 2, name = "Dragon pack", describe = "", moneyType = 2, price = 500, vipLimit = 3, count = 1, sum = 1 },
+                    new PLimitGoods { id = 1, order = 1, name = "Spirit pack", describe = "Five essences", moneyType = 2, price = 80, value = 100,
+                        count = 2, sum = 2, items = new List<PKeyValue> { new PKeyValue { key = 110001, val = 5 } } }
+                });
+                WorldTests.Receive(15, 2, body);
+                PlayerLoop.RunFrame(1f / 30);
+                const string grid = "TopLayer/MallShopView/vip/scrollView/grid/";
+                Assert.Equal(new List<string> { "1:1", "2:2" }, Rows(grid));
+                Assert.Equal(("Spirit pack", "100", "80"), (Game.Label(grid + "1:1/name"), Game.Label(grid + "1:1/price/old_price"), Game.Label(grid + "1:1/price/cur_price")));
+                Assert.Equal("zuanshi", Commands.Find(grid + "1:1/price/cur_price/icon").GetComponent<UISprite>().spriteName);
+
+                requests.sent.Clear();
+                Game.Do("click " + grid + "2:2/btn_buy");
+                Assert.Equal("Your VIP level is too low.", Message);
+                Game.Do("click " + grid + "1:1/btn_buy");
+                Assert.Equal(new List<string> { "15.1 030000000100000001" }, requests.sent);
+
+                // The reply gives the goods and counts the offer down.
+                body = new MemoryStream();
+                proto_util.writeUShort(body, 0);
+                proto_util.writeUByte(body, 3);
+                proto_util.writeUInt(body, 1);
+                proto_util.writeUInt(body, 1);
+                WorldTests.Receive(15, 1, body);
+                Assert.Equal(1u, MallMode.Instance.GetLimitGoods(3, 1).count);
+                Assert.Equal(("Bought", "5"), (Game.Label("HighLayer/CommonNewItemsAlertView/title"), Game.Label("HighLayer/CommonNewItemsAlertView/grid/1/num")));
+            }
+            finally
+            {
+                CommonNewItemsAlertView.Instance.CloseView();
+                MallShopView.Instance.CloseView();
+            }
+        }
+
+        [Fact]
+        public void ThePointExchangeShowsItsSlotsAgainstTheBalanceAndExchangingSendsTheSlotsPlace()
+        {
+            ExchangeView.Instance.OpenViewForPvP();
+            try
+            {
+                Assert.Equal(new List<string> { "16.1 01", "3.51 01" }, requests.sent);
+                MemoryStream body = new MemoryStream();
+                body.Write(new byte[] { 1, 0, 0, 0, 250 }, 0, 5);
+                WorldTests.Receive(3, 51, body);
+                List<PExchange> slots = new List<PExchange>();
+                for (byte pos = 1; pos <= 6; pos++)
+                {
+                    slots.Add(new PExchange { pos = pos, goodsId = 110001, num = pos, point = 100u * pos, status = (byte)(pos == 6 ? 2 : 1) });
+                }
+                body = new MemoryStream();
+                proto_util.writeUByte(body, 1);
+                PExchange.writeLoop(body, slots);
+                proto_util.writeUInt(body, 0);
+                WorldTests.Receive(16, 1, body);
+                const string items = "HighLayer/ExchangeView/items/";
+                Assert.Equal("250", Game.Label("HighLayer/ExchangeView/point/pointvalue"));
+                Assert.Equal(("200", ColorConst.FONT_YELLOW), (Game.Label(items + "2/pointvalue"), Commands.Find(items + "2/pointvalue").GetComponent<UILabel>().color));
+                Assert.Equal(ColorConst.FONT_RED, Commands.Find(items + "3/pointvalue").GetComponent<UILabel>().color);
+                Assert.False(Game.Active(items + "6/btn_exchange"));
+                Assert.True(Game.Active(items + "6/tips"));
+
+                requests.sent.Clear();
+                Game.Do("click " + items + "2/btn_exchange");
+                Assert.Equal(new List<string> { "16.2 0102" }, requests.sent);
+                WorldTests.Receive(16, 2, new MemoryStream(new byte[] { 0, 0 }));
+                Assert.Equal("Exchanged.", Message);
+            }
+            finally
+            {
+                ExchangeView.Instance.CloseView();
+            }
         }
     }
 }

@@ -1,7 +1,7 @@
 using com.game.module.test;
 using Proto;
 using System.IO;
-using com.game.AppNet;
+using com.game;
 using com.net;
 using Com.Game.Module.Arena;
 using PCustomDataType;

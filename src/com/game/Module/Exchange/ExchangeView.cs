@@ -266,6 +266,7 @@ namespace Com.Game.Module.Exchange
 
         private void OnExchangeClick(GameObject obj)
         {
+            Singleton<ExchangeControl>.Instance.ExchangeItem(openType, byte.Parse(obj.transform.parent.name));
         }
 
         private void OnItemClick(GameObject obj)

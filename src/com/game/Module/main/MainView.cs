@@ -1,4 +1,8 @@
+using com.game.consts;
+using com.game.module.Mall;
 using com.game.module.test;
+using Com.Game.Module.Exchange;
+using UnityEngine;
 
 namespace com.game.module.main
 {
@@ -24,6 +28,16 @@ namespace com.game.module.main
             {
                 FindChild("roleMenu").SetActive(false);
             }
+        }
+
+        /// <summary>The buttons of the screens that nothing opens yet, each named after its screen.</summary>
+        protected override void Init()
+        {
+            FindInChild<Button>("ExchangeView").onClick = delegate(GameObject go) { ExchangeView.Instance.OpenViewForPvP(); };
+            FindInChild<Button>("MallVipView").onClick = delegate(GameObject go)
+            {
+                MallShopView.Instance.OpenView(MallShopView.OpenType.Vip, StoreShopConst.StoreType.SHOPTYPE_ARENA);
+            };
         }
     }
 }
