@@ -1,5 +1,8 @@
 using Assets.Scripts.com.game.module.Alchemy;
 using Assets.Scripts.com.game.module.Role.Goods;
+using com.game.consts;
+using Com.Game.Module.Exchange;
+using com.game.module.Mall;
 using com.game.module.test;
 using UnityEngine;
 
@@ -29,8 +32,14 @@ namespace com.game.module.main
             }
         }
 
+        /// <summary>The buttons of the screens that nothing opens yet, each named after its screen.</summary>
         protected override void Init()
         {
+            FindInChild<Button>("ExchangeView").onClick = delegate(GameObject go) { ExchangeView.Instance.OpenViewForPvP(); };
+            FindInChild<Button>("MallVipView").onClick = delegate(GameObject go)
+            {
+                MallShopView.Instance.OpenView(MallShopView.OpenType.Vip, StoreShopConst.StoreType.SHOPTYPE_ARENA);
+            };
             FindInChild<Button>("AlchemyView").onClick = delegate(GameObject go) { AlchemyView.Instance.OpenView(); };
             FindInChild<Button>("GoodsView").onClick = delegate(GameObject go) { GoodsView.Instance.OpenView(); };
         }
