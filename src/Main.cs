@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Assets.Plugins.SDKManager;
 using Assets.Scripts.com.game.module.Alchemy;
 using Assets.Scripts.com.game.module.Alchemy.Polish;
+using Assets.Scripts.com.game.module.Alchemy.Wing;
 using Com.Game.Module.Role;
 using Com.Game.Module.Trump;
 using com.game;
@@ -50,6 +51,7 @@ public class Main : MonoBehaviour
         Singleton<TrumpControl>.Instance.ToString();
         Singleton<AlchemyControl>.Instance.ToString();
         Singleton<RuneControl>.Instance.ToString();
+        Singleton<WingControl>.Instance.ToString();
         SelectServerMode.Instance.LoadServerList();
         LoginView.Instance.OpenView();
     }

@@ -5,11 +5,14 @@ using System.Net;
 using System.Net.Sockets;
 using Assets.Scripts.com.game.module.Alchemy;
 using Assets.Scripts.com.game.module.Alchemy.Polish;
+using Assets.Scripts.com.game.module.Alchemy.Wing;
 using Assets.Scripts.com.game.module.Role.Goods;
 using Com.Game.Module.Role;
 using Com.Game.Module.Waiting;
 using com.game;
 using com.game.module.main;
+using com.game.module.Mall;
+using com.game.module.SystemData;
 using com.game.module.test;
 using com.game.vo;
 using PCustomDataType;
@@ -20,8 +23,8 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The forge (enhance, upgrade, runes) on the worn equipment, and selling from the bag: the
-    /// requests that the screens send and the replies that redraw them.
+    /// The forge (enhance, upgrade, runes) on the worn equipment, the wings, and selling from the
+    /// bag: the requests that the screens send and the replies that redraw them.
     /// </summary>
     public class ForgeTests : IDisposable
     {
@@ -37,6 +40,9 @@ namespace Game.Tests
         public void Dispose()
         {
             AlchemyView.Instance.CloseView();
+            WingView.Instance.CloseView();
+            WingGetView.Instance.CloseView();
+            MallMainView.Instance.CloseView();
             GoodsSellView.Instance.CloseView();
             GoodsView.Instance.CloseView();
             GoodsGuideToGetView.Instance.CloseView();
@@ -288,6 +294,77 @@ namespace Game.Tests
             Assert.True(forge.ShowTips);
             Goods(5, 1, Stack(601, 100001, 3));
             Assert.False(forge.ShowTips);
+        }
+
+        /// <summary>The wing info (51.2): the level, one owned wing at awaken level 0, the growth of hp, att and def.</summary>
+        private static void Wing(ushort level, uint wingId, params uint[] growth)
+        {
+            MemoryStream body = new MemoryStream();
+            proto_util.writeUShort(body, level);
+            PKeyValue.writeLoop(body, new List<PKeyValue> { new PKeyValue { key = wingId } });
+            proto_util.writeLoopUInt(body, new List<uint>(growth));
+            proto_util.writeShort(body, 0);
+            WorldTests.Receive(51, 2, body);
+        }
+
+        [Fact]
+        public void TheWingScreenShowsTheGrowthOfTheWingReplyAndATenthLevelOpensTheUpAlert()
+        {
+            using (Requests server = new Requests())
+            {
+                const string View = "MiddleLayer/WingView/";
+                Wing(9, 50001, 600, 60, 30);
+                MainView.Instance.OpenView();
+                Game.Do("click NoneLayer/MainView/WingView");
+                Assert.Equal("51.2 ", server.Next());
+                Assert.Equal(("[03cc04]Feather Wing[-]", "Lv 9"), (Game.Label(View + "info/name"), Game.Label(View + "info/level")));
+                Wing(9, 50001, 700, 70, 35);
+                Assert.Equal(("HP 700/900", "Defence 35/45"), (Game.Label(View + "advanced/grow/1"), Game.Label(View + "advanced/grow/4")));
+
+                Game.Do("click " + View + "advanced/btn_up");
+                Assert.Equal("51.4 ", server.Next());
+                Wing(10, 50002, 0, 0, 0);
+                WorldTests.Receive(51, 4, new MemoryStream(new byte[] { 0 }));
+                Assert.True(WingUpAlert.Instance.IsOpened);
+                Assert.Equal(("[03cc04]Feather Wing[-]", "[1094df]Cloud Wing[-]", "Lv 9"), (Game.Label(View + "WingUpAlert/info/name/label1"),
+                    Game.Label(View + "WingUpAlert/info/name/label2"), Game.Label(View + "WingUpAlert/info/lv/label1")));
+                WingUpAlert.Instance.CloseView();
+
+                // A level that is no tenth only says so on the panel; a refusal shows its error.
+                Game.Do("click " + View + "advanced/btn_up");
+                Wing(11, 50002, 0, 0, 0);
+                WorldTests.Receive(51, 4, new MemoryStream(new byte[] { 0 }));
+                Assert.False(WingUpAlert.Instance.IsOpened);
+                Assert.Equal("Level 10 to 11!", Game.Label(View + "advanced/lvUp"));
+                WorldTests.Receive(51, 4, new MemoryStream(new byte[] { 4 }));
+                Assert.Equal("Your level is too low.", Game.Label("TopLayer/Message"));
+            }
+            Singleton<WingMode>.Instance.updateWingInfo(null);
+        }
+
+        [Fact]
+        public void TheStarterWingIsClaimedFromTheDayAfterTheFirstAndOnTheFirstItsButtonLeadsToTheTopUp()
+        {
+            using (Requests server = new Requests())
+            {
+                Singleton<WingMode>.Instance.updateWingInfo(null);
+                MeVo.instance.regTime = ServerTime.Instance.Timestamp - 2 * 86400;
+                WingGetView.Instance.OpenView();
+                Assert.Equal("Get it", Game.Label("MiddleLayer/WingGetView/btn_equip/Label"));
+                Game.Do("click MiddleLayer/WingGetView/btn_equip");
+                Assert.Equal("51.1 ", server.Next());
+                WorldTests.Receive(51, 1, new MemoryStream());
+                Assert.False(WingGetView.Instance.IsOpened);
+                Assert.Equal("You got the wing!", Game.Label("TopLayer/Message"));
+
+                MeVo.instance.regTime = ServerTime.Instance.Timestamp;
+                WingGetView.Instance.OpenView();
+                Game.Do("click MiddleLayer/WingGetView/btn_equip");
+                Assert.True(server.None());
+                Game.Do("click HighLayer/ConfirmView/btn_ok");
+                Assert.False(WingGetView.Instance.IsOpened);
+                Assert.True(MallMainView.Instance.IsOpened);
+            }
         }
 
         [Fact]

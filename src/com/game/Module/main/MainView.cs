@@ -1,4 +1,5 @@
 using Assets.Scripts.com.game.module.Alchemy;
+using Assets.Scripts.com.game.module.Alchemy.Wing;
 using Assets.Scripts.com.game.module.Role.Goods;
 using com.game.consts;
 using Com.Game.Module.Exchange;
@@ -42,6 +43,7 @@ namespace com.game.module.main
             };
             FindInChild<Button>("AlchemyView").onClick = delegate(GameObject go) { AlchemyView.Instance.OpenView(); };
             FindInChild<Button>("GoodsView").onClick = delegate(GameObject go) { GoodsView.Instance.OpenView(); };
+            FindInChild<Button>("WingView").onClick = delegate(GameObject go) { WingView.Instance.OpenView(); };
         }
     }
 }
