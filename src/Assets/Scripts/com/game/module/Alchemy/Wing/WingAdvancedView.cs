@@ -43,28 +43,10 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
         protected override void HandleAfterOpenView()
         {
             FindInChild<UILabel>("lvUp").text = string.Empty;
-            show();
         }
 
-        public override void RegisterUpdateHandler()
-        {
-            Singleton<WingMode>.Instance.dataUpdated += DataUpdated;
-        }
-
-        public override void CancelUpdateHandler()
-        {
-            Singleton<WingMode>.Instance.dataUpdated -= DataUpdated;
-        }
-
-        public override void DataUpdated(object sender, int code)
-        {
-            if (code == Singleton<WingMode>.Instance.UPDATE_CODE_2)
-            {
-                show();
-            }
-        }
-
-        private void show()
+        /// <summary>Shows the wing info of WingMode (WingView calls it as the info comes).</summary>
+        public void show()
         {
             Proto.WingInfoMsg_51_2 info = Singleton<WingMode>.Instance.wingInfo;
             SysWingGrowVo grow = info == null ? null : BaseDataMgr.instance.GetDataById<SysWingGrowVo>(info.level);

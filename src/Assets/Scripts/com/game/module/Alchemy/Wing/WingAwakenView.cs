@@ -31,28 +31,10 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
         protected override void HandleAfterOpenView()
         {
             FindInChild<UILabel>("starUp").text = string.Empty;
-            show();
         }
 
-        public override void RegisterUpdateHandler()
-        {
-            Singleton<WingMode>.Instance.dataUpdated += DataUpdated;
-        }
-
-        public override void CancelUpdateHandler()
-        {
-            Singleton<WingMode>.Instance.dataUpdated -= DataUpdated;
-        }
-
-        public override void DataUpdated(object sender, int code)
-        {
-            if (code == Singleton<WingMode>.Instance.UPDATE_CODE_2)
-            {
-                show();
-            }
-        }
-
-        private void show()
+        /// <summary>Shows the wing info of WingMode (WingView calls it as the info comes).</summary>
+        public void show()
         {
             byte star = Singleton<WingMode>.Instance.GetWingStar(Singleton<WingView>.Instance.curSeclectGoodsId);
             FindInChild<UILabel>("star").text = string.Format(LanguageManager.GetWord("WingAwakenView_100"), star);

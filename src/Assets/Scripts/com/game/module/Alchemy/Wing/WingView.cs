@@ -11,7 +11,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
     /// level, the button that wears it (51.5), and its panels: growth and leveling
     /// (WingAdvancedView, child "advanced"), awakening (WingAwakenView, child "awaken") and the
     /// popup of a tenth level (WingUpAlert, child "WingUpAlert"). Opening it asks the wing info
-    /// (51.2).
+    /// (51.2), which it shows, with its panels, as it comes.
     /// </summary>
     class WingView : BaseView<WingView>
     {
@@ -43,9 +43,9 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
 
         protected override void HandleAfterOpenView()
         {
-            show();
             Singleton<WingAdvancedView>.Instance.OpenView();
             Singleton<WingAwakenView>.Instance.OpenView();
+            show();
             Singleton<WingControl>.Instance.request2();
         }
 
@@ -74,19 +74,24 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
             }
         }
 
+        /// <summary>Shows the wing info of WingMode here and on the panels.</summary>
         private void show()
         {
             Proto.WingInfoMsg_51_2 info = Singleton<WingMode>.Instance.wingInfo;
-            if (info == null || info.growList.Count == 0)
+            bool owned = info != null && info.growList.Count > 0;
+            curSeclectGoodsId = owned ? info.growList[0].key : 0;
+            if (owned)
             {
-                curSeclectGoodsId = 0;
-                FindInChild<UILabel>("info/name").text = LanguageManager.GetWord("WingView_100");
-                return;
+                SysEquipVo wing = BaseDataMgr.instance.getEquipVo(curSeclectGoodsId);
+                FindInChild<UILabel>("info/name").text = ColorUtils.GetEquipColor(wing.color, wing.name);
+                FindInChild<UILabel>("info/level").text = string.Format(LanguageManager.GetWord("WingView_200"), info.level);
             }
-            curSeclectGoodsId = info.growList[0].key;
-            SysEquipVo wing = BaseDataMgr.instance.getEquipVo(curSeclectGoodsId);
-            FindInChild<UILabel>("info/name").text = ColorUtils.GetEquipColor(wing.color, wing.name);
-            FindInChild<UILabel>("info/level").text = string.Format(LanguageManager.GetWord("WingView_200"), info.level);
+            else
+            {
+                FindInChild<UILabel>("info/name").text = LanguageManager.GetWord("WingView_100");
+            }
+            Singleton<WingAdvancedView>.Instance.show();
+            Singleton<WingAwakenView>.Instance.show();
         }
     }
 }
