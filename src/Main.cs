@@ -3,6 +3,9 @@ using Assets.Plugins.SDKManager;
 using Com.Game.Module.Chat;
 using Com.Game.Module.Friend;
 using Com.Game.Module.Guild;
+using Assets.Scripts.com.game.module.Alchemy;
+using Assets.Scripts.com.game.module.Alchemy.Polish;
+using Assets.Scripts.com.game.module.Alchemy.Wing;
 using Com.Game.Module.Role;
 using Com.Game.Module.TopList;
 using Com.Game.Module.Trump;
@@ -64,6 +67,9 @@ public class Main : MonoBehaviour
         Singleton<Com.Game.Module.FiveRefine.FiveRefineControl>.Instance.ToString();
         Singleton<Com.Game.Module.TeamCopy.TeamCopyControl>.Instance.ToString();
         Singleton<Com.Game.Module.Copy.CopyControl>.Instance.ToString();
+        Singleton<AlchemyControl>.Instance.ToString();
+        Singleton<RuneControl>.Instance.ToString();
+        Singleton<WingControl>.Instance.ToString();
         SelectServerMode.Instance.LoadServerList();
         LoginView.Instance.OpenView();
     }

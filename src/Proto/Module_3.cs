@@ -17,5 +17,11 @@ namespace Proto
         {
             proto_util.writeUInt(msdata, roleId);
         }
+
+        /// <summary>A point balance: the shop type (1 PvP, 2 tower).</summary>
+        public static void write_3_51(MemoryStream msdata, byte type)
+        {
+            proto_util.writeUByte(msdata, type);
+        }
     }
 }

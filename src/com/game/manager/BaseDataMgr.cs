@@ -161,5 +161,6 @@ namespace com.game.manager
             }
             return list;
         }
+        public SysVipInfoVo GetVIPInfoVo(uint lvl) { return GetDataById<SysVipInfoVo>(lvl); }
     }
 }

@@ -1,3 +1,9 @@
+using Assets.Scripts.com.game.module.Alchemy;
+using Assets.Scripts.com.game.module.Alchemy.Wing;
+using Assets.Scripts.com.game.module.Role.Goods;
+using com.game.consts;
+using Com.Game.Module.Exchange;
+using com.game.module.Mall;
 using com.game.module.test;
 using com.game.vo;
 using Com.Game.Module.Chat;
@@ -55,6 +61,14 @@ namespace com.game.module.main
                     Singleton<SeeOtherInfoAlert>.Instance.OpenView(line.ToPlayerVo());
                 }
             };
+            FindInChild<Button>("ExchangeView").onClick = delegate(GameObject go) { ExchangeView.Instance.OpenViewForPvP(); };
+            FindInChild<Button>("MallVipView").onClick = delegate(GameObject go)
+            {
+                MallShopView.Instance.OpenView(MallShopView.OpenType.Vip, StoreShopConst.StoreType.SHOPTYPE_ARENA);
+            };
+            FindInChild<Button>("AlchemyView").onClick = delegate(GameObject go) { AlchemyView.Instance.OpenView(); };
+            FindInChild<Button>("GoodsView").onClick = delegate(GameObject go) { GoodsView.Instance.OpenView(); };
+            FindInChild<Button>("WingView").onClick = delegate(GameObject go) { WingView.Instance.OpenView(); };
         }
     }
 }
