@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Assets.Plugins.SDKManager;
+using Com.Game.Module.Buff;
 using Com.Game.Module.Role;
 using Com.Game.Module.Trump;
 using com.game;
@@ -15,7 +16,7 @@ using UnityEngine;
 /// <summary>
 /// The start component: the host puts it on a new GameObject. It opens the connection object and
 /// the login screen, hands each packet received to the handlers added for its command, and drives
-/// the open views each frame.
+/// the open views, the buffs and the crystal shields each frame.
 /// </summary>
 public class Main : MonoBehaviour
 {
@@ -46,6 +47,8 @@ public class Main : MonoBehaviour
         Singleton<RoleControl>.Instance.ToString();
         Singleton<GoodsControl>.Instance.ToString();
         Singleton<TrumpControl>.Instance.ToString();
+        Singleton<BuffControl>.Instance.ToString();
+        Singleton<SkillControl>.Instance.ToString();
         SelectServerMode.Instance.LoadServerList();
         LoginView.Instance.OpenView();
     }
@@ -61,6 +64,8 @@ public class Main : MonoBehaviour
             }
         }
         ViewManager.Update();
+        BuffMode.Instance.Update();
+        CrystalShieldMgr.instance.execute();
     }
 
     /// <summary>Adds a handler for a command key (frame*256+msg as a decimal string).</summary>

@@ -7,6 +7,16 @@ namespace Proto
     /// </summary>
     public class Module_13
     {
+        /// <summary>A role uses a skill: who (ActorType) and its id, the skill, and where it stands (x and z in hundredths).</summary>
+        public static void write_13_1(MemoryStream msdata, byte actorType, uint actorId, uint skillId, ushort x, ushort y)
+        {
+            proto_util.writeUByte(msdata, actorType);
+            proto_util.writeUInt(msdata, actorId);
+            proto_util.writeUInt(msdata, skillId);
+            proto_util.writeUShort(msdata, x);
+            proto_util.writeUShort(msdata, y);
+        }
+
         /// <summary>A skill put a buff on a pet: the pet, the buff, its level, who gave it (ActorType) and its id.</summary>
         public static void write_13_14(MemoryStream msdata, uint petId, uint buffId, ushort level, byte actorType, uint actorId)
         {

@@ -21,5 +21,7 @@ namespace com.game.data
         public string buff_list;
         public string name;
         public string desc;
+        /// <summary>How near its target the user of the skill goes, in thousandths of a unit (scaled by the user's size).</summary>
+        public int mon_spacing;
     }
 }

@@ -9,5 +9,15 @@ namespace Com.Game.Module.Arena
     public class ArenaMode : BaseMode<ArenaMode>
     {
         public PlayerVo baseVsPlayerAttr;
+
+        /// <summary>DataUpdate code: the fight is over; IsWin says whether the player won.</summary>
+        public const int UPDATE_FIGHT_OVER = 1;
+        public bool IsWin;
+
+        public void FightOver(bool win)
+        {
+            IsWin = win;
+            DataUpdate(UPDATE_FIGHT_OVER);
+        }
     }
 }

@@ -10,7 +10,8 @@ namespace com.game.module.hud
         public enum Type
         {
             Player,
-            Pet
+            Pet,
+            Monster
         }
 
         public static readonly HudView Instance = new HudView();

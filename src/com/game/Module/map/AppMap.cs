@@ -18,6 +18,7 @@ namespace com.game
         public readonly List<PlayerDisplay> playerList = new List<PlayerDisplay>();
         public readonly List<PetDisplay> petList = new List<PetDisplay>();
         public readonly List<MonsterDisplay> monsterList = new List<MonsterDisplay>();
+        public readonly List<TrapDisplay> trapList = new List<TrapDisplay>();
 
         /// <summary>The pet whose vo's id is id (as text), or null.</summary>
         public PetDisplay GetPet(string id)
@@ -32,32 +33,74 @@ namespace com.game
             return null;
         }
 
-        /// <summary>Enters map mapId: loads it and puts the local player on it at MeVo's position.</summary>
+        /// <summary>
+        /// Enters map mapId: takes away the roles, traps and crystal shields of the map left, loads
+        /// the new one and puts the local player on it at MeVo's position, with his active pet.
+        /// </summary>
         public void EnterMap(uint mapId)
         {
-            foreach (PlayerDisplay player in playerList)
+            foreach (PlayerDisplay player in playerList.ToArray())
             {
                 player.Dispose();
             }
             playerList.Clear();
-            foreach (PetDisplay pet in petList)
+            foreach (PetDisplay pet in petList.ToArray())
             {
                 pet.Dispose();
             }
             petList.Clear();
+            foreach (MonsterDisplay monster in monsterList)
+            {
+                monster.Dispose();
+            }
+            monsterList.Clear();
+            foreach (TrapDisplay trap in trapList)
+            {
+                trap.Dispose();
+            }
+            trapList.Clear();
+            CrystalShieldMgr.instance.Clear();
             mapParser.Load(mapId);
             me = new MeDisplay();
             me.SetVo(MeVo.instance);
             playerList.Add(me);
+            me.DoTrumpGameObjects();
         }
 
-        /// <summary>Puts a pet on the map at its vo's position.</summary>
+        /// <summary>
+        /// Puts a pet on the map at its vo's position, with the player whose active pet it is as its
+        /// master; a pet the config table lacks is not shown (null).
+        /// </summary>
         public PetDisplay CreatePet(TrumpVo vo)
         {
+            if (vo.SysTrump == null)
+            {
+                return null;
+            }
+            vo.MasterDisplay = playerList.Find(player => player.GetMeVoByType<PlayerVo>().ActiveTrump == vo);
+            vo.MasterVo = vo.MasterDisplay == null ? null : vo.MasterDisplay.GetMeVoByType<PlayerVo>();
             PetDisplay pet = new PetDisplay();
             pet.SetVo(vo);
             petList.Add(pet);
             return pet;
+        }
+
+        /// <summary>Puts a monster on the map at its vo's position.</summary>
+        public MonsterDisplay CreateMonster(MonsterVo vo)
+        {
+            MonsterDisplay monster = new MonsterDisplay();
+            monster.SetVo(vo);
+            monsterList.Add(monster);
+            return monster;
+        }
+
+        /// <summary>Puts a trap on the map at its vo's position.</summary>
+        public TrapDisplay CreateTrap(TrapVo vo)
+        {
+            TrapDisplay trap = new TrapDisplay();
+            trap.SetVo(vo);
+            trapList.Add(trap);
+            return trap;
         }
 
         /// <summary>The player with that id on this map, or null.</summary>

@@ -171,6 +171,10 @@ namespace com.game.module.map
 
         public void Clear()
         {
+            foreach (CrystalShieldItem item in shieldList)
+            {
+                item.Clear();
+            }
             shieldList.Clear();
             playerList.Clear();
         }

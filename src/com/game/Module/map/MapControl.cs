@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.IO;
 using com.game.data;
+using com.game.manager;
 using com.game.module.test;
+using com.game.vo;
 using com.net.interfaces;
 using com.u3d.bases.display;
 using com.u3d.bases.display.controler;
@@ -11,7 +13,10 @@ using Proto;
 namespace com.game.module.map
 {
     /// <summary>
-    /// The map's replies: a role walks a path (4.2: the role's id, then its path points).
+    /// The map's replies: a role walks a path (4.2: the role's id, then its path points); monsters
+    /// come on the map (4.4: a list of id, config id, x and z in hundredths, HP); traps come on the
+    /// map (4.5: a list of id, config id, x and z in hundredths). Monsters and traps whose config row
+    /// is unknown are left out.
     /// </summary>
     public class MapControl : BaseControl<MapControl>
     {
@@ -48,6 +53,8 @@ namespace com.game.module.map
         protected override void NetListener()
         {
             AppNet.main.addCMD("1026", Fun_4_2);
+            AppNet.main.addCMD("1028", Fun_4_4);
+            AppNet.main.addCMD("1029", Fun_4_5);
         }
 
         private void Fun_4_2(INetData data)
@@ -60,6 +67,49 @@ namespace com.game.module.map
             if (role != null && role.Controller != null)
             {
                 (role.Controller as ActionControler).SetMovePath(paths);
+            }
+        }
+
+        private void Fun_4_4(INetData data)
+        {
+            MemoryStream msdata = data.GetMemoryStream();
+            int count = proto_util.readShort(msdata);
+            for (int i = 0; i < count; i++)
+            {
+                MonsterVo vo = new MonsterVo();
+                vo.Id = proto_util.readUInt(msdata);
+                vo.Type = DisplayType.MONSTER;
+                vo.monsterId = proto_util.readUInt(msdata);
+                vo.MonsterVO = BaseDataMgr.instance.GetDataById<SysMonsterVo>(vo.monsterId);
+                vo.X = proto_util.readUShort(msdata) / 100f;
+                vo.Y = proto_util.readUShort(msdata) / 100f;
+                vo.Hp = proto_util.readUInt(msdata);
+                vo.CurHp = vo.Hp;
+                if (vo.MonsterVO != null)
+                {
+                    vo.Name = vo.MonsterVO.name;
+                    Singleton<MapMode>.Instance.SaveMonsterBaseAttr(vo);
+                    AppMap.Instance.CreateMonster(vo);
+                }
+            }
+        }
+
+        private void Fun_4_5(INetData data)
+        {
+            MemoryStream msdata = data.GetMemoryStream();
+            int count = proto_util.readShort(msdata);
+            for (int i = 0; i < count; i++)
+            {
+                TrapVo vo = new TrapVo();
+                vo.Id = proto_util.readUInt(msdata);
+                vo.Type = DisplayType.TRAP;
+                vo.TrapId = proto_util.readUInt(msdata);
+                vo.X = proto_util.readUShort(msdata) / 100f;
+                vo.Y = proto_util.readUShort(msdata) / 100f;
+                if (vo.SysTrapVo != null)
+                {
+                    AppMap.Instance.CreateTrap(vo);
+                }
             }
         }
 

@@ -3,6 +3,7 @@ using System.IO;
 using com.game.module.test;
 using com.game.vo;
 using PCustomDataType;
+using Proto;
 
 namespace com.game.module.map
 {
@@ -97,6 +98,21 @@ namespace com.game.module.map
             MeVo.instance.Y = y;
             MeVo.instance.mapId = mapId;
             EnterMap(mapId);
+        }
+
+        /// <summary>The own pet follows the player and fights where he goes (MyPetOperationMode).</summary>
+        public const int PET_OPERATION_MODE_FOLLOW = 0;
+        /// <summary>How the own pet is led: PET_OPERATION_MODE_FOLLOW, or another mode where it fights from where it stands.</summary>
+        public int MyPetOperationMode = PET_OPERATION_MODE_FOLLOW;
+        /// <summary>True while a story plays on the map: the pets wait.</summary>
+        public static bool InStory;
+
+        /// <summary>Tells the server where the own pet stands (4.3): x and z in hundredths, and isMoment when it was put there at once.</summary>
+        public void SendPetPosition(ushort x, ushort y, bool isMoment)
+        {
+            MemoryStream stream = new MemoryStream();
+            Module_4.write_4_3(stream, x, y, isMoment);
+            AppNet.gameNet.send(stream, 4, 3);
         }
     }
 }

@@ -1,5 +1,7 @@
+using com.game;
 using com.game.Public.Hud;
 using com.game.vo;
+using com.u3d.bases.display;
 using com.u3d.bases.display.controler;
 using UnityEngine;
 
@@ -39,6 +41,25 @@ namespace com.u3d.bases.controller
             {
                 MeController.GoHealth.GetComponent<UILabel>().text = curHp + "/" + vo.Hp;
             }
+        }
+
+        /// <summary>The role's own data, for its AI.</summary>
+        public BaseRoleVo BaseRoleVo;
+
+        /// <summary>The role that charmed this one (BaseRoleVo.CharmTargetID, of kind CharmTargetType), or null when it is not on the map.</summary>
+        protected ActionDisplay GetCharmTarget()
+        {
+            string id = BaseRoleVo.CharmTargetID.ToString();
+            switch (BaseRoleVo.CharmTargetType)
+            {
+                case DisplayType.PLAYER:
+                    return AppMap.Instance.GetPlayer(id);
+                case DisplayType.MONSTER:
+                    return AppMap.Instance.GetMonster(id);
+                case DisplayType.PET:
+                    return AppMap.Instance.GetPet(id);
+            }
+            return null;
         }
     }
 }

@@ -28,5 +28,21 @@ namespace com.u3d.bases.controller
             }
             AttackList.Add(vo);
         }
+
+        /// <summary>Plays a queued death (the fight's other actions come from the server): the role dies.</summary>
+        protected virtual void Update()
+        {
+            if (AttackList.Count > 0 && AttackList[0].ActionType == ActionType.ACTION_NAME_DEATH)
+            {
+                AttackList.Clear();
+                MeController.DoDeath();
+            }
+        }
+
+        /// <summary>The role's death, once the actions before it are done.</summary>
+        protected void Death()
+        {
+            MeController.DoDeath();
+        }
     }
 }

@@ -5,7 +5,6 @@ using com.game;
 using com.u3d.bases.display;
 using com.u3d.bases.display.controler;
 using com.u3d.bases.display.character;
-using Com.Game.Module.Battle;
 using com.game.vo;
 using com.game.module.map;
 using com.game.module.fight.arpg;

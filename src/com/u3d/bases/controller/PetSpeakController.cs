@@ -3,7 +3,6 @@ using com.game.data;
 using com.u3d;
 using com.u3d.bases.display.controler;
 using com.game.module.map;
-using com.u3d.bases.debug;
 using com.game.utils;
 using com.game.module.test;
 using com.game.vo;

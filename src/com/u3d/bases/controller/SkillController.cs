@@ -1,8 +1,15 @@
 using System.Collections.Generic;
+using com.game;
 using com.game.data;
+using com.game.manager;
 using com.game.module.effect;
+using com.game.module.test;
 using com.game.utils;
+using com.game.vo;
+using com.u3d.bases.display;
+using com.u3d.bases.display.character;
 using com.u3d.bases.display.controler;
+using Com.Game.Module.Role;
 using UnityEngine;
 
 namespace com.u3d.bases.controller
@@ -39,6 +46,73 @@ namespace com.u3d.bases.controller
                 effect.BasePosition = transform.position;
                 EffectMgr.Instance.CreateSkillEffect(effect);
             }
+        }
+
+        public bool IsSkillCdReady(int index)
+        {
+            return LeftCdTimes[index] <= 0f;
+        }
+
+        /// <summary>
+        /// Uses the skill of slot index when its cool-down is over: the cool-down (the skill's cd,
+        /// in ms) starts, the role plays its attack and stands again once that is played, and the
+        /// server is asked to apply the skill (SkillMode.SendUseSkill), which answers with its hits.
+        /// </summary>
+        public void RequestUseSkill(int index)
+        {
+            SysSkillBaseVo skillVo = BaseDataMgr.instance.GetSysSkillBaseVo(LearnedSkillList[index]);
+            if (skillVo == null || !IsSkillCdReady(index))
+            {
+                return;
+            }
+            LeftCdTimes[index] = skillVo.cd / 1000f;
+            ActionMgr action = MeController.ACTControler;
+            action.SetState(ActionState.ATTACK);
+            vp_Timer.In(action.getAnimationLength(ActionState.ATTACK), delegate()
+            {
+                if (action != null && action.State == ActionState.ATTACK)
+                {
+                    action.SetState(ActionState.STAND);
+                }
+            });
+            Vector3 pos = transform.position;
+            Singleton<SkillMode>.Instance.SendUseSkill(SkillControl.ActorTypeOf(MeController.Me), MeController.GetMeVo().Id,
+                (uint)skillVo.id, (ushort)(pos.x * 100f), (ushort)(pos.z * 100f));
+        }
+
+        /// <summary>
+        /// The roles this role fights, added to list (a new one when null): for a monster the
+        /// players and their pets; for a player, or a pet by its master, the players of another
+        /// camp with their pets and the monsters not on the players' side (camp 1), those that
+        /// cannot be seen now (isTransparent) only withHidden.
+        /// </summary>
+        public IList<ActionDisplay> GetEnemyDisplay(List<ActionDisplay> list, bool withHidden)
+        {
+            list = list ?? new List<ActionDisplay>();
+            BaseRoleVo vo = MeController.GetMeVo();
+            PlayerVo side = vo is TrumpVo ? ((TrumpVo)vo).MasterVo : vo as PlayerVo;
+            foreach (PlayerDisplay player in AppMap.Instance.playerList)
+            {
+                if (side == null || (player.GetVo() != side && player.GetMeVoByType<PlayerVo>().fightCamp != side.fightCamp))
+                {
+                    list.Add(player);
+                    if (player.PetDisplay != null)
+                    {
+                        list.Add(player.PetDisplay);
+                    }
+                }
+            }
+            if (side != null)
+            {
+                foreach (MonsterDisplay monster in AppMap.Instance.monsterList)
+                {
+                    if (monster.MonsterVo.camp != 1 && (withHidden || !monster.isTransparent))
+                    {
+                        list.Add(monster);
+                    }
+                }
+            }
+            return list;
         }
 
         private void Update()

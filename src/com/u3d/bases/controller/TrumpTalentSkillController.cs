@@ -294,11 +294,13 @@ namespace com.u3d.bases.controller
 			if (_trumpVo.trumpSpecialEffects.ContainsKey(18) && _trumpVo.CurHp > 0 && _trumpVo.CurHp < _trumpVo.Hp)
 			{
 				Com.Game.Module.Trump.TrumpSpecialEffectVo specVo = _trumpVo.trumpSpecialEffects[18][0];
-				// Healing is throttled by effectTime. intArg1 is the interval in milliseconds.
+				// Healing is throttled by effectTime, the time of the last heal. intArg1 is the
+				// interval in milliseconds.
 				if (Time.time - specVo.effectTime < specVo.intArg1 / 1000.0f)
 				{
 					return;
 				}
+				specVo.effectTime = Time.time;
 				int readyAddHp = specVo.intArg3;
 				// When intArg2 is 1, intArg3 is a share of maximum Hp in ten-thousandths, rounded
 				// up, so 500 of 8000 Hp heals 400. Otherwise intArg3 is a flat amount.
@@ -331,6 +333,7 @@ namespace com.u3d.bases.controller
 				{
 					return;
 				}
+				specVo.effectTime = Time.time;
 				int readyAddHp = specVo.intArg3;
 				if (specVo.intArg2 == 1)
 				{
@@ -359,6 +362,7 @@ namespace com.u3d.bases.controller
 				{
 					return;
 				}
+				specVo.effectTime = Time.time;
 				// Effect 31 heals the owner and the pet on their own, each with the same formula
 				// but based on its own maximum Hp.
 				if (_masterVo.CurHp > 0 && _masterVo.CurHp < _masterVo.Hp)
@@ -1464,10 +1468,7 @@ namespace com.u3d.bases.controller
 					}
 				}
 			}
-			// The method returns the damage it received, so newDamage, with its percent bonus and
-			// poison, never reaches the caller. Only the poisonHurt side effect is visible
-			// outside.
-			return damage;
+			return newDamage;
 		}
 		
 		//增加减益效果抗性

@@ -81,9 +81,11 @@ namespace com.u3d.bases.display
             if (Controller != null)
             {
                 Controller.ACTControler = GoCloth.GetComponent<ActionMgr>() ?? GoCloth.AddComponent<ActionMgr>();
-                Controller.ACTControler.InitAnimation(Path.GetFileNameWithoutExtension(ModelUrl));
                 SysMapVo map = AppMap.Instance.mapParser.MapVo;
-                Controller.ACTControler.CheckIsShowCityState(Vo.Type, map == null ? 0 : map.type);
+                if (Controller.ACTControler.InitAnimation(Path.GetFileNameWithoutExtension(ModelUrl)))
+                {
+                    Controller.ACTControler.CheckIsShowCityState(Vo.Type, map == null ? 0 : map.type);
+                }
                 if (Controller.ActionEventController != null)
                 {
                     Controller.ActionEventController.MeControler = Controller;
@@ -159,6 +161,12 @@ namespace com.u3d.bases.display
                 Object.Destroy(GoBase);
                 GoBase = null;
             }
+        }
+
+        /// <summary>Turns the role to face a side (DireEnum): left toward smaller x, right toward larger x.</summary>
+        public void ChangeDire(int dire)
+        {
+            ChangeAngle(dire == DireEnum.Left ? -90f : 90f);
         }
     }
 }

@@ -1,8 +1,12 @@
+using com.game.consts;
 using com.game.data;
+using com.game.module.fight.skill;
 using com.game.module.fight.vo;
 using com.game.utils;
 using com.game.vo;
+using com.game.module.map;
 using com.u3d.bases.display;
+using com.u3d.bases.display.character;
 using Com.Game.Module.Buff;
 using UnityEngine;
 
@@ -76,6 +80,68 @@ namespace com.game.module.fight.arpg
                 {
                     BuffMode.Instance.AddBuff((uint)buffs[i + 1], (uint)buffs[i + 2], target, needSyn, attacker);
                 }
+            }
+        }
+
+        /// <summary>
+        /// True when damage's skill, used from transform, reaches target: the target stands within
+        /// the skill's mon_spacing (thousandths of a unit, scaled by the user's size).
+        /// </summary>
+        public bool IsSkillCovered(Damage damage, Transform transform, ActionDisplay target)
+        {
+            if (damage.skillVo == null || target.Controller == null)
+            {
+                return false;
+            }
+            Vector3 offset = target.Controller.transform.position - transform.position;
+            offset.y = 0f;
+            return offset.magnitude <= damage.skillVo.mon_spacing * 0.001f * transform.localScale.x;
+        }
+
+        /// <summary>
+        /// target takes hurt from attacker's skill (as the server tells): a crystal shield around a
+        /// player absorbs it; else the player's own HP falls (at 0 he dies) or another role's
+        /// through OtherReduceHp, and the hurt shows over the role. The pets note it as their
+        /// targets: whoever hit their master or them, and whom their master hit.
+        /// </summary>
+        public void TakeHurt(ActionDisplay attacker, ActionDisplay target, SysSkillBaseVo skillVo, uint hurt)
+        {
+            BaseRoleVo vo = target.GetMeVoByType<BaseRoleVo>();
+            PlayerDisplay player = target as PlayerDisplay;
+            if (vo.CurHp == 0 || (player != null && CrystalShieldMgr.instance.CheckAbsorb(vo.Id, target.Controller.transform.position, hurt)))
+            {
+                return;
+            }
+            if (vo == MeVo.instance)
+            {
+                vo.CurHp = hurt >= vo.CurHp ? 0 : vo.CurHp - hurt;
+                if (vo.CurHp == 0)
+                {
+                    ActionVo death = new ActionVo();
+                    death.ActionType = ActionType.ACTION_NAME_DEATH;
+                    vo.Controller.AttackController.AddAttackList(death, true);
+                }
+            }
+            else
+            {
+                OtherReduceHp(vo, target, attacker, hurt, vo.CurHp, skillVo, false, false);
+            }
+            target.Controller.AiController.AddHudView(false, false, false, (int)hurt, (int)vo.CurHp, ColorConst.Blood);
+            if (attacker == null)
+            {
+                return;
+            }
+            if (player != null && player.PetDisplay != null)
+            {
+                player.PetDisplay.attackMasterDisplay = attacker;
+            }
+            if (target is PetDisplay)
+            {
+                ((PetDisplay)target).attackPetDisplay = attacker;
+            }
+            if (attacker is PlayerDisplay && ((PlayerDisplay)attacker).PetDisplay != null)
+            {
+                ((PlayerDisplay)attacker).PetDisplay.masterAttackDisplay = target;
             }
         }
     }

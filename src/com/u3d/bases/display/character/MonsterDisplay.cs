@@ -1,3 +1,4 @@
+using com.game.module.hud;
 using com.game.vo;
 using com.u3d.bases.controller;
 using com.u3d.bases.display.controler;
@@ -6,8 +7,8 @@ using UnityEngine;
 namespace com.u3d.bases.display.character
 {
     /// <summary>
-    /// A monster on the map. isTransparent is true while it cannot be seen or aimed at (fading in,
-    /// or hidden by the map).
+    /// A monster on the map, with its health bar (HP/max) over it. isTransparent is true while it
+    /// cannot be seen or aimed at (fading in, or hidden by the map).
     /// </summary>
     public class MonsterDisplay : ActionDisplay
     {
@@ -16,6 +17,12 @@ namespace com.u3d.bases.display.character
         public MonsterVo MonsterVo
         {
             get { return GetMeVoByType<MonsterVo>(); }
+        }
+
+        /// <summary>The monster's model, by its config id; its actions are those of the monsters' model (BIP).</summary>
+        protected override string ModelUrl
+        {
+            get { return "Model/Monster/" + MonsterVo.monsterId + "/Model/BIP.assetbundle"; }
         }
 
         protected override string SortingLayer
@@ -47,6 +54,7 @@ namespace com.u3d.bases.display.character
 
             BoxCollider = GoCloth.GetComponent<BoxCollider>();
             SetStandClothGoPosition();
+            controller.GoHealth = HudView.Instance.AddItem(MonsterVo.CurHp + "/" + MonsterVo.Hp, go.transform, HudView.Type.Monster, 18);
             MonsterVo.Controller = controller;
         }
     }

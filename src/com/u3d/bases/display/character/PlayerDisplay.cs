@@ -92,8 +92,8 @@ namespace com.u3d.bases.display.character
         {
 
             TrumpVo tTrump = (TrumpVo)temp.GetVo();
-            // model_radio is a percentage, so 150 gives a uniform scale of 1.5.
-            float scale = tTrump.SysTrump.model_radio / 100f;
+            // model_radio is the scale itself, as the pet screens use it: 1.5 gives a uniform scale of 1.5.
+            float scale = tTrump.SysTrump.model_radio;
             temp.GoBase.transform.localScale = new Vector3(scale, scale, scale);
             // The pet starts facing the same way as its owner.
             temp.GoBase.transform.rotation = GoBase.transform.rotation;

@@ -3,7 +3,6 @@ using com.game.vo;
 namespace com.u3d.bases.display.character
 {
     using com.game.module.effect;
-    using com.game.static_config;
     using com.game.utils;
     using com.u3d.bases.controller;
     using com.u3d.bases.display.controler;

@@ -1,0 +1,342 @@
+using System.Collections.Generic;
+using System.IO;
+using com.game;
+using com.game.module.map;
+using com.game.vo;
+using com.u3d.bases.controller;
+using com.u3d.bases.display.character;
+using Com.Game.Module.Buff;
+using Com.Game.Module.Trump;
+using PCustomDataType;
+using Proto;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The player's pet in the world (38.13 makes the active pet), monsters and traps from the map's
+    /// replies, hits (13.2), buffs (3.2), the pet's talents and the level-up effect. Each test ends
+    /// on a fresh login without a pet, monster, buff or shield.
+    /// </summary>
+    public class PetTests
+    {
+        private const uint ME = 10001;
+        private const uint MONSTER = 300001;
+
+        public PetTests()
+        {
+            Game.Start();
+            WorldTests.LogIn();
+        }
+
+        /// <summary>The active pet reply (38.13) with pet 501 (Flame Fox, config 123 unless trumpId says) and HP 100, or with none.</summary>
+        private static PetDisplay Summon(uint trumpId = 123, uint talent = 2001, bool none = false)
+        {
+            PTrump fox = new PTrump { id = 501, trumpId = trumpId, level = 7, talentSkill = talent };
+            fox.skills.Add(new PPetSkill { id = 1, lvl = 2 });
+            fox.skills.Add(new PPetSkill { id = 3, lvl = 1 });
+            MemoryStream body = new MemoryStream();
+            PTrump.writeLoop(body, none ? new List<PTrump>() : new List<PTrump> { fox });
+            proto_util.writeUInt(body, 100);
+            proto_util.writeUByte(body, 0);
+            proto_util.writeUInt(body, 1001);
+            WorldTests.Receive(38, 13, body);
+            PlayerLoop.RunFrame(1f / 30);
+            return MeVo.instance.MyPetDisplay;
+        }
+
+        /// <summary>Monsters on the map (4.4): id, at (x, z), with 500 HP.</summary>
+        private static void Monster(uint id, float x, float z)
+        {
+            MemoryStream body = new MemoryStream();
+            proto_util.writeShort(body, 1);
+            proto_util.writeUInt(body, id);
+            proto_util.writeUInt(body, MONSTER);
+            proto_util.writeUShort(body, (ushort)(x * 100));
+            proto_util.writeUShort(body, (ushort)(z * 100));
+            proto_util.writeUInt(body, 500);
+            WorldTests.Receive(4, 4, body);
+        }
+
+        /// <summary>A hit (13.2): attacker (1 monster, 2 player, 3 pet) hits target for hurt HP.</summary>
+        private static void Hit(byte attackerType, uint attacker, byte targetType, uint target, uint hurt)
+        {
+            MemoryStream body = new MemoryStream();
+            proto_util.writeUByte(body, attackerType);
+            proto_util.writeUInt(body, attacker);
+            proto_util.writeUInt(body, 3001);
+            proto_util.writeUByte(body, targetType);
+            proto_util.writeUInt(body, target);
+            proto_util.writeUInt(body, hurt);
+            WorldTests.Receive(13, 2, body);
+        }
+
+        /// <summary>The player's buffs (3.2): each buff id for seconds, at level 1, running out by time.</summary>
+        private static void Buffs(params uint[] ids)
+        {
+            List<PBuff> list = new List<PBuff>();
+            foreach (uint id in ids)
+            {
+                list.Add(new PBuff { id = id, lvl = 1, type = (byte)BuffRemoveType.BUFF_LAST_TYPE_TIME, val = 5 });
+            }
+            MemoryStream body = new MemoryStream();
+            PBuff.writeLoop(body, list);
+            WorldTests.Receive(3, 2, body);
+        }
+
+        private static void CleanUp()
+        {
+            Summon(none: true);
+            Buffs();
+            WorldTests.LogIn();
+        }
+
+        private static Vector3 Position(com.u3d.bases.display.BaseDisplay display)
+        {
+            return display.GoBase.transform.position;
+        }
+
+        [Fact]
+        public void TheActivePetStandsBesideThePlayerFollowsHisWalkAndIsPutBackBesideHimPastEightUnits()
+        {
+            try
+            {
+                PetDisplay pet = Summon();
+                Assert.Equal(new Vector3(1.5f, 0, 3.5f), Position(pet));
+                Assert.Same(MeVo.instance, pet.GetMeVoByType<TrumpVo>().MasterVo);
+
+                MemoryStream body = new MemoryStream();
+                proto_util.writeUInt(body, ME);
+                PPath.writeLoop(body, new List<PPath> { new PPath { x = 500, y = 250 }, new PPath { x = 800, y = 500 } });
+                WorldTests.Receive(4, 2, body);
+                PlayerLoop.Run(4f, 1f / 30);
+                Assert.Equal(new Vector3(8, 0, 5), Position(AppMap.Instance.me));
+                Assert.InRange((Position(pet) - Position(AppMap.Instance.me)).magnitude, 0f, PetAiController.MAX_DISTANCE);
+
+                AppMap.Instance.me.Pos(1f, 8.5f);
+                pet.Pos(11f, 1f);
+                PlayerLoop.RunFrame(1f / 30);
+                Assert.InRange((Position(pet) - Position(AppMap.Instance.me)).magnitude, 0f, 1f);
+            }
+            finally
+            {
+                CleanUp();
+            }
+        }
+
+        [Fact]
+        public void ThePetGoesForWhoeverHitItsMasterThenWhoeverHitItThenWhomItsMasterHit()
+        {
+            try
+            {
+                PetDisplay pet = Summon();
+                Monster(9001, 10f, 8f);
+                Monster(9002, 10.5f, 7f);
+                Monster(9003, 11f, 8f);
+                Hit(2, ME, 1, 9001, 10);
+                Hit(1, 9002, 3, 501, 10);
+                Hit(1, 9003, 2, ME, 10);
+                PetAiController ai = pet.GoBase.GetComponent<PetAiController>();
+                List<uint> targets = new List<uint>();
+                foreach (uint killed in new uint[] { 9003, 9002, 9001 })
+                {
+                    PlayerLoop.RunFrame(1f / 30);
+                    targets.Add(ai._currentTarget.GetVo().Id);
+                    Hit(1, 0, 1, killed, 1000);
+                }
+                Assert.Equal(new List<uint> { 9003, 9002, 9001 }, targets);
+                Assert.Equal((890u, 90u), (MeVo.instance.CurHp, pet.GetMeVoByType<TrumpVo>().CurHp));
+            }
+            finally
+            {
+                CleanUp();
+            }
+        }
+
+        [Fact]
+        public void ThePetUsesItsSkillOnAMonsterInReachAndHitsLowerTheMonstersHpUntilItDies()
+        {
+            try
+            {
+                PetDisplay pet = Summon();
+                Monster(9001, 2.5f, 3.5f);
+                Hit(1, 9001, 2, ME, 10);
+                PlayerLoop.RunFrame(1f / 30);
+                // The highest open slot in reach goes first: slot 3 (skill 3003, a 5 s cool-down).
+                Assert.Equal(new uint[] { 3001, 3002, 3003, 2001 }, pet.Controller.SkillController.LearnedSkillList);
+                Assert.Equal(5f, pet.Controller.SkillController.LeftCdTimes[2], 1);
+
+                MonsterDisplay monster = AppMap.Instance.GetMonster("9001");
+                Hit(3, 501, 1, 9001, 120);
+                Assert.Equal(380u, monster.MonsterVo.CurHp);
+                Assert.Equal("380/500", monster.Controller.GoHealth.GetComponent<UILabel>().text);
+                Hit(3, 501, 1, 9001, 400);
+                PlayerLoop.RunFrame(1f / 30);
+                Assert.Equal((0u, ActionState.DEATH), (monster.MonsterVo.CurHp, monster.Controller.ACTControler.State));
+            }
+            finally
+            {
+                CleanUp();
+            }
+        }
+
+        [Fact]
+        public void TheOwnPetSaysItsCityLineInItsBubbleForAWhile()
+        {
+            try
+            {
+                PetDisplay pet = Summon();
+                PlayerLoop.RunFrame(1f / 30);
+                GameObject bubble = pet.Controller.GoBossMsg;
+                Assert.True(bubble.activeSelf);
+                Assert.Equal("What a fine city!", bubble.GetComponent<UILabel>().text);
+                PlayerLoop.Run(3.5f);
+                Assert.False(bubble.activeSelf);
+            }
+            finally
+            {
+                CleanUp();
+            }
+        }
+
+        [Fact]
+        public void ATalentHealComesOnceAnIntervalNotOnEveryTick()
+        {
+            try
+            {
+                TrumpVo vo = Summon().GetMeVoByType<TrumpVo>();
+                vo.trumpSpecialEffects[18] = new List<TrumpSpecialEffectVo> { new TrumpSpecialEffectVo { intArg1 = 1500, intArg3 = 10 } };
+                vo.CurHp = 20;
+                PlayerLoop.Run(5.5f, 1f / 30);
+                // Of the checks a second apart (1 to 5 s), those 1.5 s after the last heal heal: 1, 3 and 5 s.
+                Assert.Equal(50u, vo.CurHp);
+            }
+            finally
+            {
+                CleanUp();
+            }
+        }
+
+        [Fact]
+        public void ThePercentBonusOfEffect24ReachesTheDamage()
+        {
+            TrumpVo vo = new TrumpVo();
+            vo.trumpSpecialEffects[24] = new List<TrumpSpecialEffectVo> { new TrumpSpecialEffectVo { intArg1 = 2500 } };
+            Assert.Equal(1250, TrumpTalentSkillController.CheckAddDamage(vo, new MonsterVo(), 1000));
+        }
+
+        [Fact]
+        public void ABuffFromTheServerShowsOnThePlayerHealsEverySecondAndRunsOut()
+        {
+            try
+            {
+                Buffs(200002);
+                Transform me = AppMap.Instance.me.GoBase.transform;
+                Assert.NotNull(me.Find("buff_200002"));
+                PlayerLoop.Run(1.2f, 1f / 30);
+                Assert.Equal(950u, MeVo.instance.CurHp);
+                PlayerLoop.Run(4.5f, 1f / 30);
+                Assert.Equal(1000u, MeVo.instance.CurHp);
+                Assert.Empty(MeVo.instance.MeBuff);
+                PlayerLoop.RunFrame(1f / 30);
+                Assert.Null(me.Find("buff_200002"));
+            }
+            finally
+            {
+                CleanUp();
+            }
+        }
+
+        [Fact]
+        public void TheCrystalShieldTalentAbsorbsHitsNearThePlayerUntilItRunsOutAndLeavesWithTheMap()
+        {
+            try
+            {
+                PetDisplay pet = Summon(talent: 2002);
+                pet.Controller.trumpSkillController.UseTalentSkill();
+                CrystalShieldItem shield = CrystalShieldMgr.instance.getItem(ME);
+                Assert.Equal(500u, shield.MaxHp);
+                Hit(1, 0, 2, ME, 100);
+                Assert.Equal(900u, MeVo.instance.CurHp);
+                PlayerLoop.Run(3.5f);
+                Assert.Null(CrystalShieldMgr.instance.getItem(ME));
+                Hit(1, 0, 2, ME, 100);
+                Assert.Equal(800u, MeVo.instance.CurHp);
+
+                pet.Controller.trumpSkillController.UseTalentSkill();
+                GameObject effect = GameObject.Find("30001");
+                Assert.NotNull(effect);
+                WorldTests.LogIn();
+                PlayerLoop.RunFrame(1f / 30);
+                Assert.Null(CrystalShieldMgr.instance.getItem(ME));
+                Assert.True(effect == null);
+            }
+            finally
+            {
+                CleanUp();
+            }
+        }
+
+        [Fact]
+        public void AMonsterATrapAndALevelUpFromTheServerShowOnTheMap()
+        {
+            try
+            {
+                Monster(9001, 10f, 7.5f);
+                MemoryStream body = new MemoryStream();
+                proto_util.writeShort(body, 1);
+                proto_util.writeUInt(body, 7001);
+                proto_util.writeUInt(body, 1);
+                proto_util.writeUShort(body, 400);
+                proto_util.writeUShort(body, 700);
+                WorldTests.Receive(4, 5, body);
+                body = new MemoryStream();
+                proto_util.writeUShort(body, 13);
+                WorldTests.Receive(3, 3, body);
+
+                Assert.Equal("Wild Boar", AppMap.Instance.GetMonster("9001").MonsterVo.Name);
+                Assert.Equal(new Vector3(4, 0, 7), Position(AppMap.Instance.trapList[0]));
+                Assert.Equal(13, MeVo.instance.Level);
+                Assert.True(Game.Active("TopUILabyer/LevelUp"));
+                PlayerLoop.Run(0.6f);
+                Assert.NotNull(AppMap.Instance.trapList[0].GoBase.transform.Find("40001"));
+                PlayerLoop.Run(3f);
+                Assert.False(Game.Active("TopUILabyer/LevelUp"));
+            }
+            finally
+            {
+                CleanUp();
+            }
+        }
+
+        [Fact]
+        public void APetMonsterOrBuffTheTablesLackIsLeftOutAndChangesNothing()
+        {
+            try
+            {
+                Assert.Null(Summon(trumpId: 999));
+                Assert.Empty(AppMap.Instance.petList);
+
+                MemoryStream body = new MemoryStream();
+                proto_util.writeShort(body, 1);
+                proto_util.writeUInt(body, 9001);
+                proto_util.writeUInt(body, 777);
+                proto_util.writeUShort(body, 300);
+                proto_util.writeUShort(body, 300);
+                proto_util.writeUInt(body, 500);
+                WorldTests.Receive(4, 4, body);
+                Assert.Empty(AppMap.Instance.monsterList);
+
+                Buffs(999999);
+                PlayerLoop.Run(6f);
+                Assert.Equal(900u, MeVo.instance.CurHp);
+                Assert.Empty(MeVo.instance.MeBuff);
+            }
+            finally
+            {
+                CleanUp();
+            }
+        }
+    }
+}
