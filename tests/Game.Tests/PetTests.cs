@@ -249,6 +249,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ABuffTheServerPutsOnThePetLowersItsAttackWhileItLasts()
+        {
+            try
+            {
+                TrumpVo vo = Summon().GetMeVoByType<TrumpVo>();
+                MemoryStream body = new MemoryStream();
+                proto_util.writeUInt(body, 501);
+                proto_util.writeUInt(body, 200001);
+                proto_util.writeUShort(body, 1);
+                proto_util.writeUByte(body, 1);
+                proto_util.writeUInt(body, 0);
+                WorldTests.Receive(13, 14, body);
+                Assert.Equal(36u, vo.Att);
+                PlayerLoop.Run(5.5f);
+                Assert.Equal(40u, vo.Att);
+                Assert.Empty(vo.MeBuff);
+            }
+            finally
+            {
+                CleanUp();
+            }
+        }
+
+        [Fact]
         public void TheCrystalShieldTalentAbsorbsHitsNearThePlayerUntilItRunsOutAndLeavesWithTheMap()
         {
             try

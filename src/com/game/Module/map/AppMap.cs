@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Com.Game.Module.Buff;
 using com.game.module.map;
 using com.game.vo;
 using com.u3d.bases.display;
@@ -69,7 +70,8 @@ namespace com.game
 
         /// <summary>
         /// Puts a pet on the map at its vo's position, with the player whose active pet it is as its
-        /// master; a pet the config table lacks is not shown (null).
+        /// master, and keeps its stats without buffs (BuffMode); a pet the config table lacks is not
+        /// shown (null).
         /// </summary>
         public PetDisplay CreatePet(TrumpVo vo)
         {
@@ -79,6 +81,7 @@ namespace com.game
             }
             vo.MasterDisplay = playerList.Find(player => player.GetMeVoByType<PlayerVo>().ActiveTrump == vo);
             vo.MasterVo = vo.MasterDisplay == null ? null : vo.MasterDisplay.GetMeVoByType<PlayerVo>();
+            BuffMode.Instance.SaveTrumpBaseAttr(vo);
             PetDisplay pet = new PetDisplay();
             pet.SetVo(vo);
             petList.Add(pet);
