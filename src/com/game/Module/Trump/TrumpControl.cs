@@ -1,33 +1,19 @@
 using System.IO;
 using com.game;
 using com.game.module.test;
-using com.game.vo;
 using com.net.interfaces;
 using Proto;
 
 namespace Com.Game.Module.Trump
 {
     /// <summary>
-    /// The pets' requests to the server, its pet list (38.1) for TrumpMode, and the player's pets in
-    /// the fight (38.13): the first is his active pet, put on the map beside him.
+    /// The pets' requests to the server, and its pet list (38.1) for TrumpMode.
     /// </summary>
     public class TrumpControl : BaseControl<TrumpControl>
     {
         protected override void NetListener()
         {
             AppNet.main.addCMD("9729", Fun_38_1);
-            AppNet.main.addCMD("9741", Fun_38_13);
-        }
-
-        private void Fun_38_13(INetData data)
-        {
-            TrumpBattleListMsg_38_13 msg = new TrumpBattleListMsg_38_13();
-            msg.read(data.GetMemoryStream());
-            MeVo.instance.ActiveTrump = msg.trumpList.Count > 0 ? TrumpLogic.GeneralActiveTrumpVo(msg.trumpList, msg.petHp, true, msg.isDead == 1, msg.mapId) : null;
-            if (AppMap.Instance.me != null)
-            {
-                AppMap.Instance.me.DoTrumpGameObjects();
-            }
         }
 
         private void Fun_38_1(INetData data)

@@ -112,19 +112,6 @@ namespace Com.Game.Module.Trump
             return CreateTrumpVo(pTrump);
         }
 
-        /// <summary>
-        /// The active pet of a line-up (trumpList, the active one first): that pet with petHp HP,
-        /// none when isDead; isRealData tells that it is the pet's own data, not a stand-in. The
-        /// line-up's map (mapId) changes nothing here.
-        /// </summary>
-        public static TrumpVo GeneralActiveTrumpVo(List<PTrump> trumpList, uint petHp, bool isRealData, bool isDead, uint mapId = 0)
-        {
-            TrumpVo vo = CreateTrumpVo(trumpList[0]);
-            vo.isRealData = isRealData;
-            vo.CurHp = isDead ? 0 : petHp;
-            return vo;
-        }
-
         private static int Get(Dictionary<PropertyConst, int> properties, PropertyConst type)
         {
             int value;
