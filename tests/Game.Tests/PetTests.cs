@@ -15,7 +15,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The player's pet in the world (38.13 makes the active pet), monsters and traps from the map's
+    /// The player's pet in the world (38.13 makes the active pet, 38.17 brings it), monsters and traps from the map's
     /// replies, hits (13.2), buffs (3.2), the pet's talents and the level-up effect. Each test ends
     /// on a fresh login without a pet, monster, buff or shield.
     /// </summary>
@@ -30,18 +30,24 @@ namespace Game.Tests
             WorldTests.LogIn();
         }
 
-        /// <summary>The active pet reply (38.13) with pet 501 (Flame Fox, config 123 unless trumpId says) and HP 100, or with none.</summary>
+        /// <summary>
+        /// The pets in the fight (38.13) with pet 501 (Flame Fox, config 123 unless trumpId says) at
+        /// 100 HP, or with none, then the follow pet set (38.17): the active pet comes on the map.
+        /// </summary>
         private static PetDisplay Summon(uint trumpId = 123, uint talent = 2001, bool none = false)
         {
             PTrump fox = new PTrump { id = 501, trumpId = trumpId, level = 7, talentSkill = talent };
             fox.skills.Add(new PPetSkill { id = 1, lvl = 2 });
             fox.skills.Add(new PPetSkill { id = 3, lvl = 1 });
             MemoryStream body = new MemoryStream();
+            proto_util.writeUByte(body, 0);
             PTrump.writeLoop(body, none ? new List<PTrump>() : new List<PTrump> { fox });
             proto_util.writeUInt(body, 100);
-            proto_util.writeUByte(body, 0);
             proto_util.writeUInt(body, 1001);
             WorldTests.Receive(38, 13, body);
+            body = new MemoryStream();
+            proto_util.writeUByte(body, 0);
+            WorldTests.Receive(38, 17, body);
             PlayerLoop.RunFrame(1f / 30);
             return MeVo.instance.MyPetDisplay;
         }

@@ -70,15 +70,10 @@ namespace com.game
 
         /// <summary>
         /// Puts a pet on the map at its vo's position, with the player whose active pet it is as its
-        /// master, and keeps its stats without buffs (BuffMode); a pet the config table lacks is not
-        /// shown (null).
+        /// master, and keeps its stats without buffs (BuffMode).
         /// </summary>
         public PetDisplay CreatePet(TrumpVo vo)
         {
-            if (vo.SysTrump == null)
-            {
-                return null;
-            }
             vo.MasterDisplay = playerList.Find(player => player.GetMeVoByType<PlayerVo>().ActiveTrump == vo);
             vo.MasterVo = vo.MasterDisplay == null ? null : vo.MasterDisplay.GetMeVoByType<PlayerVo>();
             BuffMode.Instance.SaveTrumpBaseAttr(vo);
