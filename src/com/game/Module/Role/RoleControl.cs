@@ -22,17 +22,6 @@ namespace Com.Game.Module.Role
             AppNet.main.addCMD("771", Fun_3_3);
         }
 
-        private void Fun_3_3(INetData data)
-        {
-            int level = proto_util.readUShort(data.GetMemoryStream());
-            bool raised = level > MeVo.instance.Level;
-            MeVo.instance.Level = level;
-            if (raised)
-            {
-                LevelUpEffect.OpenView();
-            }
-        }
-
         private void Fun_3_10(INetData data)
         {
             MemoryStream msdata = data.GetMemoryStream();
@@ -52,6 +41,17 @@ namespace Com.Game.Module.Role
                 {
                     vo.SetAttributeValue(type, value);
                 }
+            }
+        }
+
+        private void Fun_3_3(INetData data)
+        {
+            int level = proto_util.readUShort(data.GetMemoryStream());
+            bool raised = level > MeVo.instance.Level;
+            MeVo.instance.Level = level;
+            if (raised)
+            {
+                LevelUpEffect.OpenView();
             }
         }
     }

@@ -19,7 +19,6 @@ namespace com.game
         public readonly List<PlayerDisplay> playerList = new List<PlayerDisplay>();
         public readonly List<PetDisplay> petList = new List<PetDisplay>();
         public readonly List<MonsterDisplay> monsterList = new List<MonsterDisplay>();
-        public readonly List<TrapDisplay> trapList = new List<TrapDisplay>();
 
         /// <summary>The pet whose vo's id is id (as text), or null.</summary>
         public PetDisplay GetPet(string id)
@@ -83,24 +82,6 @@ namespace com.game
             return pet;
         }
 
-        /// <summary>Puts a monster on the map at its vo's position.</summary>
-        public MonsterDisplay CreateMonster(MonsterVo vo)
-        {
-            MonsterDisplay monster = new MonsterDisplay();
-            monster.SetVo(vo);
-            monsterList.Add(monster);
-            return monster;
-        }
-
-        /// <summary>Puts a trap on the map at its vo's position.</summary>
-        public TrapDisplay CreateTrap(TrapVo vo)
-        {
-            TrapDisplay trap = new TrapDisplay();
-            trap.SetVo(vo);
-            trapList.Add(trap);
-            return trap;
-        }
-
         /// <summary>The player with that id on this map, or null.</summary>
         public PlayerDisplay GetPlayer(uint id)
         {
@@ -132,6 +113,26 @@ namespace com.game
                 }
             }
             return null;
+        }
+
+        public readonly List<TrapDisplay> trapList = new List<TrapDisplay>();
+
+        /// <summary>Puts a monster on the map at its vo's position.</summary>
+        public MonsterDisplay CreateMonster(MonsterVo vo)
+        {
+            MonsterDisplay monster = new MonsterDisplay();
+            monster.SetVo(vo);
+            monsterList.Add(monster);
+            return monster;
+        }
+
+        /// <summary>Puts a trap on the map at its vo's position.</summary>
+        public TrapDisplay CreateTrap(TrapVo vo)
+        {
+            TrapDisplay trap = new TrapDisplay();
+            trap.SetVo(vo);
+            trapList.Add(trap);
+            return trap;
         }
     }
 }

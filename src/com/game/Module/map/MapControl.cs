@@ -71,6 +71,22 @@ namespace com.game.module.map
             }
         }
 
+        /// <summary>Turns the camera of the UI on or off (off while a fight waits to start).</summary>
+        public void doUICamera(bool on)
+        {
+            MyCamera.UiCamera.enabled = on;
+        }
+
+        /// <summary>A pet on the map died: it leaves the map (none for null).</summary>
+        public void DoPetDeath(PetDisplay pet)
+        {
+            if (pet != null)
+            {
+                AppMap.Instance.petList.Remove(pet);
+                pet.Dispose();
+            }
+        }
+
         private void Fun_4_4(INetData data)
         {
             MemoryStream msdata = data.GetMemoryStream();
@@ -111,22 +127,6 @@ namespace com.game.module.map
                 {
                     AppMap.Instance.CreateTrap(vo);
                 }
-            }
-        }
-
-        /// <summary>Turns the camera of the UI on or off (off while a fight waits to start).</summary>
-        public void doUICamera(bool on)
-        {
-            MyCamera.UiCamera.enabled = on;
-        }
-
-        /// <summary>A pet on the map died: it leaves the map (none for null).</summary>
-        public void DoPetDeath(PetDisplay pet)
-        {
-            if (pet != null)
-            {
-                AppMap.Instance.petList.Remove(pet);
-                pet.Dispose();
             }
         }
     }

@@ -48,6 +48,14 @@ namespace com.u3d.bases.controller
             }
         }
 
+        private void Update()
+        {
+            for (int i = 0; i < LeftCdTimes.Count; i++)
+            {
+                LeftCdTimes[i] = Mathf.Max(0f, LeftCdTimes[i] - Time.deltaTime);
+            }
+        }
+
         public bool IsSkillCdReady(int index)
         {
             return LeftCdTimes[index] <= 0f;
@@ -113,14 +121,6 @@ namespace com.u3d.bases.controller
                 }
             }
             return list;
-        }
-
-        private void Update()
-        {
-            for (int i = 0; i < LeftCdTimes.Count; i++)
-            {
-                LeftCdTimes[i] = Mathf.Max(0f, LeftCdTimes[i] - Time.deltaTime);
-            }
         }
     }
 }

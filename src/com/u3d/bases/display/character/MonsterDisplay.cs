@@ -19,12 +19,6 @@ namespace com.u3d.bases.display.character
             get { return GetMeVoByType<MonsterVo>(); }
         }
 
-        /// <summary>The monster's model, by its config id; its actions are those of the monsters' model (BIP).</summary>
-        protected override string ModelUrl
-        {
-            get { return "Model/Monster/" + MonsterVo.monsterId + "/Model/BIP.assetbundle"; }
-        }
-
         protected override string SortingLayer
         {
             get { return "Monster"; }
@@ -56,6 +50,12 @@ namespace com.u3d.bases.display.character
             SetStandClothGoPosition();
             controller.GoHealth = HudView.Instance.AddItem(MonsterVo.CurHp + "/" + MonsterVo.Hp, go.transform, HudView.Type.Monster, 18);
             MonsterVo.Controller = controller;
+        }
+
+        /// <summary>The monster's model, by its config id; its actions are those of the monsters' model (BIP).</summary>
+        protected override string ModelUrl
+        {
+            get { return "Model/Monster/" + MonsterVo.monsterId + "/Model/BIP.assetbundle"; }
         }
     }
 }
