@@ -56,6 +56,7 @@ namespace com.u3d.bases.controller
             }
         }
 
+        /// <summary>True when the skill of slot index is out of its cool-down.</summary>
         public bool IsSkillCdReady(int index)
         {
             return LeftCdTimes[index] <= 0f;
