@@ -289,7 +289,8 @@ namespace Game.Tests
                 Assert.Equal(500u, shield.MaxHp);
                 Hit(1, 0, 2, ME, 100);
                 Assert.Equal(900u, MeVo.instance.CurHp);
-                PlayerLoop.Run(3.5f);
+                // The shields are looked at every 0.5 s: this one is gone at the first look past its 3 s.
+                PlayerLoop.Run(4f);
                 Assert.Null(CrystalShieldMgr.instance.getItem(ME));
                 Hit(1, 0, 2, ME, 100);
                 Assert.Equal(800u, MeVo.instance.CurHp);

@@ -174,10 +174,15 @@ namespace com.u3d.bases.display.character
             vo.Controller = controller;
         }
 
+        /// <summary>Takes the pet off the map; its controllers stop at once, its objects go at the frame's end.</summary>
         public override void Dispose()
         {
             disposed = true;
             AppMap.Instance.petList.Remove(this);
+            if (GoBase != null)
+            {
+                GoBase.SetActive(false);
+            }
             base.Dispose();
         }
     }
