@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Assets.Plugins.SDKManager;
 using Com.Game.Module.Chat;
 using Com.Game.Module.Friend;
+using Com.Game.Module.Buff;
 using Com.Game.Module.Guild;
 using Assets.Scripts.com.game.module.Alchemy;
 using Assets.Scripts.com.game.module.Alchemy.Polish;
@@ -23,7 +24,7 @@ using UnityEngine;
 /// <summary>
 /// The start component: the host puts it on a new GameObject. It opens the connection object and
 /// the login screen, hands each packet received to the handlers added for its command, and drives
-/// the open views each frame.
+/// the open views, the buffs and the crystal shields each frame.
 /// </summary>
 public class Main : MonoBehaviour
 {
@@ -70,6 +71,8 @@ public class Main : MonoBehaviour
         Singleton<AlchemyControl>.Instance.ToString();
         Singleton<RuneControl>.Instance.ToString();
         Singleton<WingControl>.Instance.ToString();
+        Singleton<BuffControl>.Instance.ToString();
+        Singleton<SkillControl>.Instance.ToString();
         SelectServerMode.Instance.LoadServerList();
         LoginView.Instance.OpenView();
     }
@@ -85,6 +88,8 @@ public class Main : MonoBehaviour
             }
         }
         ViewManager.Update();
+        BuffMode.Instance.Update();
+        CrystalShieldMgr.instance.execute();
     }
 
     /// <summary>Adds a handler for a command key (frame*256+msg as a decimal string).</summary>

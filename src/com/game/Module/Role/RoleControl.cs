@@ -3,6 +3,7 @@ using Assets.Scripts.com.game.module.Alchemy;
 using com.game;
 using com.game.module.test;
 using com.game.Public.Message;
+using com.game.Public.LevelUpEffect;
 using com.game.vo;
 using com.net.interfaces;
 using com.u3d.bases.display.character;
@@ -13,7 +14,8 @@ namespace Com.Game.Module.Role
     /// <summary>
     /// The role's replies: a role's stats changed (3.10: the role's id, then a list of attribute
     /// type u8 and value i32, types as PlayerBattleAttribute), the worn equipment (3.3), the
-    /// player's money (3.4) and another player as others see him (3.20).
+    /// player's money (3.4), the player's level (3.5: u16, whose rise shows the level-up effect) and
+    /// another player as others see him (3.20).
     /// </summary>
     public class RoleControl : BaseControl<RoleControl>
     {
@@ -23,6 +25,7 @@ namespace Com.Game.Module.Role
             AppNet.main.addCMD("788", Fun_3_20);
             AppNet.main.addCMD("771", Fun_3_3);
             AppNet.main.addCMD("772", Fun_3_4);
+            AppNet.main.addCMD("773", Fun_3_5);
         }
 
         private void Fun_3_10(INetData data)
@@ -81,6 +84,17 @@ namespace Com.Game.Module.Role
             MeVo.instance.diamond = msg.diamond;
             Singleton<AlchemyMode>.Instance.NeedReCheckTips = true;
             Singleton<RoleMode>.Instance.DataUpdate(Singleton<RoleMode>.Instance.UPDATE_FORTUNE);
+        }
+
+        private void Fun_3_5(INetData data)
+        {
+            int level = proto_util.readUShort(data.GetMemoryStream());
+            bool raised = level > MeVo.instance.Level;
+            MeVo.instance.Level = level;
+            if (raised)
+            {
+                LevelUpEffect.OpenView();
+            }
         }
     }
 }
