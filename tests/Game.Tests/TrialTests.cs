@@ -397,6 +397,11 @@ namespace Game.Tests
                     });
                     Assert.Equal("120/200", Game.Label(Five + "energy"));
                     Assert.Equal(new ushort[] { 3, 3, 6, 3, 3 }, FiveRefineMode.Instance.refineList.ConvertAll(t => t.wave));
+                    // Each stage shows its waves; the third, past its last wave, is cleared and can't be entered.
+                    Assert.Equal("Wave 3/5", Game.Label(Five + "items/1/sldWave/wave"));
+                    Assert.Equal("All waves cleared", Game.Label(Five + "items/3/sldWave/wave"));
+                    Assert.False(Game.Active(Five + "items/3/btn_enter"));
+                    Assert.True(Game.Active(Five + "items/1/btn_enter"));
 
                     // A stage was fought (8.42): its reward is taken free (8.43, type 0).
                     Receive(8, 42, b =>
@@ -407,6 +412,7 @@ namespace Game.Tests
                         PKeyValue.writeLoop(b, new List<PKeyValue> { new PKeyValue { key = 110001, val = 2 } });
                     });
                     Assert.Equal(4, FiveRefineMode.Instance.GetRefineInfo(93001).wave);
+                    Assert.Equal("Wave 4/5", Game.Label(Five + "items/1/sldWave/wave"));
                     Assert.Equal("Spirit Essence", Game.Label("TopLayer/FiveRefineRewardView/name"));
                     Game.Do("click TopLayer/FiveRefineRewardView/btn_free");
                     Assert.Equal("8.43 00", Next(server, "8.43"));

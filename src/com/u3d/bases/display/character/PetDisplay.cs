@@ -151,7 +151,7 @@ namespace com.u3d.bases.display.character
             skillController.Init();
             controller.SkillController = skillController;
 
-            AttackControllerBase attackController = go.AddComponent<AttackControllerBase>();
+            AttackControllerBase attackController = go.AddComponent<PetAttackController>();
             attackController.MeController = controller;
             controller.AttackController = attackController;
 
