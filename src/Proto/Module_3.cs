@@ -17,5 +17,16 @@ namespace Proto
         {
             proto_util.writeUByte(msdata, type);
         }
+
+        /// <summary>Buying gold: the day's buys and prices.</summary>
+        public static void write_3_42(MemoryStream msdata)
+        {
+        }
+
+        /// <summary>Buy gold with diamonds: type 1 one buy, 2 a batch.</summary>
+        public static void write_3_43(MemoryStream msdata, byte type)
+        {
+            proto_util.writeUByte(msdata, type);
+        }
     }
 }

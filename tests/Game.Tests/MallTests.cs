@@ -7,10 +7,12 @@ using com.game.consts;
 using com.game.module.Mall;
 using com.game.module.Store;
 using com.game.module.login;
+using com.game.Public.Confirm;
 using com.game.start;
 using com.net.interfaces;
 using Com.Game.Module.CommonNewItemsAlert;
 using Com.Game.Module.Exchange;
+using Com.Game.Module.GoldBox;
 using Com.Game.Module.Waiting;
 using PCustomDataType;
 using Proto;
@@ -333,6 +335,46 @@ namespace Game.Tests
             finally
             {
                 ExchangeView.Instance.CloseView();
+            }
+        }
+
+        [Fact]
+        public void BuyingGoldSendsItsRequestTheReplyShowsTheGoldWithItsCritsAndABatchBeyondTheDiamondsAsksToRecharge()
+        {
+            GoldBoxView.Instance.OpenView();
+            try
+            {
+                Assert.Equal(new List<string> { "3.42" }, requests.sent);
+                MemoryStream body = new MemoryStream();
+                proto_util.writeUShort(body, 2);
+                proto_util.writeUShort(body, 8);
+                proto_util.writeUInt(body, 20);
+                proto_util.writeUInt(body, 10000);
+                proto_util.writeUInt(body, 200);
+                WorldTests.Receive(3, 42, body);
+                Assert.Equal(("8 buys left today", "10000"), (Game.Label("HighLayer/GoldBoxView/times"), Game.Label("HighLayer/GoldBoxView/gold")));
+
+                requests.sent.Clear();
+                Game.Do("click HighLayer/GoldBoxView/btn_buy");
+                Assert.Equal(new List<string> { "3.43 01" }, requests.sent);
+                WorldTests.Receive(3, 43, new MemoryStream(new byte[] { 0, 0, 0, 1, 2 }));
+                Assert.Equal("You got 20000 gold.", Game.Label("HighLayer/GoldBoxView/result"));
+
+                // The server's refusal shows its reason.
+                WorldTests.Receive(3, 43, new MemoryStream(new byte[] { 0, 3 }));
+                Assert.Equal("Not enough diamonds.", Message);
+
+                // 200 diamonds for the batch, 100 held: nothing is sent, the recharge is offered.
+                requests.sent.Clear();
+                Game.Do("click HighLayer/GoldBoxView/btn_batch");
+                Assert.Empty(requests.sent);
+                Assert.Equal("Not enough diamonds. Recharge now?", Game.Label("HighLayer/ConfirmView/tips"));
+                Game.Do("click HighLayer/ConfirmView/btn_cancel");
+            }
+            finally
+            {
+                ConfirmView.Instance.CloseView();
+                GoldBoxView.Instance.CloseView();
             }
         }
     }
