@@ -1,10 +1,12 @@
 using System.Collections.Generic;
 using Assets.Plugins.SDKManager;
+using Com.Game.Module.Activity;
 using Com.Game.Module.GoldBox;
 using Com.Game.Module.Role;
 using Com.Game.Module.Trump;
 using com.game;
 using com.game.module.login;
+using com.game.module.LoginAward;
 using com.game.module.map;
 using com.game.module.test;
 using com.game.start;
@@ -48,6 +50,8 @@ public class Main : MonoBehaviour
         Singleton<GoodsControl>.Instance.ToString();
         Singleton<TrumpControl>.Instance.ToString();
         Singleton<GoldBoxControl>.Instance.ToString();
+        Singleton<ActivityControl>.Instance.ToString();
+        Singleton<LoginAwardControl>.Instance.ToString();
         SelectServerMode.Instance.LoadServerList();
         LoginView.Instance.OpenView();
     }

@@ -10,6 +10,7 @@ using com.game.module.login;
 using com.game.Public.Confirm;
 using com.game.start;
 using com.net.interfaces;
+using Com.Game.Module.Activity;
 using Com.Game.Module.CommonNewItemsAlert;
 using Com.Game.Module.Exchange;
 using Com.Game.Module.GoldBox;
@@ -375,6 +376,48 @@ namespace Game.Tests
             {
                 ConfirmView.Instance.CloseView();
                 GoldBoxView.Instance.CloseView();
+            }
+        }
+
+        [Fact]
+        public void TheGiftsScreenShowsOnceItsRepliesAreInAndClaimsALevelAndAnOnlineGift()
+        {
+            ActivityView.Instance.OpenView();
+            try
+            {
+                Assert.Equal(new List<string> { "29.0", "29.7", "29.5" }, requests.sent);
+                Assert.False(Game.Active("MiddleLayer/ActivityView"));
+                WorldTests.Receive(29, 0, new MemoryStream(new byte[] { 2, 0, 1, 1 }));
+                WorldTests.Receive(29, 7, new MemoryStream(new byte[] { 0, 0 }));
+                // The first online gift taken, the next one due now.
+                WorldTests.Receive(29, 5, new MemoryStream(new byte[] { 0, 0, 0, 0, 1 }));
+                PlayerLoop.RunFrame(1f / 30);
+                const string view = "MiddleLayer/ActivityView/";
+                Assert.True(Game.Active(view + "right_dl/grid/10001/Ok"));
+                Assert.Equal("Claim", Game.Label(view + "right_dl/grid/10002/btn_get/Label"));
+                // Level 12: the level 10 gift can be claimed, the level 20 one not yet.
+                Assert.Equal("Not yet", Game.Label(view + "right_dj/grid/10020/btn_get/Label"));
+                Assert.True(Game.Active(view + "right_zx/grid/10005/Ok"));
+
+                requests.sent.Clear();
+                Game.Do("click " + view + "right_dj/grid/10010/btn_get");
+                Game.Do("click " + view + "right_zx/grid/10015/btn_get");
+                Assert.Equal(new List<string> { "29.8 01", "29.6" }, requests.sent);
+                WorldTests.Receive(29, 8, new MemoryStream(new byte[] { 0, 0, 1 }));
+                Assert.True(Game.Active(view + "right_dj/grid/10010/Ok"));
+                Assert.Equal(("Level gift", "10"), (Game.Label("HighLayer/CommonNewItemsAlertView/title"), Game.Label("HighLayer/CommonNewItemsAlertView/grid/1/num")));
+                CommonNewItemsAlertView.Instance.CloseView();
+                WorldTests.Receive(29, 6, new MemoryStream(new byte[] { 0, 0, 2 }));
+                Assert.True(Game.Active(view + "right_zx/grid/10015/Ok"));
+                // The next online gift comes 45 minutes on.
+                Assert.InRange(ActivityMode.Instance.OnlineGiftTime, 2699f, 2700f);
+                Assert.False(WaitingView.Instance.IsOpened);
+            }
+            finally
+            {
+                CommonNewItemsAlertView.Instance.CloseView();
+                ActivityView.Instance.CloseView();
+                ActivityMode.Instance.OnlineGiftTime = 0;
             }
         }
     }

@@ -109,7 +109,8 @@ namespace com.game.manager
             return relations;
         }
 
-        private static Dictionary<uint, object> Load(Type type)
+        /// <summary>Table type by id; rows, when given, gets every row in file order (ids may repeat).</summary>
+        private static Dictionary<uint, object> Load(Type type, List<object> rows = null)
         {
             Dictionary<uint, object> table = new Dictionary<uint, object>();
             string file = Path.Combine(AppContext.BaseDirectory, "Data", type.Name + ".xml");
@@ -133,10 +134,28 @@ namespace com.game.manager
                     field.SetValue(row, Convert.ChangeType(attribute.Value, field.FieldType, CultureInfo.InvariantCulture));
                 }
                 table[uint.Parse(element.GetAttribute("id"))] = row;
+                if (rows != null)
+                {
+                    rows.Add(row);
+                }
             }
             return table;
         }
 
         public SysVipInfoVo GetVIPInfoVo(uint lvl) { return GetDataById<SysVipInfoVo>(lvl); }
+
+        private List<SysGiftVo> giftPacks;
+
+        /// <summary>Every gift of table SysGiftVo, in file order (the rows of one gift share its id).</summary>
+        public List<SysGiftVo> GetGiftPackList()
+        {
+            if (giftPacks == null)
+            {
+                List<object> rows = new List<object>();
+                Load(typeof(SysGiftVo), rows);
+                giftPacks = rows.ConvertAll(row => (SysGiftVo)row);
+            }
+            return giftPacks;
+        }
     }
 }

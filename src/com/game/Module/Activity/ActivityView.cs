@@ -8,18 +8,11 @@ using Com.Game.Module.CommonNewItemsAlert;
 using Com.Game.Module.Waiting;
 using com.game.manager;
 using com.game.module.LoginAward;
-using Com.Game.Module.Test;
-using com.game.resouce;
 using com.game.vo;
-using com.net.handler;
-using Com.Game.Module.Scene;
-using com.game.module.core;
 using com.game.utils;
 using com.game.module.fight.arpg;
 using com.game.module.hud;
 using com.game.consts;
-using com.game.module.Trade;
-using com.game.module.Arena;
 
 namespace Com.Game.Module.Activity
 {

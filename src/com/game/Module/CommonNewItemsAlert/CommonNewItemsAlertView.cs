@@ -92,5 +92,14 @@ namespace Com.Game.Module.CommonNewItemsAlert
         {
             goods.Clear();
         }
+
+        /// <summary>Adds the goods that the slots show, each with its count.</summary>
+        public void setGoodsList(List<ItemContainer> items)
+        {
+            foreach (ItemContainer item in items)
+            {
+                addOneGoods(item.GoodsId, item.itemCount());
+            }
+        }
     }
 }
