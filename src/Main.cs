@@ -5,6 +5,7 @@ using Com.Game.Module.GoldBox;
 using Com.Game.Module.Role;
 using Com.Game.Module.Trump;
 using com.game;
+using com.game.module.GiftLuckyRoulette;
 using com.game.module.login;
 using com.game.module.LoginAward;
 using com.game.module.map;
@@ -52,6 +53,7 @@ public class Main : MonoBehaviour
         Singleton<GoldBoxControl>.Instance.ToString();
         Singleton<ActivityControl>.Instance.ToString();
         Singleton<LoginAwardControl>.Instance.ToString();
+        Singleton<GiftLuckyRouletteControl>.Instance.ToString();
         SelectServerMode.Instance.LoadServerList();
         LoginView.Instance.OpenView();
     }

@@ -63,5 +63,17 @@ namespace Proto
         public static void write_29_20(MemoryStream msdata)
         {
         }
+
+        /// <summary>Spin a roulette.</summary>
+        public static void write_29_36(MemoryStream msdata, uint id)
+        {
+            proto_util.writeUInt(msdata, id);
+        }
+
+        /// <summary>The latest wins on a roulette.</summary>
+        public static void write_29_37(MemoryStream msdata, uint id)
+        {
+            proto_util.writeUInt(msdata, id);
+        }
     }
 }

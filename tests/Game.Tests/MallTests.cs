@@ -4,7 +4,9 @@ using System.IO;
 using Assets.Plugins.SDKManager;
 using com.game;
 using com.game.consts;
+using com.game.module.GiftLuckyRoulette;
 using com.game.module.Mall;
+using com.game.module.TurnPlate;
 using com.game.module.Store;
 using com.game.module.login;
 using com.game.Public.Confirm;
@@ -418,6 +420,60 @@ namespace Game.Tests
                 CommonNewItemsAlertView.Instance.CloseView();
                 ActivityView.Instance.CloseView();
                 ActivityMode.Instance.OnlineGiftTime = 0;
+            }
+        }
+
+        [Fact]
+        public void TheRouletteSpinsToTheWonSlotOnItsReplyLogsTheWinAndRefusesASpinWithNoneLeft()
+        {
+            PLuckyRoulette wheel = new PLuckyRoulette { id = 7, name = "Lucky wheel", desc = "", count = 1, sum = 3, sweetPrompt = "",
+                reward = new List<PKeyValue> { new PKeyValue { key = 900002, val = 1000 }, new PKeyValue { key = 110001, val = 5 } } };
+            MemoryStream body = new MemoryStream();
+            PLuckyRoulette.writeLoop(body, new List<PLuckyRoulette> { wheel });
+            WorldTests.Receive(29, 35, body);
+            GiftLuckyRouletteView.Instance.OpenView();
+            try
+            {
+                PlayerLoop.RunFrame(1f / 30);
+                const string view = "MiddleLayer/GiftLuckyRoulette/";
+                Assert.Equal("Spins left: 1/3", Game.Label(view + "lab_surplus"));
+                Assert.Equal(new List<string> { "29.37 00000007" }, requests.sent);
+                // Others' wins come with the log reply.
+                body = new MemoryStream();
+                proto_util.writeUInt(body, 7);
+                proto_util.writeShort(body, 1);
+                proto_util.writeString(body, "Mira");
+                proto_util.writeUInt(body, 900002);
+                proto_util.writeUInt(body, 1000);
+                WorldTests.Receive(29, 37, body);
+
+                requests.sent.Clear();
+                Game.Do("click " + view + "btn_openOne");
+                Assert.Equal(new List<string> { "29.36 00000007" }, requests.sent);
+                body = new MemoryStream();
+                proto_util.writeUShort(body, 0);
+                proto_util.writeUInt(body, 7);
+                proto_util.writeUInt(body, 110001);
+                proto_util.writeUInt(body, 5);
+                WorldTests.Receive(29, 36, body);
+                PlayerLoop.Run(5.5f, 1f / 30);
+                // Nine turns and one slot of 36 degrees clockwise: -3276, that is 324.
+                Assert.InRange(Commands.Find(view + "arrow").transform.localEulerAngles.z, 323.9f, 324.1f);
+                Transform log = Commands.Find(view + "right_up/logGrid").transform;
+                Assert.Equal("[fed600]Hero", log.GetChild(1).Find("name").GetComponent<UILabel>().text);
+                Assert.Equal("[00ff00]Mira", log.GetChild(2).Find("name").GetComponent<UILabel>().text);
+                Assert.Equal(("Lucky roulette", "Spins left: 0/3"), (Game.Label("HighLayer/CommonNewItemsAlertView/title"), Game.Label(view + "lab_surplus")));
+
+                requests.sent.Clear();
+                Game.Do("click " + view + "btn_openOne");
+                Assert.Equal("No spins left.", Message);
+                Assert.Empty(requests.sent);
+            }
+            finally
+            {
+                CommonNewItemsAlertView.Instance.CloseView();
+                GiftLuckyRouletteView.Instance.CloseView();
+                GiftLuckyRouletteMode.Instance.rewardLogList.Clear();
             }
         }
     }
