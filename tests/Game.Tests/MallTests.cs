@@ -11,6 +11,7 @@ using com.game.module.Store;
 using com.game.module.login;
 using com.game.Public.Confirm;
 using com.game.start;
+using com.game.vo;
 using com.net.interfaces;
 using Com.Game.Module.Activity;
 using Com.Game.Module.CommonNewItemsAlert;
@@ -474,6 +475,33 @@ namespace Game.Tests
                 CommonNewItemsAlertView.Instance.CloseView();
                 GiftLuckyRouletteView.Instance.CloseView();
                 GiftLuckyRouletteMode.Instance.rewardLogList.Clear();
+            }
+        }
+
+        [Fact]
+        public void AnEnglishBuildSharesALevelUpFromLevelTwentyAndTheShareAsksItsReward()
+        {
+            AppStart.SDKType = SDKChannelConstants.SDK_OFFICIAL_ENGLISH;
+            int reports = SDKManager.instance.reports.Count;
+            try
+            {
+                DifferentManager.instance.FacebookShare(FacebookShareType.LEVEL_UP);
+                Assert.Equal(reports, SDKManager.instance.reports.Count);
+                MeVo.instance.Level = 20;
+                DifferentManager.instance.FacebookShare(FacebookShareType.LEVEL_UP);
+                Assert.Equal("FacebookShare Scuffle Myth", SDKManager.instance.reports[reports]);
+                DifferentManager.instance.FacebookShareCallBack();
+                Assert.Equal(new List<string> { "33.2 01" }, requests.sent);
+
+                // Other builds share nothing.
+                AppStart.SDKType = SDKChannelConstants.SDK_NONE;
+                DifferentManager.instance.FacebookShare(FacebookShareType.GET_TRUMP);
+                Assert.Equal(reports + 1, SDKManager.instance.reports.Count);
+            }
+            finally
+            {
+                AppStart.SDKType = sdkType;
+                MeVo.instance.Level = 12;
             }
         }
     }
