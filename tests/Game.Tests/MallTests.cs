@@ -5,6 +5,7 @@ using Assets.Plugins.SDKManager;
 using com.game;
 using com.game.consts;
 using com.game.module.GiftLuckyRoulette;
+using com.game.module.LoginAward;
 using com.game.module.Mall;
 using com.game.module.TurnPlate;
 using com.game.module.Store;
@@ -502,6 +503,36 @@ namespace Game.Tests
             {
                 AppStart.SDKType = sdkType;
                 MeVo.instance.Level = 12;
+            }
+        }
+
+        [Fact]
+        public void SigningInSendsItsRequestAndTheRepliesMarkTheDayOrTellWhyNot()
+        {
+            LoginAwardMode mode = LoginAwardMode.Instance;
+            List<int> codes = new List<int>();
+            com.game.module.test.DataUpateHandler listen = (sender, code) => codes.Add(code);
+            mode.dataUpdated += listen;
+            try
+            {
+                mode.ApplySignInfo();
+                WorldTests.Receive(29, 3, new MemoryStream(new byte[] { 4, 2 }));
+                Assert.Equal((4, true), (mode.signInfo.times, mode.ShowTips));
+                mode.ApplyGetSignAward();
+                Assert.Equal(new List<string> { "29.3", "29.4" }, requests.sent);
+                WorldTests.Receive(29, 4, new MemoryStream(new byte[] { 0, 0 }));
+                WorldTests.Receive(29, 3, new MemoryStream(new byte[] { 5, 3 }));
+                Assert.Equal(new List<int> { mode.UPDATE_SIGN, mode.UPDATE_GETSIGNREAWARD, mode.UPDATE_SIGN }, codes);
+                Assert.Equal((5, false), (mode.signInfo.times, mode.ShowTips));
+
+                WorldTests.Receive(29, 4, new MemoryStream(new byte[] { 0, 1 }));
+                Assert.Equal("The request failed.", Message);
+                Assert.Equal(3, codes.Count);
+            }
+            finally
+            {
+                mode.dataUpdated -= listen;
+                mode.signInfo = null;
             }
         }
     }

@@ -35,5 +35,11 @@ namespace com.game.manager
                 words[word.GetAttribute("key")] = word.InnerText;
             }
         }
+
+        /// <summary>The word for key with args put in its {0}, {1}... places.</summary>
+        public static string GetWord(string key, params object[] args)
+        {
+            return string.Format(GetWord(key), args);
+        }
     }
 }

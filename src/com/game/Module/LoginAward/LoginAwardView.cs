@@ -16,7 +16,7 @@ using Com.Game.Module.Trump;
 using com.game.Public.UICommon;
 using com.game.module.effect;
 using com.game.module.LoginAward;
-using com.game.module.core;
+using com.u3d.bases.display;
 using Com.Game.Module.CommonNewItemsAlert;
 using com.game.data; 
 
