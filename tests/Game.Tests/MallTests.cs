@@ -192,6 +192,19 @@ namespace Game.Tests
             }
             Assert.Equal("google", PayView.Instance.PayChannel);
             Assert.Equal("No payment on the test server.", Message);
+
+            // The hidden test purchase, kept for phones, is refused there too.
+            RuntimePlatform platform = Application.platform;
+            Application.platform = RuntimePlatform.Android;
+            try
+            {
+                PayView.Instance.TestPay();
+            }
+            finally
+            {
+                Application.platform = platform;
+            }
+            Assert.Equal("No test payment on the test server.", Message);
             Assert.Equal(reports, SDKManager.instance.reports.Count);
             Assert.Empty(requests.sent);
         }
