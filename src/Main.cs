@@ -7,11 +7,15 @@ using Com.Game.Module.Guild;
 using Assets.Scripts.com.game.module.Alchemy;
 using Assets.Scripts.com.game.module.Alchemy.Polish;
 using Assets.Scripts.com.game.module.Alchemy.Wing;
+using Com.Game.Module.Activity;
+using Com.Game.Module.GoldBox;
 using Com.Game.Module.Role;
 using Com.Game.Module.TopList;
 using Com.Game.Module.Trump;
 using com.game;
+using com.game.module.GiftLuckyRoulette;
 using com.game.module.login;
+using com.game.module.LoginAward;
 using com.game.module.map;
 using com.game.module.test;
 using com.game.module.tiangong;
@@ -73,6 +77,10 @@ public class Main : MonoBehaviour
         Singleton<WingControl>.Instance.ToString();
         Singleton<BuffControl>.Instance.ToString();
         Singleton<SkillControl>.Instance.ToString();
+        Singleton<GoldBoxControl>.Instance.ToString();
+        Singleton<ActivityControl>.Instance.ToString();
+        Singleton<LoginAwardControl>.Instance.ToString();
+        Singleton<GiftLuckyRouletteControl>.Instance.ToString();
         SelectServerMode.Instance.LoadServerList();
         LoginView.Instance.OpenView();
     }

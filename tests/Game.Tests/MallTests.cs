@@ -4,13 +4,20 @@ using System.IO;
 using Assets.Plugins.SDKManager;
 using com.game;
 using com.game.consts;
+using com.game.module.GiftLuckyRoulette;
+using com.game.module.LoginAward;
 using com.game.module.Mall;
+using com.game.module.TurnPlate;
 using com.game.module.Store;
 using com.game.module.login;
+using com.game.Public.Confirm;
 using com.game.start;
+using com.game.vo;
 using com.net.interfaces;
+using Com.Game.Module.Activity;
 using Com.Game.Module.CommonNewItemsAlert;
 using Com.Game.Module.Exchange;
+using Com.Game.Module.GoldBox;
 using Com.Game.Module.Waiting;
 using PCustomDataType;
 using Proto;
@@ -185,6 +192,19 @@ namespace Game.Tests
             }
             Assert.Equal("google", PayView.Instance.PayChannel);
             Assert.Equal("No payment on the test server.", Message);
+
+            // The hidden test purchase, kept for phones, is refused there too.
+            RuntimePlatform platform = Application.platform;
+            Application.platform = RuntimePlatform.Android;
+            try
+            {
+                PayView.Instance.TestPay();
+            }
+            finally
+            {
+                Application.platform = platform;
+            }
+            Assert.Equal("No test payment on the test server.", Message);
             Assert.Equal(reports, SDKManager.instance.reports.Count);
             Assert.Empty(requests.sent);
         }
@@ -333,6 +353,228 @@ namespace Game.Tests
             finally
             {
                 ExchangeView.Instance.CloseView();
+            }
+        }
+
+        [Fact]
+        public void BuyingGoldSendsItsRequestTheReplyShowsTheGoldWithItsCritsAndABatchBeyondTheDiamondsAsksToRecharge()
+        {
+            GoldBoxView.Instance.OpenView();
+            try
+            {
+                Assert.Equal(new List<string> { "3.42" }, requests.sent);
+                MemoryStream body = new MemoryStream();
+                proto_util.writeUShort(body, 2);
+                proto_util.writeUShort(body, 8);
+                proto_util.writeUInt(body, 20);
+                proto_util.writeUInt(body, 10000);
+                proto_util.writeUInt(body, 200);
+                WorldTests.Receive(3, 42, body);
+                Assert.Equal(("8 buys left today", "10000"), (Game.Label("HighLayer/GoldBoxView/times"), Game.Label("HighLayer/GoldBoxView/gold")));
+
+                requests.sent.Clear();
+                Game.Do("click HighLayer/GoldBoxView/btn_buy");
+                Assert.Equal(new List<string> { "3.43 01" }, requests.sent);
+                WorldTests.Receive(3, 43, new MemoryStream(new byte[] { 0, 0, 0, 1, 2 }));
+                Assert.Equal("You got 20000 gold.", Game.Label("HighLayer/GoldBoxView/result"));
+
+                // The server's refusal shows its reason.
+                WorldTests.Receive(3, 43, new MemoryStream(new byte[] { 0, 3 }));
+                Assert.Equal("Not enough diamonds.", Message);
+
+                // 200 diamonds for the batch, 100 held: nothing is sent, the recharge is offered.
+                requests.sent.Clear();
+                Game.Do("click HighLayer/GoldBoxView/btn_batch");
+                Assert.Empty(requests.sent);
+                Assert.Equal("Not enough diamonds. Recharge now?", Game.Label("HighLayer/ConfirmView/tips"));
+                Game.Do("click HighLayer/ConfirmView/btn_cancel");
+            }
+            finally
+            {
+                ConfirmView.Instance.CloseView();
+                GoldBoxView.Instance.CloseView();
+            }
+        }
+
+        [Fact]
+        public void TheGiftsScreenShowsOnceItsRepliesAreInAndClaimsALevelAndAnOnlineGift()
+        {
+            ActivityView.Instance.OpenView();
+            try
+            {
+                Assert.Equal(new List<string> { "29.0", "29.7", "29.5" }, requests.sent);
+                Assert.False(Game.Active("MiddleLayer/ActivityView"));
+                WorldTests.Receive(29, 0, new MemoryStream(new byte[] { 2, 0, 1, 1 }));
+                WorldTests.Receive(29, 7, new MemoryStream(new byte[] { 0, 0 }));
+                // The first online gift taken, the next one due now.
+                WorldTests.Receive(29, 5, new MemoryStream(new byte[] { 0, 0, 0, 0, 1 }));
+                PlayerLoop.RunFrame(1f / 30);
+                const string view = "MiddleLayer/ActivityView/";
+                Assert.True(Game.Active(view + "right_dl/grid/10001/Ok"));
+                Assert.Equal("Claim", Game.Label(view + "right_dl/grid/10002/btn_get/Label"));
+                // Level 12: the level 10 gift can be claimed, the level 20 one not yet.
+                Assert.Equal("Not yet", Game.Label(view + "right_dj/grid/10020/btn_get/Label"));
+                Assert.True(Game.Active(view + "right_zx/grid/10005/Ok"));
+
+                requests.sent.Clear();
+                Game.Do("click " + view + "right_dj/grid/10010/btn_get");
+                Game.Do("click " + view + "right_zx/grid/10015/btn_get");
+                Assert.Equal(new List<string> { "29.8 01", "29.6" }, requests.sent);
+                WorldTests.Receive(29, 8, new MemoryStream(new byte[] { 0, 0, 1 }));
+                Assert.True(Game.Active(view + "right_dj/grid/10010/Ok"));
+                Assert.Equal(("Level gift", "10"), (Game.Label("HighLayer/CommonNewItemsAlertView/title"), Game.Label("HighLayer/CommonNewItemsAlertView/grid/1/num")));
+                CommonNewItemsAlertView.Instance.CloseView();
+                WorldTests.Receive(29, 6, new MemoryStream(new byte[] { 0, 0, 2 }));
+                Assert.True(Game.Active(view + "right_zx/grid/10015/Ok"));
+                // The next online gift comes 45 minutes on.
+                Assert.InRange(ActivityMode.Instance.OnlineGiftTime, 2699f, 2700f);
+                Assert.False(WaitingView.Instance.IsOpened);
+            }
+            finally
+            {
+                CommonNewItemsAlertView.Instance.CloseView();
+                ActivityView.Instance.CloseView();
+                ActivityMode.Instance.OnlineGiftTime = 0;
+            }
+        }
+
+        [Fact]
+        public void TheRouletteSpinsToTheWonSlotOnItsReplyLogsTheWinAndRefusesASpinWithNoneLeft()
+        {
+            PLuckyRoulette wheel = new PLuckyRoulette { id = 7, name = "Lucky wheel", desc = "", count = 1, sum = 3, sweetPrompt = "",
+                reward = new List<PKeyValue> { new PKeyValue { key = 900002, val = 1000 }, new PKeyValue { key = 110001, val = 5 } } };
+            MemoryStream body = new MemoryStream();
+            PLuckyRoulette.writeLoop(body, new List<PLuckyRoulette> { wheel });
+            WorldTests.Receive(29, 35, body);
+            GiftLuckyRouletteView.Instance.OpenView();
+            try
+            {
+                PlayerLoop.RunFrame(1f / 30);
+                const string view = "MiddleLayer/GiftLuckyRoulette/";
+                Assert.Equal("Spins left: 1/3", Game.Label(view + "lab_surplus"));
+                Assert.Equal(new List<string> { "29.37 00000007" }, requests.sent);
+                // Others' wins come with the log reply.
+                body = new MemoryStream();
+                proto_util.writeUInt(body, 7);
+                proto_util.writeShort(body, 1);
+                proto_util.writeString(body, "Mira");
+                proto_util.writeUInt(body, 900002);
+                proto_util.writeUInt(body, 1000);
+                WorldTests.Receive(29, 37, body);
+
+                requests.sent.Clear();
+                Game.Do("click " + view + "btn_openOne");
+                Assert.Equal(new List<string> { "29.36 00000007" }, requests.sent);
+                body = new MemoryStream();
+                proto_util.writeUShort(body, 0);
+                proto_util.writeUInt(body, 7);
+                proto_util.writeUInt(body, 110001);
+                proto_util.writeUInt(body, 5);
+                WorldTests.Receive(29, 36, body);
+                PlayerLoop.Run(5.5f, 1f / 30);
+                // Nine turns and one slot of 36 degrees clockwise: -3276, that is 324.
+                Assert.InRange(Commands.Find(view + "arrow").transform.localEulerAngles.z, 323.9f, 324.1f);
+                Transform log = Commands.Find(view + "right_up/logGrid").transform;
+                Assert.Equal("[fed600]Hero", log.GetChild(1).Find("name").GetComponent<UILabel>().text);
+                Assert.Equal("[00ff00]Mira", log.GetChild(2).Find("name").GetComponent<UILabel>().text);
+                Assert.Equal(("Lucky roulette", "Spins left: 0/3"), (Game.Label("HighLayer/CommonNewItemsAlertView/title"), Game.Label(view + "lab_surplus")));
+
+                requests.sent.Clear();
+                Game.Do("click " + view + "btn_openOne");
+                Assert.Equal("No spins left.", Message);
+                Assert.Empty(requests.sent);
+            }
+            finally
+            {
+                CommonNewItemsAlertView.Instance.CloseView();
+                GiftLuckyRouletteView.Instance.CloseView();
+                GiftLuckyRouletteMode.Instance.rewardLogList.Clear();
+            }
+        }
+
+        [Fact]
+        public void AnEnglishBuildSharesALevelUpFromLevelTwentyAndTheShareAsksItsReward()
+        {
+            AppStart.SDKType = SDKChannelConstants.SDK_OFFICIAL_ENGLISH;
+            int reports = SDKManager.instance.reports.Count;
+            try
+            {
+                DifferentManager.instance.FacebookShare(FacebookShareType.LEVEL_UP);
+                Assert.Equal(reports, SDKManager.instance.reports.Count);
+                MeVo.instance.Level = 20;
+                DifferentManager.instance.FacebookShare(FacebookShareType.LEVEL_UP);
+                Assert.Equal("FacebookShare Scuffle Myth", SDKManager.instance.reports[reports]);
+                DifferentManager.instance.FacebookShareCallBack();
+                Assert.Equal(new List<string> { "33.2 01" }, requests.sent);
+
+                // Other builds share nothing.
+                AppStart.SDKType = SDKChannelConstants.SDK_NONE;
+                DifferentManager.instance.FacebookShare(FacebookShareType.GET_TRUMP);
+                Assert.Equal(reports + 1, SDKManager.instance.reports.Count);
+            }
+            finally
+            {
+                AppStart.SDKType = sdkType;
+                MeVo.instance.Level = 12;
+            }
+        }
+
+        [Fact]
+        public void TheSignInScreenShowsTheMonthAndTappingTodaySignsAndTheReplyMarksTheDay()
+        {
+            const string Grid = "MiddleLayer/LoginAwardView/content/grid/";
+            try
+            {
+                LoginAwardView.Instance.OpenView();
+                Assert.Equal(new List<string> { "29.3" }, requests.sent);
+                // Three days signed, today (day 4: an Attack Rune) still to sign.
+                WorldTests.Receive(29, 3, new MemoryStream(new byte[] { 3, 2 }));
+                Assert.Equal("3/28", Game.Label("MiddleLayer/LoginAwardView/bottom/slider/label"));
+                Assert.True(Game.Active(Grid + "03/outGlow"));
+                Assert.True(Game.Active(Grid + "00/getTag"));
+                Game.Do("click " + Grid + "03");
+                Assert.Equal(new List<string> { "29.3", "29.4" }, requests.sent);
+                WorldTests.Receive(29, 4, new MemoryStream(new byte[] { 0, 0 }));
+                WorldTests.Receive(29, 3, new MemoryStream(new byte[] { 4, 3 }));
+                Assert.True(Game.Active(Grid + "03/getTag"));
+                Assert.False(Game.Active(Grid + "03/outGlow"));
+                Assert.Equal("1", Game.Label("HighLayer/CommonNewItemsAlertView/grid/1/num"));
+            }
+            finally
+            {
+                LoginAwardView.Instance.CloseView();
+                CommonNewItemsAlertView.Instance.CloseView();
+                LoginAwardMode.Instance.signInfo = null;
+            }
+        }
+
+        [Fact]
+        public void SigningInSendsItsRequestAndTheRepliesMarkTheDayOrTellWhyNot()
+        {
+            LoginAwardMode mode = LoginAwardMode.Instance;
+            List<int> codes = new List<int>();
+            com.game.module.test.DataUpateHandler listen = (sender, code) => codes.Add(code);
+            mode.dataUpdated += listen;
+            try
+            {
+                mode.ApplySignInfo();
+                WorldTests.Receive(29, 3, new MemoryStream(new byte[] { 4, 2 }));
+                Assert.Equal((4, true), (mode.signInfo.times, mode.ShowTips));
+                mode.ApplyGetSignAward();
+                Assert.Equal(new List<string> { "29.3", "29.4" }, requests.sent);
+                WorldTests.Receive(29, 4, new MemoryStream(new byte[] { 0, 0 }));
+                WorldTests.Receive(29, 3, new MemoryStream(new byte[] { 5, 3 }));
+                Assert.Equal(new List<int> { mode.UPDATE_SIGN, mode.UPDATE_GETSIGNREAWARD, mode.UPDATE_SIGN }, codes);
+                Assert.Equal((5, false), (mode.signInfo.times, mode.ShowTips));
+
+                WorldTests.Receive(29, 4, new MemoryStream(new byte[] { 0, 1 }));
+                Assert.Equal("The request failed.", Message);
+                Assert.Equal(3, codes.Count);
+            }
+            finally
+            {
+                mode.dataUpdated -= listen;
+                mode.signInfo = null;
             }
         }
     }
