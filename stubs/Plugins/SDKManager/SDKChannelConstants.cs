@@ -21,5 +21,8 @@ namespace Assets.Plugins.SDKManager
 
         // Tencent's store (Yingyongbao).
         public const int SDK_YINGYONGBAO = 21;
+
+        // The 360 store.
+        public const int SDK_360 = 22;
     }
 }

@@ -71,5 +71,17 @@ namespace Assets.Plugins.SDKManager
         {
             reports.Add("FacebookShare " + name);
         }
+
+        /// <summary>The player's score (here his level) for the channel's board.</summary>
+        public void SDKUploadScore(string type, string score)
+        {
+            reports.Add("SDKUploadScore " + type + " " + score);
+        }
+
+        /// <summary>The player's entry into the world: his role as JSON.</summary>
+        public void SDKEnterScene(string json)
+        {
+            reports.Add("SDKEnterScene " + json);
+        }
     }
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using Com.Game.Module.Buff;
 using com.game.manager;
 using com.game.module.main;
 using com.game.module.map;
@@ -87,7 +86,7 @@ namespace com.game.module.login
             LoginView.Instance.CloseView();
             Singleton<MapMode>.Instance.EnterMap(msg.mapId);
             Singleton<MainView>.Instance.OpenView();
-            Singleton<BuffControl>.Instance.RequestBuffList();
+            AppFacde.instance.InitAfterIntoScene();
         }
 
         /// <summary>Seconds the server took to answer the last request.</summary>

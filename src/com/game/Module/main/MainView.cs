@@ -70,5 +70,22 @@ namespace com.game.module.main
             FindInChild<Button>("GoodsView").onClick = delegate(GameObject go) { GoodsView.Instance.OpenView(); };
             FindInChild<Button>("WingView").onClick = delegate(GameObject go) { WingView.Instance.OpenView(); };
         }
+
+        /// <summary>The main UI's panels open with it, each on its child of the main UI.</summary>
+        protected override void HandleAfterOpenView()
+        {
+            OpenPanel(MainTopLeftView.Instance, "topLeft");
+            OpenPanel(MianBottomView.Instance, "bottom");
+        }
+
+        private void OpenPanel<T>(BaseView<T> panel, string path) where T : new()
+        {
+            GameObject child = FindChild(path);
+            if (panel.gameObject != child)
+            {
+                panel.gameObject = child;
+            }
+            panel.OpenView();
+        }
     }
 }
