@@ -34,5 +34,10 @@ namespace Proto
         {
             proto_util.writeUByte(msdata, type);
         }
+
+        /// <summary>Buy stamina with diamonds: no fields.</summary>
+        public static void write_3_6(MemoryStream msdata)
+        {
+        }
     }
 }

@@ -64,6 +64,8 @@ namespace com.game.module.Mall
             MallLimitInfoMsg_15_2 msg = new MallLimitInfoMsg_15_2();
 
             msg.read(data.GetMemoryStream());
+            // Closes the waiting overlay that the request opened, also when no offer screen is open.
+            WaitingView.Instance.CloseView();
             MallMode.Instance.updateLimitInfo(msg);
         }
 

@@ -1,7 +1,9 @@
 using System.IO;
 using Assets.Scripts.com.game.module.Alchemy;
 using com.game;
+using com.game.manager;
 using com.game.module.test;
+using com.game.Public.Confirm;
 using com.game.Public.Message;
 using com.game.Public.LevelUpEffect;
 using com.game.vo;
@@ -14,8 +16,9 @@ namespace Com.Game.Module.Role
     /// <summary>
     /// The role's replies: a role's stats changed (3.10: the role's id, then a list of attribute
     /// type u8 and value i32, types as PlayerBattleAttribute), the worn equipment (3.3), the
-    /// player's money (3.4), the player's level (3.5: u16, whose rise shows the level-up effect) and
-    /// another player as others see him (3.20).
+    /// player's money (3.4), the player's level (3.5: u16, whose rise shows the level-up effect),
+    /// another player as others see him (3.20), the player's stamina (3.7) and the answer to a
+    /// stamina buy (3.6: code u8).
     /// </summary>
     public class RoleControl : BaseControl<RoleControl>
     {
@@ -26,6 +29,8 @@ namespace Com.Game.Module.Role
             AppNet.main.addCMD("771", Fun_3_3);
             AppNet.main.addCMD("772", Fun_3_4);
             AppNet.main.addCMD("773", Fun_3_5);
+            AppNet.main.addCMD("774", Fun_3_6);
+            AppNet.main.addCMD("775", Fun_3_7);
         }
 
         private void Fun_3_10(INetData data)
@@ -95,6 +100,36 @@ namespace Com.Game.Module.Role
             {
                 LevelUpEffect.OpenView();
             }
+        }
+
+        /// <summary>Asks the player whether to buy stamina with diamonds; yes sends the buy (3.6).</summary>
+        public void OpenBuyVigourTips()
+        {
+            ConfirmMgr.Instance.ShowOkCancelAlert(LanguageManager.GetWord("RoleControl_100"), ConfirmMgr.OK_CANCEL, delegate
+            {
+                MemoryStream stream = new MemoryStream();
+                Module_3.write_3_6(stream);
+                AppNet.gameNet.send(stream, 3, 6);
+            });
+        }
+
+        /// <summary>A refused stamina buy says why; a done one is followed by the stamina (3.7) and the money (3.4).</summary>
+        private void Fun_3_6(INetData data)
+        {
+            byte code = proto_util.readUByte(data.GetMemoryStream());
+            if (code != 0)
+            {
+                ErrorCodeManager.ShowError(code);
+            }
+        }
+
+        private void Fun_3_7(INetData data)
+        {
+            RoleVigourMsg_3_7 msg = new RoleVigourMsg_3_7();
+            msg.read(data.GetMemoryStream());
+            MeVo.instance.vigour = msg.vigour;
+            MeVo.instance.vigourFull = msg.vigourFull;
+            Singleton<RoleMode>.Instance.DataUpdate(Singleton<RoleMode>.Instance.UPDATE_VIGOUR);
         }
     }
 }

@@ -89,5 +89,8 @@ namespace Com.Game.Module.Role
             Singleton<AlchemyMode>.Instance.NeedReCheckTips = true;
             DataUpdate(UPDATE_EQUIP);
         }
+
+        /// <summary>The DataUpdate code of a change of the player's stamina.</summary>
+        public readonly int UPDATE_VIGOUR = 1;
     }
 }

@@ -1,4 +1,5 @@
 using com.game.Manager;
+using com.game.module.main;
 using Com.Game.Module.Waiting;
 using UnityEngine;
 
@@ -87,6 +88,10 @@ namespace com.game.module.test
                     TweenScale.Begin(viewObject, 0.2f, Vector3.one);
                 }
             }
+            if (IsShowMoney)
+            {
+                MoneyView.Instance.OpenView(viewObject);
+            }
             HandleAfterOpenView();
         }
 
@@ -100,6 +105,10 @@ namespace com.game.module.test
             CancelUpdateHandler();
             IsOpened = false;
             ViewManager.Closed(this);
+            if (IsShowMoney)
+            {
+                MoneyView.Instance.CloseView();
+            }
             if (viewObject == null)
             {
                 return;
@@ -179,7 +188,7 @@ namespace com.game.module.test
             get { return false; }
         }
 
-        /// <summary>True for a view that shows the player's money beside it.</summary>
+        /// <summary>True for a view that shows the player's money beside it: the money bar (MoneyView) opens and closes with it.</summary>
         public virtual bool IsShowMoney
         {
             get { return false; }

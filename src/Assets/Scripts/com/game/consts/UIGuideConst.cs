@@ -1,3 +1,4 @@
+using com.game.module.Mail;
 using com.game.module.Mall;
 using UnityEngine;
 
@@ -10,11 +11,16 @@ namespace Assets.Scripts.com.game.consts
     public class UIGuideConst
     {
         /// <summary>
-        /// Takes the player to the screen of guide guideId: 41 opens the mall on its top-up tab. The
-        /// other guides' screens are not in this build yet, so they are only logged.
+        /// Takes the player to the screen of guide guideId: 17 opens the mail, 41 the mall on its
+        /// top-up tab. The other guides' screens are not in this build yet, so they are only logged.
         /// </summary>
         public static void openByUIGuideID(int guideId, object param = null)
         {
+            if (guideId == 17)
+            {
+                MailView.Instance.OpenView();
+                return;
+            }
             if (guideId == 41)
             {
                 MallMainView.Instance.OpenView(MallMainView.OpenType.Pay);
