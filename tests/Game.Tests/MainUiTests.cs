@@ -176,6 +176,7 @@ namespace Game.Tests
         public void TheMoneyBarOpensWithTheForgeFittedOverItAndFollowsTheMoneyAndStaminaReplies()
         {
             Game.Do("click NoneLayer/MainView/AlchemyView");
+            Assert.True(Game.Active("TopLayer/MoneyView"));
             Assert.Equal(("5000", "100"), (Game.Label(Money + "huangjin/value"), Game.Label(Money + "lingshi/value")));
             // 1280x720 is 540 high at 960 wide: the forge shrinks to leave the bar its 35.
             Assert.Equal(505f / 540, AlchemyView.Instance.transform.localScale.x, 4);
