@@ -5,6 +5,7 @@ using System.Linq;
 using Assets.Plugins.SDKManager;
 using Assets.Scripts.com.game.module.Alchemy;
 using Assets.Scripts.com.game.module.Flower;
+using Assets.Scripts.com.game.module.VIP;
 using com.game.module.InvestPlan;
 using com.game.module.Mail;
 using com.game.vo;
@@ -46,6 +47,9 @@ namespace Game.Tests
             LuckDrawMode.Instance.freeTimes = 0;
             MeVo.instance.gold = 5000;
             MeVo.instance.diamond = 100;
+            MeVo.instance.vip = 0;
+            VIPModel.Instance.vipLevel = 0;
+            VIPModel.Instance.exp = 0;
         }
 
         private static void Receive(byte frame, byte msg, Action<MemoryStream> write)
@@ -274,6 +278,20 @@ namespace Game.Tests
             Game.Do("click HighLayer/FlowerAlertView/btn_ok");
             Notices();
             Assert.False(Game.Active(Bottom + "flowerTips"));
+        }
+
+        [Fact]
+        public void TheVipReplyGivesThePlayerHisVipLevelWhichTheVipScreenShows()
+        {
+            Receive(32, 1, s =>
+            {
+                proto_util.writeUByte(s, 3);
+                proto_util.writeUInt(s, 120);
+            });
+            VIPView.Instance.OpenView();
+            Assert.Equal(("VIP3", "120"), (Game.Label("MiddleLayer/VIPView/level"), Game.Label("MiddleLayer/VIPView/exp")));
+            Assert.Equal(3, MeVo.instance.vip);
+            VIPView.Instance.CloseView();
         }
     }
 }

@@ -50,6 +50,9 @@ namespace Game.Tests
             proto_util.writeUInt(body, 100);
             new PBaseAttr { hpCur = 900, hpFull = 1000, att = 120, speed = 3888 }.write(body);
             Receive(1, 1, body);
+            // The mall, made on the first entry into the world, asks its offers under the waiting
+            // overlay; no server answers it here.
+            Com.Game.Module.Waiting.WaitingView.Instance.CloseView();
             PlayerLoop.RunFrame(1f / 30);
         }
 
