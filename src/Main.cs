@@ -81,6 +81,7 @@ public class Main : MonoBehaviour
         Singleton<ActivityControl>.Instance.ToString();
         Singleton<LoginAwardControl>.Instance.ToString();
         Singleton<GiftLuckyRouletteControl>.Instance.ToString();
+        Singleton<com.game.module.Task.TaskControl>.Instance.ToString();
         SelectServerMode.Instance.LoadServerList();
         LoginView.Instance.OpenView();
     }

@@ -22,5 +22,7 @@ namespace com.game.data
         public string desc;
         /// <summary>True where the player takes pets in (a line-up is chosen before entering).</summary>
         public bool with_trump;
+        /// <summary>The map's exit, "[x,z]" in hundredths of a unit; none on a map left by no walk.</summary>
+        public string exit;
     }
 }

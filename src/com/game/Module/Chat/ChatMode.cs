@@ -45,9 +45,14 @@ namespace Com.Game.Module.Chat
         public void setChatItem(GameObject go, ChatVo vo)
         {
             UILabel content = NGUITools.FindInChild<UILabel>(go, "content");
-            string role = "[url=" + ChatConstant.LINK_TAG_ROLE + "]" + vo.senderName + "[/url]";
-            content.text = LanguageManager.GetWord("ChatMode_" + vo.chatType).Replace(ChatConstant.roleTag, role) + vo.content;
+            content.text = LineText(vo);
             itemLines[content.gameObject] = vo;
+        }
+
+        private static string LineText(ChatVo vo)
+        {
+            string role = "[url=" + ChatConstant.LINK_TAG_ROLE + "]" + vo.senderName + "[/url]";
+            return LanguageManager.GetWord("ChatMode_" + vo.chatType).Replace(ChatConstant.roleTag, role) + vo.content;
         }
 
         /// <summary>The line a row's "content" shows, or null.</summary>
@@ -56,6 +61,28 @@ namespace Com.Game.Module.Chat
             ChatVo vo;
             itemLines.TryGetValue(content, out vo);
             return vo;
+        }
+
+        /// <summary>
+        /// The emoticons a line may hold, written "/" and their three-digit key ("/001"), with the
+        /// name of their sprite in the chat atlas.
+        /// </summary>
+        public readonly Dictionary<string, string> emoDic = new Dictionary<string, string>();
+
+        public ChatMode()
+        {
+            for (int i = 1; i <= EMOTION_COUNT; i++)
+            {
+                emoDic[i.ToString("000")] = "bq" + i.ToString("000");
+            }
+        }
+
+        public const int EMOTION_COUNT = 30;
+
+        /// <summary>The newest line of the main screen's ticker as it shows, or "" before any.</summary>
+        public string GetChatContent()
+        {
+            return mainViewRecMsgList.Count == 0 ? "" : LineText(mainViewRecMsgList[mainViewRecMsgList.Count - 1]);
         }
     }
 }

@@ -1,14 +1,16 @@
 namespace com.game.module.Guide
 {
     /// <summary>
-    /// The guides of the beginners' guide. guide27_fabaofirst points at a pet to put in the
-    /// line-up (TrumpChoiceView.btnGuideFabao).
+    /// The guides of the beginners' guide, by number (GuideManager.CurrentGuideType).
+    /// guide27_fabaofirst points at a pet to put in the line-up (TrumpChoiceView.btnGuideFabao).
     /// </summary>
-    public enum GuideType
+    public class GuideType
     {
-        None = 0,
-        guide27_fabaofirst = 27,
+        public const int None = 0;
+        public const int guide27_fabaofirst = 27;
         /// <summary>The team dungeons' guide: their stage group's first star box (CopyPointView.btn_box1).</summary>
-        TEAMCOPY = 91
+        public const int TEAMCOPY = 91;
+        /// <summary>The main task needs a higher level: the trials button, where levels are won (the first time only).</summary>
+        public const int TASK_LEVEL = 997;
     }
 }

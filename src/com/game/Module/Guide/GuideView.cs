@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using com.game.module.test;
 using UnityEngine;
 
@@ -45,6 +46,10 @@ namespace com.game.module.Guide
         {
             target = null;
             Singleton<GuideModel>.Instance.IsShowGuide = false;
+            Singleton<GuideModel>.Instance.DataUpdate(GuideModel.AUTO_GUIDE_TASK);
         }
+
+        /// <summary>The main UI's buttons that a button flying in pushes aside, with the place each goes to.</summary>
+        public readonly Dictionary<GameObject, Vector3> moveButtons = new Dictionary<GameObject, Vector3>();
     }
 }

@@ -94,6 +94,7 @@ namespace Com.Game.Module.Role
             if (raised)
             {
                 LevelUpEffect.OpenView();
+                Singleton<RoleMode>.Instance.DataUpdate(Singleton<RoleMode>.Instance.PLAYER_UPGRADE_INFO);
             }
         }
     }

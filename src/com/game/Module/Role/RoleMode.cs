@@ -89,5 +89,8 @@ namespace Com.Game.Module.Role
             Singleton<AlchemyMode>.Instance.NeedReCheckTips = true;
             DataUpdate(UPDATE_EQUIP);
         }
+
+        /// <summary>The DataUpdate code of a rise of the player's level.</summary>
+        public readonly int PLAYER_UPGRADE_INFO = 4;
     }
 }

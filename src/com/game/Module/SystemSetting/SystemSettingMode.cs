@@ -9,5 +9,8 @@ namespace Com.Game.Module.SystemSetting
     {
         /// <summary>Other players' roles are hidden on the map.</summary>
         public bool HidePlayerInMap;
+
+        /// <summary>The main screen's chat lines are hidden.</summary>
+        public bool HideMainViewChat;
     }
 }

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Assets.Scripts.com.game.module.Task;
-using Assets.Scripts.Game.Task;
 using com.game.manager;
-using com.game.module.Chat;
 using com.game.module.Guide;
 using com.game.module.Task;
 using com.game.module.test;

@@ -1,9 +1,11 @@
 using System.Collections.Generic;
 using Com.Game.Module.Buff;
 using com.game.module.map;
+using com.game.utils;
 using com.game.vo;
 using com.u3d.bases.display;
 using com.u3d.bases.display.character;
+using com.u3d.bases.display.vo;
 
 namespace com.game
 {
@@ -59,8 +61,19 @@ namespace com.game
                 trap.Dispose();
             }
             trapList.Clear();
+            foreach (NpcDisplay npc in npcList)
+            {
+                npc.Dispose();
+            }
+            npcList.Clear();
+            if (MapPointDisplay != null)
+            {
+                MapPointDisplay.Dispose();
+                MapPointDisplay = null;
+            }
             CrystalShieldMgr.instance.Clear();
             mapParser.Load(mapId);
+            CreateMapPoint();
             me = new MeDisplay();
             me.SetVo(MeVo.instance);
             playerList.Add(me);
@@ -133,6 +146,36 @@ namespace com.game
             trap.SetVo(vo);
             trapList.Add(trap);
             return trap;
+        }
+
+        public readonly List<NpcDisplay> npcList = new List<NpcDisplay>();
+
+        /// <summary>The exit of the map the player is on (SysMapVo.exit), null on a map without one.</summary>
+        public BaseDisplay MapPointDisplay;
+
+        /// <summary>Puts an NPC on the map at its vo's position.</summary>
+        public NpcDisplay CreateNpc(DisplayVo vo)
+        {
+            NpcDisplay npc = new NpcDisplay();
+            npc.SetVo(vo);
+            npcList.Add(npc);
+            return npc;
+        }
+
+        /// <summary>The NPC with that id on this map, or null.</summary>
+        public NpcDisplay GetNpcDisplay(uint id)
+        {
+            return npcList.Find(npc => npc.GetVo().Id == id);
+        }
+
+        private void CreateMapPoint()
+        {
+            int[] exit = mapParser.MapVo == null ? new int[0] : StringUtils.GetStringToInt(mapParser.MapVo.exit);
+            if (exit.Length == 2)
+            {
+                MapPointDisplay = new BaseDisplay();
+                MapPointDisplay.SetVo(new DisplayVo { Id = mapParser.MapId, Type = DisplayType.MAP_POINT, X = exit[0] / 100f, Y = exit[1] / 100f });
+            }
         }
     }
 }

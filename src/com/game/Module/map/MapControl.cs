@@ -8,6 +8,8 @@ using com.net.interfaces;
 using com.u3d.bases.display;
 using com.u3d.bases.display.character;
 using com.u3d.bases.display.controler;
+using com.u3d.bases.display.vo;
+using Assets.Scripts.com.game.module.Task;
 using PCustomDataType;
 using Proto;
 
@@ -17,7 +19,8 @@ namespace com.game.module.map
     /// The map's replies: a role walks a path (4.2: the role's id, then its path points); monsters
     /// come on the map (4.4: a list of id, config id, x and z in hundredths, HP); traps come on the
     /// map (4.5: a list of id, config id, x and z in hundredths). Monsters and traps whose config row
-    /// is unknown are left out.
+    /// is unknown are left out. NPCs come on the map (4.6: a list of NPC id, x and z in hundredths),
+    /// each with the current task's icon if it leads to him.
     /// </summary>
     public class MapControl : BaseControl<MapControl>
     {
@@ -56,6 +59,7 @@ namespace com.game.module.map
             AppNet.main.addCMD("1026", Fun_4_2);
             AppNet.main.addCMD("1028", Fun_4_4);
             AppNet.main.addCMD("1029", Fun_4_5);
+            AppNet.main.addCMD("1030", Fun_4_6);
         }
 
         private void Fun_4_2(INetData data)
@@ -138,6 +142,24 @@ namespace com.game.module.map
                 {
                     AppMap.Instance.CreateTrap(vo);
                 }
+            }
+        }
+
+        private void Fun_4_6(INetData data)
+        {
+            MemoryStream msdata = data.GetMemoryStream();
+            int count = proto_util.readShort(msdata);
+            for (int i = 0; i < count; i++)
+            {
+                DisplayVo vo = new DisplayVo();
+                vo.Id = proto_util.readUInt(msdata);
+                vo.Type = DisplayType.NPC;
+                vo.X = proto_util.readUShort(msdata) / 100f;
+                vo.Y = proto_util.readUShort(msdata) / 100f;
+                SysNpcVo npcVo = BaseDataMgr.instance.GetNpcVoById(vo.Id);
+                vo.Name = npcVo == null ? "" : npcVo.name;
+                vo.ModelLoadCallBack = TaskNavigator.Instance.SetNpcTaskEffect;
+                AppMap.Instance.CreateNpc(vo);
             }
         }
     }

@@ -114,5 +114,8 @@ namespace com.game.module.map
             Module_4.write_4_3(stream, x, y, isMoment);
             AppNet.gameNet.send(stream, 4, 3);
         }
+
+        /// <summary>True once the main task sent the player to a dungeon: back in a city, he is led to its next step.</summary>
+        public bool NeedGuideMainTask;
     }
 }

@@ -239,5 +239,8 @@ namespace com.game.module.test
         {
             return NGUITools.FindInChild<TC>(root, path);
         }
+
+        /// <summary>The tween a panel plays as it shows.</summary>
+        protected TweenPlay showTween;
     }
 }

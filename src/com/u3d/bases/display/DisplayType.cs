@@ -11,5 +11,7 @@ namespace com.u3d.bases.display
         public const int MONSTER = 400;
         public const int PET = 500;
         public const int TRAP = 600;
+        /// <summary>A map's exit point.</summary>
+        public const int MAP_POINT = 700;
     }
 }

@@ -10,14 +10,20 @@ namespace Assets.Scripts.com.game.consts
     public class UIGuideConst
     {
         /// <summary>
-        /// Takes the player to the screen of guide guideId: 41 opens the mall on its top-up tab. The
-        /// other guides' screens are not in this build yet, so they are only logged.
+        /// Takes the player to the screen of guide guideId: 41 opens the mall on its top-up tab, 24 the
+        /// trials, where an under-levelled player wins levels. The other guides' screens are not in
+        /// this build yet, so they are only logged.
         /// </summary>
         public static void openByUIGuideID(int guideId, object param = null)
         {
             if (guideId == 41)
             {
                 MallMainView.Instance.OpenView(MallMainView.OpenType.Pay);
+                return;
+            }
+            if (guideId == 24)
+            {
+                ExperienceView.Instance.OpenView();
                 return;
             }
             Debug.Log("UI guide " + guideId);

@@ -11,16 +11,16 @@ namespace com.game.module.Guide.GuideLogic
     {
         public static readonly GuideManager Instance = new GuideManager();
 
-        public GuideType CurrentGuideType;
+        public int CurrentGuideType;
 
-        private readonly Dictionary<GuideType, GuideBase> logics = new Dictionary<GuideType, GuideBase>
+        private readonly Dictionary<int, GuideBase> logics = new Dictionary<int, GuideBase>
         {
             { GuideType.guide27_fabaofirst, new GuideBase(() => Singleton<TrumpChoiceView>.Instance.btnGuideFabao) },
             { GuideType.TEAMCOPY, new GuideBase(() => Singleton<Com.Game.Module.Copy.CopyPointView>.Instance.btn_box1) }
         };
 
         /// <summary>The guide of that type, or null.</summary>
-        public GuideBase GetGuideLogic(GuideType type)
+        public GuideBase GetGuideLogic(int type)
         {
             GuideBase logic;
             logics.TryGetValue(type, out logic);

@@ -11,8 +11,6 @@ using com.u3d.bases.display;
 using com.game;
 using com.game.module.map;
 using com.game.autoroad;
-using Module.Copy;
-using Module.Copy.AutoRun;
 using com.game.utils;
 using Assets.Scripts.com.game.consts;
 

@@ -107,7 +107,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
 
 
 
-        public Proto.WingInfoMsg_51_2 wingInfo { get; private set; }
+        public Proto.WingInfoMsg_51_2 wingInfo { get; private set; } = new Proto.WingInfoMsg_51_2();
 
         public void wingGetSuccsed()
         {
