@@ -92,5 +92,8 @@ namespace Com.Game.Module.Role
 
         /// <summary>The DataUpdate code of a rise of the player's level.</summary>
         public readonly int PLAYER_UPGRADE_INFO = 4;
+
+        /// <summary>The DataUpdate code of a change of the player's stamina.</summary>
+        public readonly int UPDATE_VIGOUR = 1;
     }
 }
