@@ -1,4 +1,5 @@
 using Assets.Scripts.com.game.module.Task;
+using com.game.module.main;
 using com.game.module.map;
 using com.game.module.test;
 using com.net.interfaces;
@@ -8,8 +9,9 @@ namespace com.game.module.Task
 {
     /// <summary>
     /// The tasks' reply (6.1, also pushed when the main task changes): the current main task goes to
-    /// TaskModel, the tracker shows it and the NPCs of this map show its icon. Back in a city from
-    /// the dungeon the task sent the player to, the player is led to its next step.
+    /// TaskModel, the tracker shows it, the NPCs of this map show its icon and the main UI shows the
+    /// buttons its progress opens (SysGuideVo). Back in a city from the dungeon the task sent the
+    /// player to, the player is led to its next step.
     /// </summary>
     public class TaskControl : BaseControl<TaskControl>
     {
@@ -27,6 +29,11 @@ namespace com.game.module.Task
             model.SetMainTask(task);
             TaskNavigator.Instance.updateNavigationText(task);
             TaskNavigator.Instance.UpdateNpcTaskEffect();
+            if (MainTopRightView.Instance.IsOpened)
+            {
+                MainTopRightView.Instance.UpdateButtonOpenStatus(true);
+                MainTopRightView.Instance.UpdateButtonOpenStatus(false);
+            }
             if (task != null && Singleton<MapMode>.Instance.NeedGuideMainTask && MapControl.isCityMap)
             {
                 model.DataUpdate(TaskModel.TRIGGLE_AUTO_GUIDE_TASK);

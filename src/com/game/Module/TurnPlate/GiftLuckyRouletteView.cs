@@ -392,6 +392,7 @@ namespace com.game.module.TurnPlate
 		public override void Destroy()
 		{
 			this.toggleDic.Clear( );
+			this.logItemList.Clear( );
 		}
 	}
 }

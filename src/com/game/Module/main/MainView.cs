@@ -69,13 +69,20 @@ namespace com.game.module.main
             FindInChild<Button>("AlchemyView").onClick = delegate(GameObject go) { AlchemyView.Instance.OpenView(); };
             FindInChild<Button>("GoodsView").onClick = delegate(GameObject go) { GoodsView.Instance.OpenView(); };
             FindInChild<Button>("WingView").onClick = delegate(GameObject go) { WingView.Instance.OpenView(); };
+            // What the left panel's voice button shows while it records.
+            MainLeftView.Instance.Begin(FindChild("soundBegin"));
         }
 
-        /// <summary>The main UI's panels open with it, each on its child of the main UI.</summary>
+        /// <summary>
+        /// The main UI's panels open with it, each on its child of the main UI: the money slot, the
+        /// notices, the buttons at the top right, the chat lines and the task at the left.
+        /// </summary>
         protected override void HandleAfterOpenView()
         {
             OpenPanel(MainTopLeftView.Instance, "topLeft");
             OpenPanel(MianBottomView.Instance, "bottom");
+            OpenPanel(MainTopRightView.Instance, "topRight");
+            OpenPanel(MainLeftView.Instance, "left");
         }
 
         private void OpenPanel<T>(BaseView<T> panel, string path) where T : new()

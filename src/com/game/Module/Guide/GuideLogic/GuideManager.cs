@@ -16,7 +16,8 @@ namespace com.game.module.Guide.GuideLogic
         private readonly Dictionary<int, GuideBase> logics = new Dictionary<int, GuideBase>
         {
             { GuideType.guide27_fabaofirst, new GuideBase(() => Singleton<TrumpChoiceView>.Instance.btnGuideFabao) },
-            { GuideType.TEAMCOPY, new GuideBase(() => Singleton<Com.Game.Module.Copy.CopyPointView>.Instance.btn_box1) }
+            { GuideType.TEAMCOPY, new GuideBase(() => Singleton<Com.Game.Module.Copy.CopyPointView>.Instance.btn_box1) },
+            { GuideType.TASK_LEVEL, new GuideBase(() => Singleton<com.game.module.main.MainTopRightView>.Instance.btnLilian) }
         };
 
         /// <summary>The guide of that type, or null.</summary>
