@@ -3,7 +3,8 @@ using com.game.module.test;
 namespace com.game.Module.Title
 {
     /// <summary>
-    /// The titles window (the main UI's title button, from level 66's function on); the close button closes it.
+    /// The titles window (the main UI's title button, once function 66 is open); the close button
+    /// closes it.
     /// </summary>
     public class TitleView : BaseView<TitleView>
     {
