@@ -58,6 +58,7 @@ namespace Game.Tests
             Mode(FUNCTION_MODE.NORMAL);
             Singleton<WingMode>.Instance.updateWingInfo(new WingInfoMsg_51_2());
             MainView.Instance.Clear();
+            // The left panel's chat rows are made anew with it (its Init adds six to the pool).
             MainLeftView.Instance.msgList.Clear();
             WorldTests.LogIn();
         }
