@@ -5,6 +5,7 @@ using System.Linq;
 using Assets.Plugins.SDKManager;
 using Assets.Scripts.com.game.module.Alchemy;
 using Assets.Scripts.com.game.module.Flower;
+using Assets.Scripts.com.game.module.VIP;
 using com.game.module.InvestPlan;
 using com.game.module.Mail;
 using com.game.vo;
@@ -46,6 +47,9 @@ namespace Game.Tests
             LuckDrawMode.Instance.freeTimes = 0;
             MeVo.instance.gold = 5000;
             MeVo.instance.diamond = 100;
+            MeVo.instance.vip = 0;
+            VIPModel.Instance.vipLevel = 0;
+            VIPModel.Instance.exp = 0;
         }
 
         private static void Receive(byte frame, byte msg, Action<MemoryStream> write)
@@ -176,6 +180,7 @@ namespace Game.Tests
         public void TheMoneyBarOpensWithTheForgeFittedOverItAndFollowsTheMoneyAndStaminaReplies()
         {
             Game.Do("click NoneLayer/MainView/AlchemyView");
+            Assert.True(Game.Active("TopLayer/MoneyView"));
             Assert.Equal(("5000", "100"), (Game.Label(Money + "huangjin/value"), Game.Label(Money + "lingshi/value")));
             // 1280x720 is 540 high at 960 wide: the forge shrinks to leave the bar its 35.
             Assert.Equal(505f / 540, AlchemyView.Instance.transform.localScale.x, 4);
@@ -273,6 +278,20 @@ namespace Game.Tests
             Game.Do("click HighLayer/FlowerAlertView/btn_ok");
             Notices();
             Assert.False(Game.Active(Bottom + "flowerTips"));
+        }
+
+        [Fact]
+        public void TheVipReplyGivesThePlayerHisVipLevelWhichTheVipScreenShows()
+        {
+            Receive(32, 1, s =>
+            {
+                proto_util.writeUByte(s, 3);
+                proto_util.writeUInt(s, 120);
+            });
+            VIPView.Instance.OpenView();
+            Assert.Equal(("VIP3", "120"), (Game.Label("MiddleLayer/VIPView/level"), Game.Label("MiddleLayer/VIPView/exp")));
+            Assert.Equal(3, MeVo.instance.vip);
+            VIPView.Instance.CloseView();
         }
     }
 }
