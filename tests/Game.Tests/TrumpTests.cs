@@ -13,6 +13,8 @@ namespace Game.Tests
         public TrumpTests()
         {
             Game.Start();
+            // The pet list's control listens once the player is in the world (AppFacde.InitAfterIntoScene).
+            WorldTests.LogIn();
         }
 
         [Fact]
