@@ -90,6 +90,9 @@ namespace Com.Game.Module.Role
             DataUpdate(UPDATE_EQUIP);
         }
 
+        /// <summary>The DataUpdate code of a rise of the player's level.</summary>
+        public readonly int PLAYER_UPGRADE_INFO = 4;
+
         /// <summary>The DataUpdate code of a change of the player's stamina.</summary>
         public readonly int UPDATE_VIGOUR = 1;
     }

@@ -11,8 +11,9 @@ namespace Assets.Scripts.com.game.consts
     public class UIGuideConst
     {
         /// <summary>
-        /// Takes the player to the screen of guide guideId: 17 opens the mail, 41 the mall on its
-        /// top-up tab. The other guides' screens are not in this build yet, so they are only logged.
+        /// Takes the player to the screen of guide guideId: 17 opens the mail, 24 the trials, where an
+        /// under-levelled player wins levels, 41 the mall on its top-up tab. The other guides' screens
+        /// are not in this build yet, so they are only logged.
         /// </summary>
         public static void openByUIGuideID(int guideId, object param = null)
         {
@@ -24,6 +25,11 @@ namespace Assets.Scripts.com.game.consts
             if (guideId == 41)
             {
                 MallMainView.Instance.OpenView(MallMainView.OpenType.Pay);
+                return;
+            }
+            if (guideId == 24)
+            {
+                ExperienceView.Instance.OpenView();
                 return;
             }
             Debug.Log("UI guide " + guideId);
