@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using Assets.Scripts.com.game.module.Alchemy;
 using Assets.Scripts.com.game.module.Alchemy.Polish;
 using Assets.Scripts.com.game.module.Alchemy.Wing;
@@ -53,54 +51,6 @@ namespace Game.Tests
             MeVo.instance.gold = 5000;
         }
 
-        /// <summary>The server's end of the connection: it reads what the client sends.</summary>
-        private sealed class Requests : IDisposable
-        {
-            private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            private readonly TcpClient server;
-
-            public Requests()
-            {
-                listener.Start();
-                AppNet.ip = "127.0.0.1";
-                AppNet.port = ((IPEndPoint)listener.LocalEndpoint).Port;
-                Assert.True(AppNet.gameNet.connect());
-                server = listener.AcceptTcpClient();
-                server.ReceiveTimeout = 3000;
-            }
-
-            /// <summary>The next request as the stand-in server prints it: "frame.msg body-in-hex".</summary>
-            public string Next()
-            {
-                byte[] size = Read(2);
-                byte[] rest = Read(size[0] << 8 | size[1]);
-                return rest[6] + "." + rest[7] + " " + Convert.ToHexString(rest, 8, rest.Length - 8).ToLowerInvariant();
-            }
-
-            public bool None()
-            {
-                System.Threading.Thread.Sleep(50);
-                return server.Available == 0;
-            }
-
-            private byte[] Read(int count)
-            {
-                byte[] bytes = new byte[count];
-                for (int got = 0; got < count;)
-                {
-                    got += server.GetStream().Read(bytes, got, count - got);
-                }
-                return bytes;
-            }
-
-            public void Dispose()
-            {
-                AppNet.gameNet.close();
-                server.Close();
-                listener.Stop();
-            }
-        }
-
         private static PGoods Piece(uint id, uint goodsId, byte color, byte stren, params uint[] runes)
         {
             PGoods piece = new PGoods { id = id, goodsId = goodsId, count = 1 };
@@ -149,7 +99,7 @@ namespace Game.Tests
         [Fact]
         public void EnhanceSendsItsRequestAndTheRepliesRedrawThePieceTheCrystalsAndTheGold()
         {
-            using (Requests server = new Requests())
+            using (TestServer server = new TestServer())
             {
                 OpenForge();
                 Assert.Equal("[03cc04]Bronze Sword[-] [FED600]+3[-]", Game.Label(Right + "levelAndName"));
@@ -177,7 +127,7 @@ namespace Game.Tests
         [Fact]
         public void EnhanceIsRefusedWhenGoldIsShortAndARefusedReplyShowsItsErrorAndChangesNothing()
         {
-            using (Requests server = new Requests())
+            using (TestServer server = new TestServer())
             {
                 OpenForge();
                 MeVo.instance.gold = 300;
@@ -199,7 +149,7 @@ namespace Game.Tests
         [Fact]
         public void APieceAtItsTopLevelIsUpgradedAndALackingMaterialOpensItsGuideInstead()
         {
-            using (Requests server = new Requests())
+            using (TestServer server = new TestServer())
             {
                 OpenForge();
                 Game.Do("click MiddleLayer/Alchemy/EquipmentIntensify/EquipList/grid/5");
@@ -222,7 +172,7 @@ namespace Game.Tests
         [Fact]
         public void ARuneOfTheBagIsSetIntoTheChosenPieceAndASecondOfItsKindIsRefused()
         {
-            using (Requests server = new Requests())
+            using (TestServer server = new TestServer())
             {
                 MeVo.instance.Level = 30;
                 OpenForge();
@@ -310,19 +260,19 @@ namespace Game.Tests
         [Fact]
         public void TheWingScreenShowsTheGrowthOfTheWingReplyAndATenthLevelOpensTheUpAlert()
         {
-            using (Requests server = new Requests())
+            using (TestServer server = new TestServer())
             {
                 const string View = "MiddleLayer/WingView/";
                 Wing(9, 50001, 600, 60, 30);
                 MainView.Instance.OpenView();
                 Game.Do("click NoneLayer/MainView/WingView");
-                Assert.Equal("51.2 ", server.Next());
+                Assert.Equal("51.2", server.Next());
                 Assert.Equal(("[03cc04]Feather Wing[-]", "Lv 9"), (Game.Label(View + "info/name"), Game.Label(View + "info/level")));
                 Wing(9, 50001, 700, 70, 35);
                 Assert.Equal(("HP 700/900", "Defence 35/45"), (Game.Label(View + "advanced/grow/1"), Game.Label(View + "advanced/grow/4")));
 
                 Game.Do("click " + View + "advanced/btn_up");
-                Assert.Equal("51.4 ", server.Next());
+                Assert.Equal("51.4", server.Next());
                 Wing(10, 50002, 0, 0, 0);
                 WorldTests.Receive(51, 4, new MemoryStream(new byte[] { 0 }));
                 Assert.True(WingUpAlert.Instance.IsOpened);
@@ -345,14 +295,14 @@ namespace Game.Tests
         [Fact]
         public void TheStarterWingIsClaimedFromTheDayAfterTheFirstAndOnTheFirstItsButtonLeadsToTheTopUp()
         {
-            using (Requests server = new Requests())
+            using (TestServer server = new TestServer())
             {
                 Singleton<WingMode>.Instance.updateWingInfo(null);
                 MeVo.instance.regTime = ServerTime.Instance.Timestamp - 2 * 86400;
                 WingGetView.Instance.OpenView();
                 Assert.Equal("Get it", Game.Label("MiddleLayer/WingGetView/btn_equip/Label"));
                 Game.Do("click MiddleLayer/WingGetView/btn_equip");
-                Assert.Equal("51.1 ", server.Next());
+                Assert.Equal("51.1", server.Next());
                 WorldTests.Receive(51, 1, new MemoryStream());
                 Assert.False(WingGetView.Instance.IsOpened);
                 Assert.Equal("You got the wing!", Game.Label("TopLayer/Message"));
@@ -370,7 +320,7 @@ namespace Game.Tests
         [Fact]
         public void TheSellCountStaysBetweenOneAndTheStackAndTheSaleSendsTheChosenCount()
         {
-            using (Requests server = new Requests())
+            using (TestServer server = new TestServer())
             {
                 Goods(5, 1, Stack(603, 130003, 2));
                 MainView.Instance.OpenView();

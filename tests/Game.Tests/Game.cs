@@ -1,4 +1,7 @@
 using System;
+using System.Net;
+using System.Net.Sockets;
+using com.game;
 using UnityEngine;
 using Xunit;
 
@@ -55,6 +58,75 @@ namespace Game.Tests
         {
             GameObject go = Commands.Find(path);
             return go != null && go.activeInHierarchy;
+        }
+    }
+
+    /// <summary>
+    /// A server on this machine that the game connects to: it reads the requests the game sends.
+    /// </summary>
+    public sealed class TestServer : IDisposable
+    {
+        private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        private readonly TcpClient client;
+
+        public TestServer()
+        {
+            listener.Start();
+            AppNet.ip = "127.0.0.1";
+            AppNet.port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            Assert.True(AppNet.gameNet.connect());
+            client = listener.AcceptTcpClient();
+            client.ReceiveTimeout = 5000;
+        }
+
+        /// <summary>The next request as the stand-in server prints it: "frame.msg hex-body".</summary>
+        public string Next()
+        {
+            byte[] size = Read(2);
+            byte[] packet = Read(size[0] << 8 | size[1]);
+            return (packet[6] + "." + packet[7] + " " + Convert.ToHexString(packet, 8, packet.Length - 8).ToLowerInvariant()).TrimEnd();
+        }
+
+        /// <summary>The next request that starts with prefix ("frame.msg" or more), the others skipped.</summary>
+        public string Next(string prefix)
+        {
+            string request;
+            while (!((request = Next()) + " ").StartsWith(prefix))
+            {
+            }
+            return request;
+        }
+
+        /// <summary>The body of the next request frame.msg, the others skipped.</summary>
+        public byte[] Next(byte frame, byte msg)
+        {
+            string request = Next(frame + "." + msg + " ");
+            int space = request.IndexOf(' ');
+            return space < 0 ? new byte[0] : Convert.FromHexString(request.Substring(space + 1));
+        }
+
+        /// <summary>True when no request came in the next 50 ms.</summary>
+        public bool None()
+        {
+            System.Threading.Thread.Sleep(50);
+            return client.Available == 0;
+        }
+
+        private byte[] Read(int count)
+        {
+            byte[] bytes = new byte[count];
+            for (int got = 0; got < count;)
+            {
+                got += client.GetStream().Read(bytes, got, count - got);
+            }
+            return bytes;
+        }
+
+        public void Dispose()
+        {
+            AppNet.gameNet.close();
+            client.Close();
+            listener.Stop();
         }
     }
 }

@@ -98,16 +98,6 @@ namespace Game.Tests
             });
         }
 
-        /// <summary>The next request that starts with prefix, the others skipped.</summary>
-        private static string Next(SocialTests.Server server, string prefix)
-        {
-            string request;
-            while (!(request = server.Next()).StartsWith(prefix))
-            {
-            }
-            return request;
-        }
-
         /// <summary>The main UI's notices look at their modes once a second.</summary>
         private static void Notices()
         {
@@ -117,11 +107,11 @@ namespace Game.Tests
         [Fact]
         public void EnteringTheWorldAsksTheModulesStatesOnceAndAFailedLoginAsksNothing()
         {
-            using (SocialTests.Server server = new SocialTests.Server())
+            using (TestServer server = new TestServer())
             {
                 WorldTests.LogIn(3);
                 WorldTests.LogIn();
-                List<string> asked = new List<string> { Next(server, "37.1") };
+                List<string> asked = new List<string> { server.Next("37.1") };
                 while (asked[asked.Count - 1] != "8.50")
                 {
                     asked.Add(server.Next());
@@ -208,12 +198,12 @@ namespace Game.Tests
         public void TheStaminaButtonAsksBeforeBuyingAndARefusedBuyIsSaid()
         {
             Game.Do("click NoneLayer/MainView/AlchemyView");
-            using (SocialTests.Server server = new SocialTests.Server())
+            using (TestServer server = new TestServer())
             {
                 Game.Do("click " + Money + "tili/btn_add");
                 Assert.Equal("Buy stamina with diamonds?", Game.Label("HighLayer/ConfirmView/tips"));
                 Game.Do("click HighLayer/ConfirmView/btn_ok");
-                Assert.Equal("3.6", Next(server, "3.6"));
+                Assert.Equal("3.6", server.Next("3.6"));
             }
             Receive(3, 6, s => proto_util.writeUByte(s, 3));
             Assert.Equal("Not enough diamonds.", Game.Label("TopLayer/Message"));
@@ -231,10 +221,10 @@ namespace Game.Tests
             Notices();
             Assert.False(Game.Active(Bottom + "mailTips"));
 
-            using (SocialTests.Server server = new SocialTests.Server())
+            using (TestServer server = new TestServer())
             {
                 Game.Do("click " + Mails + "0");
-                Assert.Equal("18.2 0000000100000001", Next(server, "18.2"));
+                Assert.Equal("18.2 0000000100000001", server.Next("18.2"));
             }
             MailRead(0, 1);
             Assert.False(Game.Active(Mails + "0/new"));

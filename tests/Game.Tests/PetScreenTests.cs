@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using com.game;
 using com.game.module.test;
 using com.game.module.tiangong;
@@ -29,53 +27,6 @@ namespace Game.Tests
         public PetScreenTests()
         {
             Game.Start();
-        }
-
-        /// <summary>The server's side of the game's connection: it reads the requests the game sends.</summary>
-        private sealed class Server : IDisposable
-        {
-            private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            private readonly TcpClient client;
-
-            public Server()
-            {
-                listener.Start();
-                AppNet.ip = "127.0.0.1";
-                AppNet.port = ((IPEndPoint)listener.LocalEndpoint).Port;
-                Assert.True(AppNet.gameNet.connect());
-                client = listener.AcceptTcpClient();
-                client.ReceiveTimeout = 5000;
-            }
-
-            /// <summary>The body of the next request frame.msg, skipping the others.</summary>
-            public byte[] Next(byte frame, byte msg)
-            {
-                while (true)
-                {
-                    byte[] length = Read(2);
-                    byte[] packet = Read(length[0] << 8 | length[1]);
-                    if (packet[6] == frame && packet[7] == msg)
-                    {
-                        return packet[8..];
-                    }
-                }
-            }
-
-            private byte[] Read(int count)
-            {
-                byte[] bytes = new byte[count];
-                for (int got = 0; got < count;)
-                {
-                    got += client.GetStream().Read(bytes, got, count - got);
-                }
-                return bytes;
-            }
-
-            public void Dispose()
-            {
-                client.Close();
-                listener.Stop();
-            }
         }
 
         private static PTrump Pet(uint id, uint trumpId, ushort level = 5)
@@ -172,7 +123,7 @@ namespace Game.Tests
             bool started = false;
             try
             {
-                using (Server server = new Server())
+                using (TestServer server = new TestServer())
                 {
                     // The fox (123) is a companion, the sword (201) an artifact.
                     Pets(Pet(501, 123), Pet(601, 201));
@@ -235,7 +186,7 @@ namespace Game.Tests
             WorldTests.LogIn();
             try
             {
-                using (Server server = new Server())
+                using (TestServer server = new TestServer())
                 {
                     Pets(Fox());
                     Bag((120123, 20));
@@ -265,7 +216,7 @@ namespace Game.Tests
             const string EXP = "HighLayer/TrumpExp/window/";
             try
             {
-                using (Server server = new Server())
+                using (TestServer server = new TestServer())
                 {
                     // Pet 503 is at the player's level 12, 10 exp short of its top.
                     PTrump top = Pet(503, 124, 12);
@@ -366,7 +317,7 @@ namespace Game.Tests
             WorldTests.LogIn();
             try
             {
-                using (Server server = new Server())
+                using (TestServer server = new TestServer())
                 {
                     Pets(Pet(701, 301));
                     Game.Do("click NoneLayer/MainView/TianGongView");
@@ -403,7 +354,7 @@ namespace Game.Tests
             const string UP = "MiddleLayer/TangongLevlUp/";
             try
             {
-                using (Server server = new Server())
+                using (TestServer server = new TestServer())
                 {
                     Bag((140001, 10));
                     Slots((1, 2, 0), (2, 12, 0));
@@ -495,7 +446,7 @@ namespace Game.Tests
             WorldTests.LogIn();
             try
             {
-                using (Server server = new Server())
+                using (TestServer server = new TestServer())
                 {
                     Game.Do("click NoneLayer/MainView/AllRentView");
                     server.Next(43, 1);
@@ -519,7 +470,7 @@ namespace Game.Tests
             WorldTests.LogIn();
             try
             {
-                using (Server server = new Server())
+                using (TestServer server = new TestServer())
                 {
                     Pets(Fox(), Pet(601, 201), Pet(603, 201));
                     Singleton<TrumpChoiceControl>.Instance.OpenTurmpChoiceView(TrumpChoiceType.OnPvpDuel, null);
@@ -639,7 +590,7 @@ namespace Game.Tests
             WorldTests.LogIn();
             try
             {
-                using (Server server = new Server())
+                using (TestServer server = new TestServer())
                 {
                     Pets(Fox());
                     Game.Do("click NoneLayer/MainView/TrumpView");

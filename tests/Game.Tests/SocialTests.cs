@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using com.game;
 using com.game.module.SystemData;
 using com.game.utils;
@@ -29,47 +27,6 @@ namespace Game.Tests
         {
             Game.Start();
             WorldTests.LogIn();
-        }
-
-        /// <summary>A server on this machine that the client connects to; Next() is the next request it got.</summary>
-        internal sealed class Server : IDisposable
-        {
-            private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            private readonly TcpClient client;
-
-            public Server()
-            {
-                listener.Start();
-                AppNet.ip = "127.0.0.1";
-                AppNet.port = ((IPEndPoint)listener.LocalEndpoint).Port;
-                Assert.True(AppNet.gameNet.connect());
-                client = listener.AcceptTcpClient();
-                client.ReceiveTimeout = 5000;
-            }
-
-            /// <summary>The next request as the stand-in server prints it: "frame.msg hex-body".</summary>
-            public string Next()
-            {
-                byte[] size = Read(2);
-                byte[] packet = Read(size[0] << 8 | size[1]);
-                return (packet[6] + "." + packet[7] + " " + Convert.ToHexString(packet, 8, packet.Length - 8).ToLowerInvariant()).TrimEnd();
-            }
-
-            private byte[] Read(int count)
-            {
-                byte[] bytes = new byte[count];
-                for (int got = 0; got < count;)
-                {
-                    got += client.GetStream().Read(bytes, got, count - got);
-                }
-                return bytes;
-            }
-
-            public void Dispose()
-            {
-                client.Close();
-                listener.Stop();
-            }
         }
 
         private static byte[] Bytes(Action<MemoryStream> write)
@@ -107,7 +64,7 @@ namespace Game.Tests
             const string Rows = Role + "right/container/oncenter/";
             try
             {
-                using (Server server = new Server())
+                using (TestServer server = new TestServer())
                 {
                     TopListView.Instance.OpenView();
                     Assert.Equal("20.1 000101", server.Next());
@@ -187,7 +144,7 @@ namespace Game.Tests
                 WorldTests.Receive(20, 2, new MemoryStream(Bytes(s => proto_util.writeUInt(s, (uint)ServerTime.Instance.Timestamp - 1))));
                 Game.Do("wait 0.1");
                 Assert.Equal("The event has ended", Game.Label(View + "activities/time"));
-                using (Server server = new Server())
+                using (TestServer server = new TestServer())
                 {
                     Game.Do("click " + View + "activities/look");
                     Assert.Equal("20.1 000101", server.Next());
@@ -224,7 +181,7 @@ namespace Game.Tests
             const string Near = View + "FirendRecommend/";
             try
             {
-                using (Server server = new Server())
+                using (TestServer server = new TestServer())
                 {
                     FriendControl.Instance.OpenView(FriendViewType.MyFriend);
                     Assert.Equal(("12.1", "12.2"), (server.Next(), server.Next()));
@@ -270,7 +227,7 @@ namespace Game.Tests
         public void AnotherPlayersInfoIsAskedForByIdAndShowsTheReplyAndARefusalClosesIt()
         {
             const string View = "MiddleLayer/OtherInfoView/";
-            using (Server server = new Server())
+            using (TestServer server = new TestServer())
             {
                 OtherInfoView.Instance.OpenView(77);
                 Assert.Equal("3.20 0000004d", server.Next());
@@ -323,7 +280,7 @@ namespace Game.Tests
                 Assert.Equal(("World", "[World] [url=roleName]Alice[/url]: hello"), (Game.Label(Chat + "channel"), Game.Label(Chat + "lines/grid/0/content")));
                 ChatLine(1, 10001, "Hero", "hi");
                 Assert.Equal("[World] [url=roleName]Hero[/url]: hi", Game.Label(Chat + "lines/grid/1/content"));
-                using (Server server = new Server())
+                using (TestServer server = new TestServer())
                 {
                     Game.Do("click " + Chat + "btn_send");
                     Game.Do("type " + Chat + "input QQ 1234567890 5555");
@@ -354,7 +311,7 @@ namespace Game.Tests
                 Assert.False(SeeOtherInfoAlert.Instance.IsOpened);
                 Game.Do("click " + Chat + "lines/grid/1/content");
                 Assert.Equal(("Alice", "30", "9001", "3"), (Game.Label(Card + "name"), Game.Label(Card + "head/lv"), Game.Label(Card + "zhanli/zhanliTxt"), Game.Label(Card + "btn_vip/Label")));
-                using (Server server = new Server())
+                using (TestServer server = new TestServer())
                 {
                     Game.Do("click " + Card + "btn_chat");
                     Assert.False(SeeOtherInfoAlert.Instance.IsOpened);
@@ -391,7 +348,7 @@ namespace Game.Tests
                 voice.onPress(voice.gameObject, false);
                 Assert.Equal("Nothing was recorded: there is no microphone", Game.Label("TopLayer/Message"));
                 Assert.False(speaker.ShouldSend() || Game.Active(Chat + "soundBegin"));
-                using (Server server = new Server())
+                using (TestServer server = new TestServer())
                 {
                     // Dragged up, a recording is dropped; one that lasts 10 s goes by itself.
                     voice.onPress(voice.gameObject, true);

@@ -49,16 +49,6 @@ namespace Game.Tests
             WorldTests.Receive(frame, msg, body);
         }
 
-        /// <summary>The next request the server got that starts with prefix ("frame.msg body"), the others skipped.</summary>
-        private static string Next(SocialTests.Server server, string prefix)
-        {
-            string request;
-            while (!((request = server.Next()) + " ").StartsWith(prefix))
-            {
-            }
-            return request;
-        }
-
         private static void Open(Type type)
         {
             Singleton<ExperienceMode>.Instance.OpenExperieItem(type);
@@ -120,11 +110,11 @@ namespace Game.Tests
             MeVo.instance.Level = 30;
             try
             {
-                using (SocialTests.Server server = new SocialTests.Server())
+                using (TestServer server = new TestServer())
                 {
                     Receive(36, 2, b => proto_util.writeUByte(b, 1));
                     Open(Type.PVP_DUEL);
-                    Assert.Equal("36.1", Next(server, "36.1"));
+                    Assert.Equal("36.1", server.Next("36.1"));
                     Receive(36, 1, b =>
                     {
                         proto_util.writeUInt(b, 1200);
@@ -134,11 +124,11 @@ namespace Game.Tests
                     });
                     Assert.Equal(("1200", "7", "Lan", "2000"), (Game.Label(Duel + "longhu/myjf"), Game.Label(Duel + "longhu/mypm"), Game.Label(Duel + "longhu/panel/list/01/name"), Game.Label(Duel + "longhu/panel/list/01/fen")));
                     Game.Do("click " + Duel + "btn_start");
-                    Assert.Equal("36.5", Next(server, "36.5"));
+                    Assert.Equal("36.5", server.Next("36.5"));
                     Receive(36, 5, b => proto_util.writeUByte(b, 0));
                     Assert.True(Game.Active(Duel + "matching"));
                     Game.Do("click " + Duel + "matching/btn_cel");
-                    Assert.Equal("36.6", Next(server, "36."));
+                    Assert.Equal("36.6", server.Next("36."));
                     Receive(36, 6, b => proto_util.writeUByte(b, 0));
                     Assert.False(Game.Active(Duel + "matching"));
                 }
@@ -188,12 +178,12 @@ namespace Game.Tests
         [Fact]
         public void ADuelResultShowsAndItsOkLeavesTheFight()
         {
-            using (SocialTests.Server server = new SocialTests.Server())
+            using (TestServer server = new TestServer())
             {
                 Receive(36, 9, b => { proto_util.writeUByte(b, 1); proto_util.writeUInt(b, 30); });
                 Assert.Equal(("Victory", "+30"), (Game.Label("TopLayer/PvPDuelResultView/result"), Game.Label("TopLayer/PvPDuelResultView/score")));
                 Game.Do("click TopLayer/PvPDuelResultView/btn_ok");
-                Assert.Equal("8.2", Next(server, "8."));
+                Assert.Equal("8.2", server.Next("8."));
                 Assert.False(PvPDuelResultView.Instance.IsOpened);
             }
         }
@@ -204,12 +194,12 @@ namespace Game.Tests
             UILabel time = new GameObject("time").AddComponent<UILabel>();
             MapMode.EndTimestamp = ServerTime.Instance.Timestamp + 125;
             MapMode.expire = 125;
-            using (SocialTests.Server server = new SocialTests.Server())
+            using (TestServer server = new TestServer())
             {
                 PVPFightView.Instance.gameObject = Panel("PVPFightView");
                 PVPFightView.Instance.SetObjects(time, new GameObject("stop").AddComponent<Button>());
                 PVPFightView.Instance.OpenView();
-                Assert.Equal("36.10", Next(server, "36."));
+                Assert.Equal("36.10", server.Next("36."));
                 Assert.Contains(time.text, new[] { "02:05", "02:04" });
             }
             PVPFightView.Instance.CloseView();
@@ -247,10 +237,10 @@ namespace Game.Tests
         public void TheAdventureScreenAsksForTheAdventuresAndShowsTheOpponentToFight()
         {
             const string Info = "MiddleLayer/AdventureView/info/";
-            using (SocialTests.Server server = new SocialTests.Server())
+            using (TestServer server = new TestServer())
             {
                 Open(Type.ADVENTURE);
-                Assert.Equal("40.1", Next(server, "40."));
+                Assert.Equal("40.1", server.Next("40."));
             }
             Adventures();
             Assert.Equal(("LV.27Li  (2/15)", "Guild: Azure Hall"), (Game.Label(Info + "name"), Game.Label(Info + "gonghui")));
@@ -266,10 +256,10 @@ namespace Game.Tests
             try
             {
                 Adventures();
-                using (SocialTests.Server server = new SocialTests.Server())
+                using (TestServer server = new TestServer())
                 {
                     Singleton<AdventureMode>.Instance.ApplyAdventureDo(2);
-                    Assert.Equal("40.2 00000002", Next(server, "40."));
+                    Assert.Equal("40.2 00000002", server.Next("40."));
                 }
                 Receive(40, 2, b =>
                 {
@@ -322,13 +312,13 @@ namespace Game.Tests
             Receive(38, 1, b => PTrump.writeLoop(b, new List<PTrump> { new PTrump { id = 501, trumpId = 123, level = 5, star = 1 } }));
             try
             {
-                using (SocialTests.Server server = new SocialTests.Server())
+                using (TestServer server = new TestServer())
                 {
                     Open(Type.EXPLORATION);
                     Caves(3, 0);
                     Assert.Equal(("3/10", "20", "Fox Den", "Ember Pit"), (Game.Label(Caves3 + "count"), Game.Label(Caves3 + "jinbi/num"), Game.Label(Caves3 + "copy_1/title"), Game.Label(Caves3 + "copy_3/title")));
                     Game.Do("click " + Caves3 + "btn_refresh");
-                    Assert.Equal("8.31", Next(server, "8.31"));
+                    Assert.Equal("8.31", server.Next("8.31"));
                     Receive(8, 31, b =>
                     {
                         proto_util.writeUByte(b, 0);
@@ -380,10 +370,10 @@ namespace Game.Tests
             const string Five = "MiddleLayer/FiveRefineView/";
             try
             {
-                using (SocialTests.Server server = new SocialTests.Server())
+                using (TestServer server = new TestServer())
                 {
                     Open(Type.SUMMON_FIVE_REFINE);
-                    Assert.Equal("8.41", Next(server, "8.41"));
+                    Assert.Equal("8.41", server.Next("8.41"));
                     Receive(8, 40, b => proto_util.writeUByte(b, 120));
                     Receive(8, 41, b =>
                     {
@@ -415,7 +405,7 @@ namespace Game.Tests
                     Assert.Equal("Wave 4/5", Game.Label(Five + "items/1/sldWave/wave"));
                     Assert.Equal("Spirit Essence", Game.Label("TopLayer/FiveRefineRewardView/name"));
                     Game.Do("click TopLayer/FiveRefineRewardView/btn_free");
-                    Assert.Equal("8.43 00", Next(server, "8.43"));
+                    Assert.Equal("8.43 00", server.Next("8.43"));
                     Receive(8, 43, b => proto_util.writeUByte(b, 0));
                     Assert.Equal("Reward taken", Game.Label("TopLayer/Message"));
 
@@ -437,10 +427,10 @@ namespace Game.Tests
             MeVo.instance.Level = 30;
             try
             {
-                using (SocialTests.Server server = new SocialTests.Server())
+                using (TestServer server = new TestServer())
                 {
                     Open(Type.TEAM_COPY);
-                    Assert.Equal("8.50", Next(server, "8.50"));
+                    Assert.Equal("8.50", server.Next("8.50"));
                     Receive(8, 50, b =>
                     {
                         proto_util.writeUByte(b, 2);
@@ -460,7 +450,7 @@ namespace Game.Tests
                     // Below the fight value advised, the search starts once confirmed.
                     Game.Do("click " + Team + "btn_SingleMatch");
                     Game.Do("click HighLayer/ConfirmView/btn_ok");
-                    Assert.Equal("8.51 0100000001", Next(server, "8.51"));
+                    Assert.Equal("8.51 0100000001", server.Next("8.51"));
                     Receive(8, 51, b => proto_util.writeUByte(b, 0));
                     Assert.True(Game.Active(Team + "matching"));
                 }
@@ -477,10 +467,10 @@ namespace Game.Tests
         {
             try
             {
-                using (SocialTests.Server server = new SocialTests.Server())
+                using (TestServer server = new TestServer())
                 {
                     SummonBossHistoryView.Instance.OpenView(SummonBossMode.BossTypeWeapon);
-                    Assert.Equal("47.6 01", Next(server, "47."));
+                    Assert.Equal("47.6 01", server.Next("47."));
                 }
                 Receive(47, 6, b =>
                 {
@@ -524,11 +514,11 @@ namespace Game.Tests
                     proto_util.writeUInt(b, 50);
                     proto_util.writeUInt(b, 1001);
                 });
-                using (SocialTests.Server server = new SocialTests.Server())
+                using (TestServer server = new TestServer())
                 {
                     Open(Type.BOSS);
                     Assert.Equal("Entries left: 2", Game.Label("MiddleLayer/WorldBossView/open/leftTime"));
-                    Assert.Equal("22.3", Next(server, "22."));
+                    Assert.Equal("22.3", server.Next("22."));
                     Receive(22, 3, b =>
                     {
                         proto_util.writeUShort(b, 5);
@@ -552,7 +542,7 @@ namespace Game.Tests
 
                     // A name shows that player's card.
                     Game.Do("click " + Rank + "Items/grid/1/btn_name");
-                    Assert.Equal("3.20 00004e22", Next(server, "3.20"));
+                    Assert.Equal("3.20 00004e22", server.Next("3.20"));
                 }
             }
             finally
@@ -591,12 +581,12 @@ namespace Game.Tests
                 Assert.False(CopyDetailView.Instance.IsOpened);
 
                 // Four stars of nine: the first box (3 stars) can be taken, the second (6) not yet.
-                using (SocialTests.Server server = new SocialTests.Server())
+                using (TestServer server = new TestServer())
                 {
                     Game.Do("click " + Boxes + "2");
                     Assert.Equal("Not enough stars yet", Game.Label("MiddleLayer/CopyView/pointView/AllStarsRewardView/status"));
                     Game.Do("click " + Boxes + "1");
-                    Assert.Equal("8.3 0000000b01", Next(server, "8."));
+                    Assert.Equal("8.3 0000000b01", server.Next("8."));
                 }
                 Receive(8, 3, b => { proto_util.writeUByte(b, 0); proto_util.writeUInt(b, 11); proto_util.writeUByte(b, 1); });
                 Assert.True(Game.Active(Boxes + "1/hightlight") && !Game.Active(Boxes + "2/hightlight"));
