@@ -538,6 +538,7 @@ namespace Game.Tests
                 WorldTests.Receive(29, 3, new MemoryStream(new byte[] { 4, 3 }));
                 Assert.True(Game.Active(Grid + "03/getTag"));
                 Assert.False(Game.Active(Grid + "03/outGlow"));
+                Assert.Equal("4/28", Game.Label("MiddleLayer/LoginAwardView/bottom/slider/label"));
                 Assert.Equal("1", Game.Label("HighLayer/CommonNewItemsAlertView/grid/1/num"));
             }
             finally
