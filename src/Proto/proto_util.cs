@@ -135,15 +135,6 @@ namespace Proto
             }
         }
 
-        public static void readLoopUShort(MemoryStream msdata, List<ushort> list)
-        {
-            int cnt = readShort(msdata);
-            for (int i = 0; i < cnt; i++)
-            {
-                list.Add(readUShort(msdata));
-            }
-        }
-
         public static void readLoopUByte(MemoryStream msdata, List<byte> list)
         {
             int cnt = readShort(msdata);
