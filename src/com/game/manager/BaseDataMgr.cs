@@ -145,12 +145,7 @@ namespace com.game.manager
         /// <summary>Every TianGong suit, in a new list.</summary>
         public List<SysTianGongSuitVo> GetTianGongSuitList()
         {
-            List<SysTianGongSuitVo> list = new List<SysTianGongSuitVo>();
-            foreach (object row in GetDicByType<SysTianGongSuitVo>().Values)
-            {
-                list.Add((SysTianGongSuitVo)row);
-            }
-            return list;
+            return GetDataListByType<SysTianGongSuitVo>();
         }
 
         public SysDungeonTree GetSysDungeonTree(uint id) { return GetDataById<SysDungeonTree>(id); }
@@ -166,6 +161,7 @@ namespace com.game.manager
             }
             return list;
         }
+
         public SysVipInfoVo GetVIPInfoVo(uint lvl) { return GetDataById<SysVipInfoVo>(lvl); }
 
         private List<SysGiftVo> giftPacks;
