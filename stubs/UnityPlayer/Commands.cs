@@ -164,6 +164,7 @@ public static class Commands
             {
                 sb.Append(" sprite=").Append(Quote(sprite.spriteName));
                 if (sprite.isGray) sb.Append(" gray");
+                if (sprite.color != Color.white) sb.Append(" color=").Append(Hex(sprite.color.r)).Append(Hex(sprite.color.g)).Append(Hex(sprite.color.b));
             }
             else if (c is UITexture texture && texture.mainTexture != null)
             {
@@ -208,6 +209,12 @@ public static class Commands
             sb.Append(string.Format(CultureInfo.InvariantCulture, " pos=({0:0.00}, {1:0.00}, {2:0.00})", p.x, p.y, p.z));
         }
         return sb.ToString();
+    }
+
+    /// <summary>A colour channel (0 to 1) as two hex digits.</summary>
+    private static string Hex(float channel)
+    {
+        return ((int)Math.Round(channel * 255)).ToString("x2");
     }
 
     private static string Quote(string s)

@@ -1,5 +1,9 @@
 using System;
+using com.game.module.Ping;
 using com.game.module.test;
+using com.game.vo;
+using com.u3d.bases.controller;
+using com.u3d.bases.display.character;
 using UnityEngine;
 
 namespace com.game.module.battle
@@ -8,6 +12,7 @@ namespace com.game.module.battle
     /// The fight controls over the world: the pet's skill button (skill/trump) with the mask and
     /// countdown shown while the pet is dead (skill/trump/dead), the transform countdown while the
     /// player wears the pet's body (changeBody), and the stop button that pauses the fight (pause).
+    /// It opens with the main UI, and the network delay (PingView) with it.
     /// </summary>
     public class BattleView : BaseView<BattleView>
     {
@@ -24,6 +29,37 @@ namespace com.game.module.battle
         public Button btnSkillTrump
         {
             get { return FindInChild<Button>("skill/trump"); }
+        }
+
+        protected override void Init()
+        {
+            btnSkillTrump.onClick = OnTrumpClick;
+            FindChild("skill/trump/dead").SetActive(false);
+            FindChild("changeBody").SetActive(false);
+            FindChild("pause").SetActive(false);
+        }
+
+        protected override void HandleAfterOpenView()
+        {
+            Singleton<PingView>.Instance.OpenView();
+        }
+
+        /// <summary>The pet button: the living active pet uses its talent, its skill request going to the server.</summary>
+        private void OnTrumpClick(GameObject go)
+        {
+            PetDisplay pet = MeVo.instance.MyPetDisplay;
+            if (pet == null || pet.Controller == null || pet.GetMeVoByType<TrumpVo>().CurHp == 0)
+            {
+                return;
+            }
+            TrumpTalentSkillController talent = pet.Controller.trumpSkillController;
+            if (!talent.CheckCanUseTalentSkill(false))
+            {
+                return;
+            }
+            SkillController skills = pet.Controller.SkillController;
+            skills.RequestUseSkill(skills.LearnedSkillList.Count - 1);
+            talent.UseTalentSkill();
         }
 
         /// <summary>True while the stop button holds the fight.</summary>

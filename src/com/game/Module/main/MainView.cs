@@ -2,6 +2,7 @@ using Assets.Scripts.com.game.module.Alchemy;
 using Assets.Scripts.com.game.module.Alchemy.Wing;
 using Assets.Scripts.com.game.module.Role.Goods;
 using com.game.consts;
+using com.game.module.battle;
 using Com.Game.Module.Exchange;
 using com.game.module.Mall;
 using com.game.module.test;
@@ -75,7 +76,8 @@ namespace com.game.module.main
 
         /// <summary>
         /// The main UI's panels open with it, each on its child of the main UI: the money slot, the
-        /// notices, the buttons at the top right, the chat lines and the task at the left.
+        /// notices, the buttons at the top right, the chat lines and the task at the left; and the fight
+        /// controls (BattleView) over the world.
         /// </summary>
         protected override void HandleAfterOpenView()
         {
@@ -83,6 +85,7 @@ namespace com.game.module.main
             OpenPanel(MianBottomView.Instance, "bottom");
             OpenPanel(MainTopRightView.Instance, "topRight");
             OpenPanel(MainLeftView.Instance, "left");
+            Singleton<BattleView>.Instance.OpenView();
         }
 
         private void OpenPanel<T>(BaseView<T> panel, string path) where T : new()
