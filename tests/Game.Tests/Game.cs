@@ -105,6 +105,18 @@ namespace Game.Tests
             return space < 0 ? new byte[0] : Convert.FromHexString(request.Substring(space + 1));
         }
 
+        /// <summary>Sends a reply packet: its size, frame, msg, then the body.</summary>
+        public void Send(byte frame, byte msg, params byte[] body)
+        {
+            byte[] packet = new byte[4 + body.Length];
+            packet[0] = (byte)((body.Length + 2) >> 8);
+            packet[1] = (byte)(body.Length + 2);
+            packet[2] = frame;
+            packet[3] = msg;
+            body.CopyTo(packet, 4);
+            client.GetStream().Write(packet, 0, packet.Length);
+        }
+
         /// <summary>True when no request came in the next 50 ms.</summary>
         public bool None()
         {

@@ -196,6 +196,15 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheFastGuiTestButtonOpensTheTestViewWhoseButtonClosesIt()
+        {
+            Click("NoneLayer/MainView/FastGUITestView");
+            Assert.True(Singleton<FastGUITestView>.Instance.IsOpened);
+            Click("MiddleLayer/FastGUITestView/btn_hc");
+            Assert.False(Singleton<FastGUITestView>.Instance.IsOpened);
+        }
+
+        [Fact]
         public void AButtonsRedDotAndATrialsQuickButtonShowWhileTheirModesReportTips()
         {
             FriendMode friends = Singleton<FriendMode>.Instance;

@@ -23,6 +23,8 @@ namespace Game.Tests
     {
         private const uint ME = 10001;
         private const uint MONSTER = 300001;
+        private const string PET_BUTTON = "BaseLayer/BattleView/skill/trump";
+        private const string DEAD = PET_BUTTON + "/dead";
 
         public PetTests()
         {
@@ -207,16 +209,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ATalentHealComesOnceAnIntervalNotOnEveryTick()
+        public void TheWolfsHealingHowlHealsItsMasterOnceAnIntervalNotOnEveryTickUpToHisFullHp()
         {
             try
             {
-                TrumpVo vo = Summon().GetMeVoByType<TrumpVo>();
-                vo.trumpSpecialEffects[18] = new List<TrumpSpecialEffectVo> { new TrumpSpecialEffectVo { intArg1 = 1500, intArg3 = 10 } };
-                vo.CurHp = 20;
+                // The Frost Wolf's slot 3 skill (3004, open) has special effect 30: 30 HP to its
+                // master every 2 s. Of the checks a second apart, every second one heals.
+                Summon(trumpId: 124);
                 PlayerLoop.Run(5.5f, 1f / 30);
-                // Of the checks a second apart (1 to 5 s), those 1.5 s after the last heal heal: 1, 3 and 5 s.
-                Assert.Equal(50u, vo.CurHp);
+                Assert.Equal(990u, MeVo.instance.CurHp);
+                PlayerLoop.Run(2f, 1f / 30);
+                Assert.Equal(1000u, MeVo.instance.CurHp);
             }
             finally
             {
@@ -284,7 +287,12 @@ namespace Game.Tests
             try
             {
                 PetDisplay pet = Summon(talent: 2002);
-                pet.Controller.trumpSkillController.UseTalentSkill();
+                using (TestServer server = new TestServer())
+                {
+                    // The fight controls' pet button: the talent's skill request (pet 501, skill 2002).
+                    Game.Do("click " + PET_BUTTON);
+                    Assert.StartsWith("13.1 03000001f5000007d2", server.Next("13.1"));
+                }
                 CrystalShieldItem shield = CrystalShieldMgr.instance.getItem(ME);
                 Assert.Equal(500u, shield.MaxHp);
                 Hit(1, 0, 2, ME, 100);
@@ -295,7 +303,7 @@ namespace Game.Tests
                 Hit(1, 0, 2, ME, 100);
                 Assert.Equal(800u, MeVo.instance.CurHp);
 
-                pet.Controller.trumpSkillController.UseTalentSkill();
+                Game.Do("click " + PET_BUTTON);
                 GameObject effect = GameObject.Find("30001");
                 Assert.NotNull(effect);
                 WorldTests.LogIn();
@@ -306,6 +314,70 @@ namespace Game.Tests
             finally
             {
                 CleanUp();
+            }
+        }
+
+        [Fact]
+        public void AKilledPetMasksThePetButtonCountsItsRevivalDownAndStandsAgainButNotOnAMapWithoutRevival()
+        {
+            try
+            {
+                using (TestServer server = new TestServer())
+                {
+                    PetDisplay pet = Summon();
+                    TrumpVo vo = pet.GetMeVoByType<TrumpVo>();
+                    Hit(1, 0, 3, 501, 100);
+                    PlayerLoop.RunFrame(1f / 30);
+                    Assert.Equal((true, "5"), (Game.Active(DEAD), Game.Label(DEAD + "/time")));
+                    Assert.Equal(ActionState.DEATH, pet.Controller.ACTControler.State);
+                    // A dead pet's button does nothing.
+                    server.Next("4.3");
+                    Game.Do("click " + PET_BUTTON);
+                    Assert.True(server.None());
+                    PlayerLoop.Run(2.2f, 1f / 30);
+                    Assert.Equal("3", Game.Label(DEAD + "/time"));
+                    // Map 1001 revives a pet after 5 s (pet_revive): it stands with full HP.
+                    PlayerLoop.Run(3f, 1f / 30);
+                    Assert.Equal((false, vo.Hp, ActionState.STAND), (Game.Active(DEAD), vo.CurHp, pet.Controller.ACTControler.State));
+                    Assert.Equal("38.19 000001f5", server.Next("38.19"));
+                    Assert.Equal("38.18 " + vo.Hp.ToString("x8"), server.Next("38.18"));
+
+                    // A map whose pet_revive is 0 (dungeon 20001) keeps it dead.
+                    MeVo.instance.mapId = 20001;
+                    Hit(1, 0, 3, 501, 500);
+                    PlayerLoop.Run(6f);
+                    Assert.Equal((true, "", 0u), (Game.Active(DEAD), Game.Label(DEAD + "/time"), vo.CurHp));
+                    Assert.True(server.None());
+                }
+            }
+            finally
+            {
+                CleanUp();
+            }
+        }
+
+        [Fact]
+        public void ThePingSquaresFollowTheServersDelay()
+        {
+            using (TestServer server = new TestServer())
+            {
+                Summon();
+                try
+                {
+                    Game.Do("click " + PET_BUTTON);
+                    server.Next("13.1");
+                    System.Threading.Thread.Sleep(150);
+                    server.Send(99, 1);
+                    PlayerLoop.Run(1.1f);
+                    // 100 to 300 ms: two yellow squares, two grey.
+                    Color yellow = new Color(230f / 255, 1f, 0), grey = new Color(68f / 255, 68f / 255, 68f / 255, 1f);
+                    Assert.Equal(new[] { yellow, yellow, grey, grey }, System.Array.ConvertAll(new[] { 1, 2, 3, 4 },
+                        i => Commands.Find("BaseLayer/PingView/an/fk" + i).GetComponent<UISprite>().color));
+                }
+                finally
+                {
+                    CleanUp();
+                }
             }
         }
 

@@ -124,7 +124,8 @@ namespace Com.Game.Module.Trump
         /// <summary>
         /// The pet that fights of a battle list (38.13): the list's companion (SysTrump.control),
         /// with hp as its current HP when setHp (at most its full HP), else full; a dead one has none.
-        /// mapId is the map the list was sent for. Null when the list holds no companion.
+        /// mapId is the map the list was sent for. Null when the list holds no companion. Its open
+        /// normal skills' special effects (SysSkillBaseVo spcID) go into its trumpSpecialEffects.
         /// </summary>
         public static TrumpVo GeneralActiveTrumpVo(List<PTrump> trumpList, uint hp, bool setHp, bool isDead, uint mapId = 0)
         {
@@ -135,10 +136,41 @@ namespace Com.Game.Module.Trump
                 {
                     TrumpVo vo = CreateTrumpVo(pTrump);
                     vo.CurHp = isDead ? 0 : (setHp ? System.Math.Min(hp, vo.Hp) : vo.Hp);
+                    AddSpecialEffects(vo);
                     return vo;
                 }
             }
             return null;
+        }
+
+        /// <summary>
+        /// The special effect of each open normal skill that has one, by its spcID: the skill's
+        /// spcArg holds intArg1, intArg2, intArg3 and rate in that order, its name is the effect's
+        /// strArg.
+        /// </summary>
+        private static void AddSpecialEffects(TrumpVo vo)
+        {
+            foreach (TrumpNormalSkillVo skill in vo.normalSkillList)
+            {
+                if (!skill.isOpen || skill.skillInfo == null || skill.skillInfo.spcID == 0)
+                {
+                    continue;
+                }
+                int[] args = new int[4];
+                int[] spcArg = StringUtils.GetArrayStringToInt(skill.skillInfo.spcArg);
+                System.Array.Copy(spcArg, args, Mathf.Min(spcArg.Length, args.Length));
+                TrumpSpecialEffectVo effect = new TrumpSpecialEffectVo();
+                effect.intArg1 = args[0];
+                effect.intArg2 = args[1];
+                effect.intArg3 = args[2];
+                effect.rate = args[3];
+                effect.strArg = skill.skillInfo.name;
+                if (!vo.trumpSpecialEffects.ContainsKey(skill.skillInfo.spcID))
+                {
+                    vo.trumpSpecialEffects[skill.skillInfo.spcID] = new List<TrumpSpecialEffectVo>();
+                }
+                vo.trumpSpecialEffects[skill.skillInfo.spcID].Add(effect);
+            }
         }
 
         /// <summary>The frame of a pet of that quality (1 white .. 7 dark gold), as an item of that colour has.</summary>

@@ -70,6 +70,7 @@ namespace com.game.module.main
             FindInChild<Button>("AlchemyView").onClick = delegate(GameObject go) { AlchemyView.Instance.OpenView(); };
             FindInChild<Button>("GoodsView").onClick = delegate(GameObject go) { GoodsView.Instance.OpenView(); };
             FindInChild<Button>("WingView").onClick = delegate(GameObject go) { WingView.Instance.OpenView(); };
+            FindInChild<Button>("FastGUITestView").onClick = delegate(GameObject go) { Singleton<FastGUITestView>.Instance.OpenView(); };
             // What the left panel's voice button shows while it records.
             MainLeftView.Instance.Begin(FindChild("soundBegin"));
         }

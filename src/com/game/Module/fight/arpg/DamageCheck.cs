@@ -46,7 +46,10 @@ namespace com.game.module.fight.arpg
             display.StartShowModelBeAttackedEffect();
         }
 
-        /// <summary>Another role takes its last hurt, from the attacker at attackerTransform: its HP goes to 0 and it plays its death.</summary>
+        /// <summary>
+        /// Another role takes its last hurt, from the attacker at attackerTransform: its HP goes to 0
+        /// and it plays its death; a pet waits for its revival (TrumpTalentSkillController.PetDead).
+        /// </summary>
         public void OtherDead(BaseRoleVo roleVo, ActionDisplay display, Transform attackerTransform, uint hurt, SysSkillBaseVo skillVo)
         {
             roleVo.CurHp = 0;
@@ -55,6 +58,10 @@ namespace com.game.module.fight.arpg
                 ActionVo vo = new ActionVo();
                 vo.ActionType = "death";
                 display.Controller.AttackController.AddAttackList(vo, true);
+            }
+            if (display is PetDisplay && display.Controller != null)
+            {
+                display.Controller.trumpSkillController.PetDead();
             }
         }
 
