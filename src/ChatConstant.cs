@@ -5,4 +5,6 @@ public class ChatConstant {
     public const string roleTag = "$role$";//角色tag
 
     public const string LINK_TAG_ROLE = "roleName";
+
+    public const string LINK_TAG_TRUMP = "trump";
 }

@@ -4,7 +4,8 @@ namespace Proto
 {
     /// <summary>
     /// A chat line the server passes on (11.1): its channel (1 world, 2 private), the sender (id,
-    /// name, job, level, VIP level, fight value) and the words.
+    /// name, job, level, VIP level, fight value) and the words; for a pet shown in chat (38.21) its
+    /// owner and id, the words its name (both 0 for a plain line).
     /// </summary>
     public class ChatMsg_11_1
     {
@@ -16,6 +17,8 @@ namespace Proto
         public byte senderVip;
         public uint senderFight;
         public string content = string.Empty;
+        public ulong trumpOwner;
+        public uint trumpId;
 
         public void read(MemoryStream msdata)
         {
@@ -27,6 +30,8 @@ namespace Proto
             senderVip = proto_util.readUByte(msdata);
             senderFight = proto_util.readUInt(msdata);
             content = proto_util.readString(msdata);
+            trumpOwner = proto_util.readULong(msdata);
+            trumpId = proto_util.readUInt(msdata);
         }
     }
 }

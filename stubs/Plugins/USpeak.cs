@@ -2,7 +2,7 @@
 // the microphone while the talk controller beside it says to send, hands each recorded chunk to the
 // speech data handler beside it, and plays the audio it receives. There is no microphone here: a
 // recording records nothing and says so in the log. Received audio plays silently for its length
-// (8000 bytes a second), then runs callback.
+// (1000 bytes a second, a speech codec's 8 kbit/s), then runs callback.
 using System;
 using MoPhoGames.USpeak.Interface;
 using UnityEngine;
@@ -62,7 +62,7 @@ namespace MoPhoGames.USpeak.Core
 
         public void ReceiveAudio(byte[] data)
         {
-            playEnd = Time.time + data.Length / 8000f;
+            playEnd = Time.time + data.Length / 1000f;
         }
 
         /// <summary>Stops the audio playing; runCallback says whether callback runs as at its end.</summary>

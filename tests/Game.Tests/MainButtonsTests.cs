@@ -321,6 +321,7 @@ namespace Game.Tests
                 proto_util.writeString(body, "P" + i);
                 body.Write(new byte[8]);
                 proto_util.writeString(body, "line " + i);
+                body.Write(new byte[12]);
                 WorldTests.Receive(11, 1, body);
             }
             GameObject rows = Commands.Find("NoneLayer/MainView/left/MainChat/TXT");

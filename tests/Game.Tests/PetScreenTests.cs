@@ -497,37 +497,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void APetShownInChatShowsItsPanelItsEquipmentAndItsSkills()
-        {
-            WorldTests.LogIn();
-            const string CHAT = "MiddleLayer/TrumpChatTipsview/";
-            try
-            {
-                TrumpMode.Instance.P_Trump = Fox();
-                TrumpChatShowView.Instance.OpenView();
-                Assert.True(Game.Active(CHAT + "lingbao"));
-                Assert.False(Game.Active(CHAT + "fabao"));
-                Assert.Equal("[FFFFFF]Flame Fox[-]", Game.Label(CHAT + "lingbao/top/name"));
-                Assert.Equal("150001", Commands.Find(CHAT + "bottom/zhuanbei/1/icon").GetComponent<UISprite>().spriteName);
-                Assert.True(Game.Active(CHAT + "bottom/zhuanbei/2/Label"));
-                Assert.Equal("3001", Commands.Find(CHAT + "bottom/jineng/2/icon").GetComponent<UISprite>().spriteName);
-                TrumpChatShowView.Instance.CloseView();
-                PlayerLoop.RunFrame(1f / 30);
-
-                TrumpMode.Instance.P_Trump = Pet(601, 201);
-                TrumpChatShowView.Instance.OpenView();
-                Assert.True(Game.Active(CHAT + "fabao"));
-                Assert.Equal("5", Game.Label(CHAT + "fabao/centre/lvl/lvl_txt"));
-            }
-            finally
-            {
-                TrumpChatShowView.Instance.CloseView();
-                TrumpMode.Instance.P_Trump = null;
-                Clear();
-            }
-        }
-
-        [Fact]
         public void TheBattleListMakesItsCompanionThePlayersFightingPetWithItsHp()
         {
             WorldTests.LogIn();

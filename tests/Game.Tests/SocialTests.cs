@@ -9,6 +9,9 @@ using Com.Game.Module.Chat;
 using Com.Game.Module.Friend;
 using Com.Game.Module.Role;
 using Com.Game.Module.TopList;
+using Com.Game.Module.Trump;
+using com.game.sound;
+using com.game.module.main;
 using Com.Game.Module.Waiting;
 using PCustomDataType;
 using Proto;
@@ -244,7 +247,7 @@ namespace Game.Tests
             Assert.Equal("The request failed.", Game.Label("TopLayer/Message"));
         }
 
-        private static void ChatLine(byte chatType, uint senderId, string name, string content)
+        private static void ChatLine(byte chatType, uint senderId, string name, string content, uint trumpId = 0)
         {
             WorldTests.Receive(11, 1, new MemoryStream(Bytes(s =>
             {
@@ -256,6 +259,22 @@ namespace Game.Tests
                 proto_util.writeUByte(s, 3);
                 proto_util.writeUInt(s, 9001);
                 proto_util.writeString(s, content);
+                proto_util.writeULong(s, trumpId == 0 ? 0 : senderId);
+                proto_util.writeUInt(s, trumpId);
+            })));
+        }
+
+        /// <summary>A voice line (11.2) of Alice (7) on the world channel, of count bytes.</summary>
+        private static void VoiceLine(short count)
+        {
+            WorldTests.Receive(11, 2, new MemoryStream(Bytes(s =>
+            {
+                proto_util.writeUByte(s, 1);
+                proto_util.writeUInt(s, 7);
+                proto_util.writeString(s, "Alice");
+                s.Write(new byte[8]);
+                proto_util.writeShort(s, count);
+                s.Write(new byte[count]);
             })));
         }
 
@@ -362,6 +381,79 @@ namespace Game.Tests
                     Assert.Equal("11.2 01000000000003010203", server.Next());
                     Assert.False(Game.Active(Chat + "soundBegin"));
                 }
+            }
+            finally
+            {
+                CloseChat();
+            }
+        }
+
+        [Fact]
+        public void APetShownInChatIsALinkWhoseTapAsksForThePetAndOpensItsCardAsTheReplyGivesIt()
+        {
+            const string Card = "MiddleLayer/TrumpChatTipsview/";
+            string Icon(string slot) => Commands.Find(Card + "bottom/" + slot + "/icon").GetComponent<UISprite>().spriteName;
+            try
+            {
+                ChatLine(1, 7, "Alice", "Flame Fox", 501);
+                Singleton<ChatControl>.Instance.OpenChatUI();
+                Assert.Equal("[World] [url=roleName]Alice[/url]: look at my pet [url=trump]Flame Fox[/url]", Game.Label(Chat + "lines/grid/0/content"));
+                using (TestServer server = new TestServer())
+                {
+                    Game.Do("click " + Chat + "lines/grid/0/content");
+                    Assert.Equal("38.22 0000000000000007000001f5", server.Next());
+                    Assert.False(SeeOtherInfoAlert.Instance.IsOpened);
+                }
+                // The fox (a companion, level 7, 3 stars, skill 1 open, the Fang Charm worn) shows
+                // its model's panel; a sword (an artifact) the icon panel.
+                PTrump fox = new PTrump { id = 501, trumpId = 123, level = 7, star = 3, quality = 1, talentSkill = 2001 };
+                fox.skills.Add(new PPetSkill { id = 1, lvl = 1 });
+                fox.embedItems.Add(new PKeyValue { key = 1, val = 150001 });
+                WorldTests.Receive(38, 22, new MemoryStream(Bytes(s => { proto_util.writeUByte(s, 0); fox.write(s); })));
+                Assert.Equal(("[FFFFFF]Flame Fox[-]", "7"), (Game.Label(Card + "lingbao/top/name"), Game.Label(Card + "lingbao/centre/lvl/lvl_txt")));
+                Assert.True(Game.Active(Card + "lingbao/top/stars/3") && !Game.Active(Card + "lingbao/top/stars/4") && !Game.Active(Card + "fabao"));
+                Assert.Equal(("2001", "3001", "150001"), (Icon("jineng/1"), Icon("jineng/2"), Icon("zhuanbei/1")));
+                Assert.True(Game.Active(Card + "bottom/zhuanbei/2/Label"));
+                TrumpChatShowView.Instance.CloseView();
+                PlayerLoop.RunFrame(1f / 30);
+                PTrump sword = new PTrump { id = 601, trumpId = 201, level = 5, quality = 1, star = 1, talentSkill = 2001 };
+                WorldTests.Receive(38, 22, new MemoryStream(Bytes(s => { proto_util.writeUByte(s, 0); sword.write(s); })));
+                Assert.True(Game.Active(Card + "fabao") && !Game.Active(Card + "lingbao"));
+                Assert.Equal("5", Game.Label(Card + "fabao/centre/lvl/lvl_txt"));
+            }
+            finally
+            {
+                TrumpChatShowView.Instance.CloseView();
+                TrumpMode.Instance.P_Trump = null;
+                CloseChat();
+            }
+        }
+
+        [Fact]
+        public void AVoiceLinePlaysWithTheGameSoundMutedUntilItEndsAndATapOnAnotherWhileItPlaysCoversIt()
+        {
+            try
+            {
+                VoiceLine(500);
+                VoiceLine(500);
+                Singleton<ChatControl>.Instance.OpenChatUI();
+                GameObject main = MainLeftView.Instance.msgList[1];
+                Assert.Equal("[World] [url=roleName]Alice[/url]: (voice message: tap to play)", Game.Label(Chat + "lines/grid/0/content"));
+                Assert.Equal(Game.Label(Chat + "lines/grid/1/content"), main.transform.Find("content").GetComponent<UILabel>().text);
+                Assert.True(Game.Active(Chat + "lines/grid/0/sound") && main.transform.Find("sound").gameObject.activeSelf);
+
+                Game.Do("click " + Chat + "lines/grid/0/content");
+                TweenAlpha first = Commands.Find(Chat + "lines/grid/0/sound").GetComponent<TweenAlpha>();
+                Assert.True(SoundMgr.Instance.Mute && first.enabled);
+                PlayerLoop.Run(0.2f);
+                // The main screen's line takes the same tap: it covers the first, which stops.
+                UICamera.Tap(main.transform.Find("content").gameObject);
+                TweenAlpha second = main.transform.Find("sound").GetComponent<TweenAlpha>();
+                Assert.True(second.enabled && !first.enabled);
+                PlayerLoop.Run(0.4f);
+                Assert.True(SoundMgr.Instance.Mute);
+                PlayerLoop.Run(0.2f);
+                Assert.False(SoundMgr.Instance.Mute || second.enabled);
             }
             finally
             {

@@ -8,13 +8,14 @@ namespace Com.Game.Module.Chat
 {
     /// <summary>
     /// The chat's network side: a line (11.1) or a voice message (11.2) is sent on a channel, and
-    /// the lines the server passes on (11.1) go to ChatMode.
+    /// the lines and voice messages the server passes on (11.1, 11.2) go to ChatMode.
     /// </summary>
     public class ChatControl : BaseControl<ChatControl>
     {
         protected override void NetListener()
         {
             AppNet.main.addCMD("2817", Fun_11_1);
+            AppNet.main.addCMD("2818", Fun_11_2);
         }
 
         /// <summary>Opens the chat window on the world channel.</summary>
@@ -40,6 +41,13 @@ namespace Com.Game.Module.Chat
         private void Fun_11_1(INetData data)
         {
             ChatMsg_11_1 msg = new ChatMsg_11_1();
+            msg.read(data.GetMemoryStream());
+            Singleton<ChatMode>.Instance.AddChat(new ChatVo(msg));
+        }
+
+        private void Fun_11_2(INetData data)
+        {
+            ChatVoiceMsg_11_2 msg = new ChatVoiceMsg_11_2();
             msg.read(data.GetMemoryStream());
             Singleton<ChatMode>.Instance.AddChat(new ChatVo(msg));
         }

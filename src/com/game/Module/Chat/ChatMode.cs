@@ -9,7 +9,8 @@ namespace Com.Game.Module.Chat
     /// The chat lines the server passed on: the last MAX_LINES for the chat window, the last
     /// MAIN_VIEW_LINES for the main screen's ticker; each new line tells the views by
     /// UPDATE_MAIN_CHAT_CONTENT. A line's row shows its channel, its sender as a role link
-    /// (ChatConstant) and its words.
+    /// (ChatConstant) and its words: the pet a line shows as a pet link, a voice line as such with
+    /// its voice icon (the row's "sound", whose alpha tween plays while the line plays).
     /// </summary>
     public class ChatMode : BaseMode<ChatMode>
     {
@@ -24,9 +25,14 @@ namespace Com.Game.Module.Chat
         public List<ChatVo> mainViewRecMsgList = new List<ChatVo>();
 
         private readonly Dictionary<GameObject, ChatVo> itemLines = new Dictionary<GameObject, ChatVo>();
+        private int soundCount;
 
         public void AddChat(ChatVo vo)
         {
+            if (vo.sound != null)
+            {
+                vo.soundKey = (++soundCount).ToString();
+            }
             Add(recMsgList, vo, MAX_LINES);
             Add(mainViewRecMsgList, vo, MAIN_VIEW_LINES);
             DataUpdate(UPDATE_MAIN_CHAT_CONTENT);
@@ -47,12 +53,28 @@ namespace Com.Game.Module.Chat
             UILabel content = NGUITools.FindInChild<UILabel>(go, "content");
             content.text = LineText(vo);
             itemLines[content.gameObject] = vo;
+            NGUITools.FindChild(go, "sound").SetActive(vo.sound != null);
         }
 
         private static string LineText(ChatVo vo)
         {
             string role = "[url=" + ChatConstant.LINK_TAG_ROLE + "]" + vo.senderName + "[/url]";
-            return LanguageManager.GetWord("ChatMode_" + vo.chatType).Replace(ChatConstant.roleTag, role) + vo.content;
+            string words = vo.content;
+            if (vo.sound != null)
+            {
+                words = LanguageManager.GetWord("ChatMode_100");
+            }
+            else if (vo.trumpId != 0)
+            {
+                words = string.Format(LanguageManager.GetWord("ChatMode_200"), "[url=" + ChatConstant.LINK_TAG_TRUMP + "]" + vo.content + "[/url]");
+            }
+            return LanguageManager.GetWord("ChatMode_" + vo.chatType).Replace(ChatConstant.roleTag, role) + words;
+        }
+
+        /// <summary>The sound of the voice line of that key.</summary>
+        public byte[] GetSound(string key)
+        {
+            return recMsgList.Find(line => line.soundKey == key).sound;
         }
 
         /// <summary>The line a row's "content" shows, or null.</summary>

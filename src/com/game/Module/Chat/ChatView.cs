@@ -5,6 +5,7 @@ using com.game.Public.Message;
 using com.game.utils;
 using com.game.vo;
 using Com.Game.Module.Role;
+using Com.Game.Module.Trump;
 using MoPhoGames.USpeak.Core;
 using UnityEngine;
 
@@ -12,10 +13,11 @@ namespace Com.Game.Module.Chat
 {
     /// <summary>
     /// The chat window: the lines received (lines/grid, a row a line; a tap on another player's
-    /// line opens his card), the field and send button for a line on the channel (world, or
-    /// private to one player), and the voice button (hold to record, drag up to cancel; a recording
-    /// goes as a voice message). The voice recording runs through ChatSpeakSender and USpeak, also
-    /// for the main screen's voice button.
+    /// line opens his card, on a line that shows a pet the pet's card, on a voice line plays it;
+    /// the main screen's lines take the same taps), the field and send button for a line on the
+    /// channel (world, or private to one player), and the voice button (hold to record, drag up to
+    /// cancel; a recording goes as a voice message). The voice recording runs through
+    /// ChatSpeakSender and USpeak, also for the main screen's voice button.
     /// </summary>
     public class ChatView : BaseView<ChatView>
     {
@@ -155,14 +157,35 @@ namespace Com.Game.Module.Chat
             input.value = string.Empty;
         }
 
-        /// <summary>A tap on a chat line (its "content"): another player's line opens his card.</summary>
+        /// <summary>
+        /// A tap on a chat line (its "content"): a voice line plays (its row's "sound" tweens while
+        /// it plays), a line that shows a pet asks for the pet, another player's line opens his card.
+        /// </summary>
         public void ContentOnClick(GameObject go)
         {
             ChatVo vo = Singleton<ChatMode>.Instance.GetChatItem(go);
-            if (vo != null && vo.senderId != MeVo.instance.Id)
+            if (vo == null)
+            {
+                return;
+            }
+            if (vo.sound != null)
+            {
+                PlaySound(new ChatSoundGetVo { key = vo.soundKey, progress = NGUITools.FindInChild<TweenAlpha>(go.transform.parent.gameObject, "sound") });
+            }
+            else if (vo.trumpId != 0)
+            {
+                Singleton<TrumpControl>.Instance.SendGetChatTrump(vo.trumpOwner, vo.trumpId);
+            }
+            else if (vo.senderId != MeVo.instance.Id)
             {
                 Singleton<SeeOtherInfoAlert>.Instance.OpenView(vo.ToPlayerVo());
             }
+        }
+
+        /// <summary>Plays the voice line of the key, covering one that plays unless playCover is off.</summary>
+        public void PlaySound(ChatSoundGetVo getVo)
+        {
+            Sender.PlaySound(Singleton<ChatMode>.Instance.GetSound(getVo.key), getVo.playCover, getVo.progress);
         }
 
         private ChatSpeakSender Sender

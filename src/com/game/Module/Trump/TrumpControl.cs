@@ -13,7 +13,7 @@ namespace Com.Game.Module.Trump
     /// <summary>
     /// The pets' requests to the server, and its replies for TrumpMode: the pet list (38.1), a
     /// pet after a star (38.3), a quality (38.4), equipment (38.6) or exp items (38.11), and the
-    /// skill points (38.9).
+    /// skill points (38.9); another player's pet shown in chat (38.22) opens TrumpChatShowView.
     /// </summary>
     public class TrumpControl : BaseControl<TrumpControl>
     {
@@ -26,6 +26,7 @@ namespace Com.Game.Module.Trump
             AppNet.main.addCMD("9737", Fun_38_9);
             AppNet.main.addCMD("9739", Fun_38_11);
             AppNet.main.addCMD("9749", Fun_38_21);
+            AppNet.main.addCMD("9750", Fun_38_22);
         }
 
         private void Fun_38_1(INetData data)
@@ -142,6 +143,27 @@ namespace Com.Game.Module.Trump
             {
                 ErrorCodeManager.ShowError(msg.code);
             }
+        }
+
+        /// <summary>Asks for the pet id of the player roleId, shown in chat (38.22).</summary>
+        public void SendGetChatTrump(ulong roleId, uint id)
+        {
+            MemoryStream stream = new MemoryStream();
+            Module_38.write_38_22(stream, roleId, id);
+            AppNet.gameNet.send(stream, 38, 22);
+        }
+
+        private void Fun_38_22(INetData data)
+        {
+            TrumpChatShowMsg_38_22 msg = new TrumpChatShowMsg_38_22();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            Singleton<TrumpMode>.Instance.P_Trump = msg.trump;
+            Singleton<TrumpChatShowView>.Instance.OpenView();
         }
 
         /// <summary>The answer to a request on one pet: the error, or the pet's new data for TrumpMode.</summary>
