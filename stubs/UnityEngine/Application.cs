@@ -18,10 +18,10 @@ namespace UnityEngine
     public static class Application
     {
         /// <summary>
-        /// The device the player runs on: a setting, the environment variable PLATFORM (a
+        /// The device the player runs on: a setting, the environment variable UNITY_PLATFORM (a
         /// RuntimePlatform name such as Android) when it is set, else the desktop player.
         /// </summary>
-        public static RuntimePlatform platform = Enum.TryParse(Environment.GetEnvironmentVariable("PLATFORM"), out RuntimePlatform set) ? set : RuntimePlatform.LinuxPlayer;
+        public static RuntimePlatform platform = Enum.TryParse(Environment.GetEnvironmentVariable("UNITY_PLATFORM"), out RuntimePlatform set) ? set : RuntimePlatform.LinuxPlayer;
         public static string version = "1.0";
         public static int targetFrameRate = 30;
         public static bool runInBackground = true;
