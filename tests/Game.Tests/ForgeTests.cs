@@ -197,6 +197,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void MergedRunesShowInThePanelOnceTheMergesAnswerFollowsTheBag()
+        {
+            using (TestServer server = new TestServer())
+            {
+                MeVo.instance.Level = 30;
+                OpenForge();
+                Goods(5, 1, Stack(603, 130003, 2));
+                Game.Do("click MiddleLayer/Alchemy/function/chb_menu_Fuwen");
+                PlayerLoop.Run(0.2f);
+                Game.Do("click " + Rune + "down/scrollView/Grid/603");
+                Game.Do("click " + Rune + "tips/btn_1");
+                Assert.Equal("5.3 0001fbdd00000001", server.Next());
+                Goods(5, 1, Stack(603, 130003, 0), Stack(607, 130013, 1));
+                WorldTests.Receive(5, 3, new MemoryStream(new byte[] { 0 }));
+                Assert.True(Game.Active(Rune + "down/scrollView/Grid/607"));
+                Assert.False(Game.Active(Rune + "down/scrollView/Grid/603"));
+            }
+        }
+
+        [Fact]
         public void TheRuneRulesFreeHolesBonusTiersAndUpgrades()
         {
             Goods(3, 3, Piece(501, 20000, 2, 3));
@@ -212,7 +232,7 @@ namespace Game.Tests
 
             Assert.Equal((0f, 0.1f, 0.25f), (runes.getRuneAttrAddRatio(9), runes.getRuneAttrAddRatio(23), runes.getRuneAttrAddRatio(60)));
 
-            // Two Attack Runes and 100 gold make the next one; the Fury Rune has no next.
+            // Two Attack Runes and 100 gold make the next one; one Fury Rune is too few.
             Assert.True(runes.checkRuneCanUp(130001));
             Assert.False(runes.checkRuneCanUp(130003));
             MeVo.instance.gold = 99;

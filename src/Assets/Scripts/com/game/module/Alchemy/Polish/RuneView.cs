@@ -191,8 +191,8 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
         }
 
         /// <summary>
-        /// A bag update only refreshes the cached rune list. The screen is redrawn when RuneMode
-        /// reports a change.
+        /// A bag update only refreshes the cached rune list. The screen is redrawn from the bag when
+        /// RuneMode reports a change, which a bag update raises before its own notice.
         /// </summary>
         public override void DataUpdated(object sender, int code)
         {
@@ -207,6 +207,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
             {
                 // Redraws the equipment list, bag runes and details, then closes the tips because
                 // the selected rune may have moved or changed.
+                this.allRune = Singleton<GoodsMode>.Instance.GetPGoodsByType(GoodsMode.GoodsType.Rune);
                 initEquipList();
                 showOwnRune();
                 showEquipDetails(Singleton<RoleMode>.Instance.getEquipById(this.curSelectEquipId));
