@@ -5,7 +5,8 @@ namespace Proto
 {
     /// <summary>
     /// The login reply: code 0 for success, then the player's role: id, name, job, sex, level,
-    /// the map and the position on it (hundredths of a unit), gold, diamonds and stats.
+    /// the map and the position on it (hundredths of a unit), gold, diamonds, stats and when the
+    /// role was made (Unix seconds).
     /// </summary>
     public class RoleLoginMsg_1_1
     {
@@ -21,6 +22,7 @@ namespace Proto
         public uint gold;
         public uint diamond;
         public PBaseAttr attr = new PBaseAttr();
+        public int regTime;
 
         public void read(MemoryStream msdata)
         {
@@ -40,6 +42,7 @@ namespace Proto
             gold = proto_util.readUInt(msdata);
             diamond = proto_util.readUInt(msdata);
             attr.read(msdata);
+            regTime = proto_util.readInt(msdata);
         }
     }
 }

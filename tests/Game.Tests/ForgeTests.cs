@@ -318,7 +318,6 @@ namespace Game.Tests
             using (TestServer server = new TestServer())
             {
                 Singleton<WingMode>.Instance.updateWingInfo(null);
-                MeVo.instance.regTime = ServerTime.Instance.Timestamp - 2 * 86400;
                 WingGetView.Instance.OpenView();
                 Assert.Equal("Get it", Game.Label("MiddleLayer/WingGetView/btn_equip/Label"));
                 Game.Do("click MiddleLayer/WingGetView/btn_equip");
@@ -326,8 +325,12 @@ namespace Game.Tests
                 WorldTests.Receive(51, 1, new MemoryStream());
                 Assert.False(WingGetView.Instance.IsOpened);
                 Assert.Equal("You got the wing!", Game.Label("TopLayer/Message"));
+            }
 
-                MeVo.instance.regTime = ServerTime.Instance.Timestamp;
+            // Logged in on the day the role was made.
+            WorldTests.LogIn(0, ServerTime.Instance.Timestamp);
+            using (TestServer server = new TestServer())
+            {
                 WingGetView.Instance.OpenView();
                 Game.Do("click MiddleLayer/WingGetView/btn_equip");
                 Assert.True(server.None());

@@ -83,6 +83,7 @@ namespace com.game.module.login
             me.diamond = msg.diamond;
             me.ClothUrl = "Model/Role/role_" + msg.job + ".assetbundle";
             me.setAttrByPBaseAttr(msg.attr);
+            me.regTime = msg.regTime;
             LoginView.Instance.CloseView();
             Singleton<MapMode>.Instance.EnterMap(msg.mapId);
             Singleton<MainView>.Instance.OpenView();
