@@ -339,5 +339,26 @@ namespace Game.Tests
             Click("NoneLayer/MainView/left/btn_liaotian");
             Assert.True(ChatView.Instance.IsOpened);
         }
+
+        [Fact]
+        public void TheSettingsChatToggleHidesTheChatLinesAndTheNewOnesUntilItIsTurnedOff()
+        {
+            const string Chat = "NoneLayer/MainView/left/MainChat";
+            Click(Menu + "btn_setting");
+            PlayerLoop.RunFrame(1f / 30);
+            Click("MiddleLayer/SystemSettingView/chb_hideChat");
+            Assert.False(Game.Active(Chat));
+            MemoryStream body = new MemoryStream();
+            proto_util.writeUByte(body, 1);
+            proto_util.writeUInt(body, 20001);
+            proto_util.writeString(body, "Alice");
+            body.Write(new byte[8]);
+            proto_util.writeString(body, "Anyone?");
+            WorldTests.Receive(11, 1, body);
+            Assert.False(Game.Active(Chat));
+
+            Click("MiddleLayer/SystemSettingView/chb_hideChat");
+            Assert.True(Game.Active(Chat));
+        }
     }
 }
