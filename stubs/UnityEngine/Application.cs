@@ -45,7 +45,10 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>An asset bundle: there is no art here, so its main asset is a blank placeholder.</summary>
+    /// <summary>
+    /// An asset bundle: there is no art here, so its main asset is a blank placeholder, holding the
+    /// children that its layout file in Data/Layouts lists, if it has one.
+    /// </summary>
     public class AssetBundle : Object
     {
         private GameObject asset;
@@ -56,6 +59,16 @@ namespace UnityEngine
             GameObject placeholder = new GameObject(assetName, false);
             placeholder.placeholder = true;
             placeholder.asset = true;
+            // The children that the code counts without naming them: the asset's layout file
+            // (Data/Layouts/{path}.txt, a child path a line), grown in its order.
+            string layout = Path.Combine(Application.dataPath, "Data", "Layouts", Path.ChangeExtension(path, ".txt"));
+            if (File.Exists(layout))
+            {
+                foreach (string child in File.ReadAllLines(layout))
+                {
+                    placeholder.transform.Find(child);
+                }
+            }
             return new AssetBundle { name = assetName, asset = placeholder };
         }
 

@@ -41,6 +41,11 @@ namespace Com.Game.Module.Trump
             trumpChoiceDic.Add(TrumpChoiceType.PKMall, new TrumpActiveMsg_38_14());
             trumpChoiceDic.Add(TrumpChoiceType.OnBattle, new TrumpActiveMsg_38_14());
             trumpChoiceDic.Add(TrumpChoiceType.OnCopyCave, new TrumpActiveMsg_38_14());
+            trumpChoiceDic.Add(TrumpChoiceType.OnAdvance, new TrumpActiveMsg_38_14());
+            trumpChoiceDic.Add(TrumpChoiceType.OnBoss, new TrumpActiveMsg_38_14());
+            trumpChoiceDic.Add(TrumpChoiceType.OnFiveRefine, new TrumpActiveMsg_38_14());
+            trumpChoiceDic.Add(TrumpChoiceType.OnTeamCopy, new TrumpActiveMsg_38_14());
+            trumpChoiceDic.Add(TrumpChoiceType.OnPvpDuel, new TrumpActiveMsg_38_14());
 
             trumpChoiceDic.Add(TrumpChoiceType.Defense, new TrumpActiveMsg_38_14());
             trumpChoiceDic.Add(TrumpChoiceType.Attack, new TrumpActiveMsg_38_14());
