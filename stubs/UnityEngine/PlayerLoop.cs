@@ -56,11 +56,11 @@ namespace UnityEngine
             RunDestroys();
         }
 
-        /// <summary>Runs frames of dt seconds until the given seconds have passed.</summary>
+        /// <summary>Runs frames of dt seconds until the given seconds have passed (unscaled).</summary>
         public static void Run(float seconds, float dt = 0.05f)
         {
-            float end = Time.time + seconds - dt / 2;
-            do RunFrame(dt); while (Time.time < end);
+            float end = Time.unscaledTime + seconds - dt / 2;
+            do RunFrame(dt); while (Time.unscaledTime < end);
         }
 
         /// <summary>Forgets every object, behaviour and timer, and sets Time back to zero.</summary>

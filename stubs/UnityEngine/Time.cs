@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: Time, advanced by PlayerLoop once a frame; Debug writes to the console.
+// Stand-in for the Unity engine: Time, advanced by PlayerLoop once a frame (time and deltaTime
+// slowed by timeScale, the unscaled ones not); Debug writes to the console.
 using System;
 
 namespace UnityEngine
@@ -7,18 +8,20 @@ namespace UnityEngine
     {
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get { return deltaTime; } }
+        public static float unscaledDeltaTime { get; private set; }
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
         public static int frameCount { get; private set; }
-        public static float realtimeSinceStartup { get { return time; } }
+        public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static float timeSinceLevelLoad { get { return time; } }
-        public static float unscaledTime { get { return time; } }
+        public static float unscaledTime { get; private set; }
 
         internal static void Advance(float dt)
         {
-            deltaTime = dt;
-            time += dt;
+            unscaledDeltaTime = dt;
+            unscaledTime += dt;
+            deltaTime = dt * timeScale;
+            time += deltaTime;
             frameCount++;
         }
 
@@ -26,6 +29,8 @@ namespace UnityEngine
         {
             time = 0;
             deltaTime = 0;
+            unscaledTime = 0;
+            unscaledDeltaTime = 0;
             frameCount = 0;
         }
     }

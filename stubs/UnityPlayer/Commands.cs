@@ -16,7 +16,7 @@ public static class Commands
 {
     public const string UI_ROOT = "UIRoot";
 
-    /// <summary>Set by "wait": the host runs frames until Time.time reaches it.</summary>
+    /// <summary>Set by "wait": the host runs frames until Time.unscaledTime reaches it.</summary>
     public static float waitUntil;
     /// <summary>Set by "quit".</summary>
     public static bool quit;
@@ -111,7 +111,7 @@ public static class Commands
         {
             return "usage: wait SECONDS\n";
         }
-        waitUntil = Time.time + s;
+        waitUntil = Time.unscaledTime + s;
         return "";
     }
 

@@ -42,7 +42,7 @@ public static class Program
                 break;
             }
 
-            if (UnityEngine.Time.time + 1e-4f >= Commands.waitUntil)
+            if (UnityEngine.Time.unscaledTime + 1e-4f >= Commands.waitUntil)
             {
                 string line;
                 if (lines.TryDequeue(out line))
