@@ -5,6 +5,6 @@ namespace com.game.module.map
     /// </summary>
     public enum MapSubType
     {
-        ADVENTRUE = 17
+        ADVENTRUE = 7
     }
 }
