@@ -24,5 +24,7 @@ namespace com.game.data
         public bool with_trump;
         /// <summary>The map's exit, "[x,z]" in hundredths of a unit; none on a map left by no walk.</summary>
         public string exit;
+        /// <summary>The seconds a fight on this map lasts (the duel's); 0: it does not end.</summary>
+        public int time_limit;
     }
 }

@@ -19,6 +19,9 @@ namespace Com.Game.Module.Adventure
         public const int UPDATE_INFO = 1;
         public const int UPDATE_VSER = 2;
 
+        /// <summary>The map of the adventure fights (its subtype is 7).</summary>
+        public const uint MAP_ID = 17001;
+
         public PlayerVo baseVsPlayerAttr;
 
         public PlayerVo vsPlayerAttr { get; private set; }

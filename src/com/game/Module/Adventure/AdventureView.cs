@@ -1,3 +1,5 @@
+using com.game.module.battle;
+using com.game.module.map;
 using com.game.module.test;
 using Com.Game.Module.Waiting;
 using PCustomDataType;
@@ -8,7 +10,7 @@ namespace Com.Game.Module.Adventure
     /// <summary>
     /// The adventure screen. Opening it asks for the player's adventures; its child "info" is the
     /// opponent's card (AdventureInfoView), showing the first adventure that can be fought, else
-    /// the last.
+    /// the last. When a fight with the opponent begins, it takes the player to the fight.
     /// </summary>
     public class AdventureView : BaseView<AdventureView>
     {
@@ -53,6 +55,11 @@ namespace Com.Game.Module.Adventure
 
         public override void DataUpdated(object sender, int code)
         {
+            if (code == AdventureMode.UPDATE_VSER)
+            {
+                EnterFight();
+                return;
+            }
             if (code != AdventureMode.UPDATE_INFO || Singleton<AdventureMode>.Instance.adventures.Count == 0)
             {
                 return;
@@ -66,6 +73,22 @@ namespace Com.Game.Module.Adventure
             AdventureInfoView.Instance.CurIndex = index + 1;
             AdventureInfoView.Instance.PAdventureInfo = adventures[index];
             AdventureInfoView.Instance.OpenView();
+        }
+
+        /// <summary>
+        /// The fight with the opponent began (40.2): the player enters the adventure map, where a
+        /// fight lasts the adventures' fight time, and the fight panel opens on the fight controls
+        /// with their time label and stop button.
+        /// </summary>
+        private void EnterFight()
+        {
+            Singleton<MapMode>.Instance.changeScene(AdventureMode.MAP_ID, false, 3f, 5f);
+            Singleton<MapControl>.Instance.ChangeDungeonLeftTime(Singleton<AdventureMode>.Instance.RemainTime);
+            BattleView battle = Singleton<BattleView>.Instance;
+            battle.btnStop.SetActive(true);
+            Singleton<AdventureFightView>.Instance.gameObject = battle.vser;
+            Singleton<AdventureFightView>.Instance.SetObjects(battle.timeLabel, battle.btnStop);
+            Singleton<AdventureFightView>.Instance.OpenView();
         }
     }
 }

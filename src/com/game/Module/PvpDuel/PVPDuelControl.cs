@@ -1,4 +1,7 @@
 using com.game; 
+using com.game.manager;
+using com.game.module.battle;
+using com.u3d.bases.display;
 using com.game.module.effect; 
 using com.game.module.Experience; 
 using com.game.module.map; 
@@ -113,6 +116,34 @@ namespace Com.Game.Module.PvpDuel
             _msg.read(data.GetMemoryStream());
             // Only the first role in the list is used, so the reply must carry at least one role.
             Singleton<PVPDuelMode>.Instance.UpdatePBattleRole(_msg.role[0]);
+            EnterFight();
+        }
+
+        /// <summary>
+        /// The duel begins: the player enters the duel's map, whose time limit starts, the opponent
+        /// (the found one's job and name, the battle role's id and stats) stands across from him, and
+        /// the duel's fight panel opens on the fight controls with their time label and stop button.
+        /// </summary>
+        private void EnterFight()
+        {
+            PVPDuelMode mode = Singleton<PVPDuelMode>.Instance;
+            Singleton<MapMode>.Instance.changeScene(PVPDuelMode.MAP_ID, false, 3f, 5f);
+            Singleton<MapControl>.Instance.ChangeDungeonLeftTime(BaseDataMgr.instance.GetMapVo(PVPDuelMode.MAP_ID).time_limit);
+            PlayerVo vser = new PlayerVo();
+            vser.Id = mode.PBattleRole.id;
+            vser.Type = DisplayType.PLAYER;
+            vser.job = mode.EnemyJob;
+            vser.Name = mode.EnemyName;
+            vser.ClothUrl = "Model/Role/role_" + vser.job + ".assetbundle";
+            vser.fightCamp = MeVo.instance.fightCamp + 1;
+            vser.X = 9f;
+            vser.Y = 5f;
+            vser.setAttrByPBaseAttr(mode.PBattleRole.role[0]);
+            AppMap.Instance.CreatePlayer(vser);
+            BattleView battle = Singleton<BattleView>.Instance;
+            Singleton<PVPFightView>.Instance.gameObject = battle.vser;
+            Singleton<PVPFightView>.Instance.SetObjects(battle.timeLabel, battle.btnStop);
+            Singleton<PVPFightView>.Instance.OpenView();
         }
 
         private void Fun_36_9(INetData data)

@@ -31,6 +31,9 @@ namespace Com.Game.Module.PvpDuel
         public const int UPDATE_START = 7;
         public const int UPDATE_ISOPEN = 8;
 
+        /// <summary>The duel's map (SysMapVo: its time_limit is how long a duel lasts).</summary>
+        public const uint MAP_ID = 61001;
+
         private bool _isMatching = false;
         private bool _ShowTips;
         public bool IsActivityStart { get; set; }

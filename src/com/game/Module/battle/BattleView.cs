@@ -118,5 +118,23 @@ namespace com.game.module.battle
                 FindChild("pause").SetActive(IsStopped);
             }
         }
+
+        /// <summary>The panel of the opponent in a duel or an adventure fight, on which their fight panel opens.</summary>
+        public GameObject vser
+        {
+            get { return FindChild("vser"); }
+        }
+
+        /// <summary>The time left of a timed fight, which the fight panel counts down.</summary>
+        public UILabel timeLabel
+        {
+            get { return FindInChild<UILabel>("time"); }
+        }
+
+        /// <summary>The stop button, which a fight panel lets stop the fight (StopGame) or hides.</summary>
+        public Button btnStop
+        {
+            get { return FindInChild<Button>("btn_stop"); }
+        }
     }
 }

@@ -130,6 +130,16 @@ namespace com.game
 
         public readonly List<TrapDisplay> trapList = new List<TrapDisplay>();
 
+        /// <summary>Puts another player on the map at its vo's position, with his active pet.</summary>
+        public PlayerDisplay CreatePlayer(PlayerVo vo)
+        {
+            PlayerDisplay player = new PlayerDisplay();
+            player.SetVo(vo);
+            playerList.Add(player);
+            player.DoTrumpGameObjects();
+            return player;
+        }
+
         /// <summary>Puts a monster on the map at its vo's position.</summary>
         public MonsterDisplay CreateMonster(MonsterVo vo)
         {
