@@ -121,8 +121,9 @@ namespace Com.Game.Module.PvpDuel
 
         /// <summary>
         /// The duel begins: the player enters the duel's map, whose time limit starts, the opponent
-        /// (the found one's job and name, the battle role's id and stats) stands across from him, and
-        /// the duel's fight panel opens on the fight controls with their time label and stop button.
+        /// (the found one's job and name, the battle role's id, level and stats) stands across from
+        /// him, and the duel's fight panel opens on the fight controls with their time label and stop
+        /// button.
         /// </summary>
         private void EnterFight()
         {
@@ -134,6 +135,7 @@ namespace Com.Game.Module.PvpDuel
             vser.Type = DisplayType.PLAYER;
             vser.job = mode.EnemyJob;
             vser.Name = mode.EnemyName;
+            vser.Level = mode.PBattleRole.level;
             vser.ClothUrl = "Model/Role/role_" + vser.job + ".assetbundle";
             vser.fightCamp = MeVo.instance.fightCamp + 1;
             vser.X = 9f;
