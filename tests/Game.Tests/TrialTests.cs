@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using com.game;
 using com.game.manager;
-using com.game.module.Experience;
+using com.game.module.battle;
 using com.game.module.map;
-using com.game.module.SystemData;
 using com.game.module.test;
 using com.game.vo;
 using Com.Game.Module.Adventure;
@@ -49,35 +49,23 @@ namespace Game.Tests
             WorldTests.Receive(frame, msg, body);
         }
 
+        /// <summary>The hub, then its tile of that kind.</summary>
         private static void Open(Type type)
         {
-            Singleton<ExperienceMode>.Instance.OpenExperieItem(type);
-            PlayerLoop.RunFrame(1f / 30);
-        }
-
-        /// <summary>A panel that the screen holding it hands its object (here a blank one).</summary>
-        private static GameObject Panel(string name)
-        {
-            GameObject panel = null;
-            AssetManager.Instance.LoadAsset<GameObject>("UI/Test/" + name + ".assetbundle", p => panel = (GameObject)UnityEngine.Object.Instantiate(p));
-            return panel;
+            ExperienceView.Instance.OpenView();
+            Game.Do("click " + Hub + "Items/" + (int)type + "/icon");
         }
 
         [Fact]
         public void TheHubShowsTheTrialsLockedBelowTheirLevelAndATileOpensItsScreen()
         {
-            // The hub's prefab holds its eleven tiles.
-            AssetManager.Instance.LoadAsset<GameObject>(ExperienceView.Instance.url, delegate(GameObject prefab)
-            {
-                for (int i = 0; i <= 10; i++)
-                {
-                    prefab.transform.Find("Items/" + i + "/icon");
-                }
-            });
             MeVo.instance.Level = 24;
             try
             {
                 ExperienceView.Instance.OpenView();
+                // Its layout file gives the hub's prefab its eleven tiles, in the order of their kinds.
+                Assert.Equal(11, ExperienceView.Instance.items.Count);
+                Assert.Equal(Type.TEAM_COPY, ExperienceView.Instance.items[10].type);
                 Assert.Equal("Opens at level 25", Game.Label(Hub + "Items/3/open"));
                 Assert.Equal("Opens at level 30", Game.Label(Hub + "Items/10/open"));
                 Assert.False(Game.Active(Hub + "Items/9/open"));
@@ -102,6 +90,7 @@ namespace Game.Tests
             Open(Type.QUIZ);
             Assert.Equal("The quiz is not open now", Game.Label("TopLayer/Message"));
             Assert.Equal(1001u, MeVo.instance.mapId);
+            ExperienceView.Instance.CloseView();
         }
 
         [Fact]
@@ -189,21 +178,39 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheDuelFightHudCountsDownTheMapsTimeAndSaysItIsReady()
+        public void AFoundDuelTakesThePlayerToTheDuelMapWithTheOpponentAndItsHudCountsDownItsTimeLimit()
         {
-            UILabel time = new GameObject("time").AddComponent<UILabel>();
-            MapMode.EndTimestamp = ServerTime.Instance.Timestamp + 125;
-            MapMode.expire = 125;
-            using (TestServer server = new TestServer())
+            const string Battle = "BaseLayer/BattleView/";
+            try
             {
-                PVPFightView.Instance.gameObject = Panel("PVPFightView");
-                PVPFightView.Instance.SetObjects(time, new GameObject("stop").AddComponent<Button>());
-                PVPFightView.Instance.OpenView();
-                Assert.Equal("36.10", server.Next("36."));
-                Assert.Contains(time.text, new[] { "02:05", "02:04" });
+                using (TestServer server = new TestServer())
+                {
+                    Receive(36, 7, b => { proto_util.writeUByte(b, 2); proto_util.writeString(b, "Mo"); });
+                    Receive(36, 8, b =>
+                    {
+                        proto_util.writeShort(b, 1);
+                        proto_util.writeUInt(b, 20002);
+                        proto_util.writeUShort(b, 28);
+                        proto_util.writeShort(b, 1);
+                        new PBaseAttr { hpCur = 800, hpFull = 1000, mpCur = 300, mpFull = 300 }.write(b);
+                        PTrump.writeLoop(b, new List<PTrump>());
+                    });
+                    Assert.Equal("36.10", server.Next("36."));
+                }
+                Assert.Equal(61001u, MeVo.instance.mapId);
+                PlayerVo mo = PlayerMgr.instance.getPlayer(20002);
+                Assert.Equal(("Mo", 2, 800u), (mo.Name, (int)mo.job, mo.CurHp));
+                Assert.Contains(Game.Label(Battle + "time"), new[] { "02:00", "01:59" });
+                Assert.Equal(("800/1000", "28"), (Game.Label(Battle + "vser/sld_hp/hp"), Game.Label(Battle + "vser/lv")));
+                // A duel can't be stopped.
+                Assert.False(Game.Active(Battle + "btn_stop"));
             }
-            PVPFightView.Instance.CloseView();
-            MapMode.expire = 0;
+            finally
+            {
+                PVPFightView.Instance.CloseView();
+                MapMode.expire = 0;
+                WorldTests.LogIn();
+            }
         }
 
         /// <summary>The adventures (40.1): a beaten bandit, then Li (level 27, Azure Hall) to fight; a fight lasts 90 s.</summary>
@@ -249,16 +256,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheAdventureFightHudCountsDownAndItsTimerStopsWhenItCloses()
+        public void AnAdventureFightTakesThePlayerToItsMapWhereTheStopButtonHoldsItsCountdown()
         {
-            UILabel time = new GameObject("time").AddComponent<UILabel>();
-            MeVo.instance.mapId = 17001;
+            const string Battle = "BaseLayer/BattleView/";
             try
             {
+                Open(Type.ADVENTURE);
                 Adventures();
                 using (TestServer server = new TestServer())
                 {
-                    Singleton<AdventureMode>.Instance.ApplyAdventureDo(2);
+                    // With no pets there is no line-up to choose: the fight is asked at once.
+                    Game.Do("click MiddleLayer/AdventureView/info/btn_ks");
                     Assert.Equal("40.2 00000002", server.Next("40."));
                 }
                 Receive(40, 2, b =>
@@ -270,26 +278,36 @@ namespace Game.Tests
                     b.Write(new byte[15], 0, 15);
                     proto_util.writeShort(b, 0);
                 });
-                AdventureFightView.Instance.gameObject = Panel("AdventureFightView");
-                AdventureFightView.Instance.SetObjects(time, new GameObject("stop").AddComponent<Button>());
-                AdventureFightView.Instance.OpenView();
-                Assert.Contains(time.text, new[] { "01:30", "01:29" });
-                Assert.Equal(("700/800", "27"), (AdventureFightView.Instance.gameObject.transform.Find("sld_hp/hp").GetComponent<UILabel>().text, AdventureFightView.Instance.gameObject.transform.Find("lv").GetComponent<UILabel>().text));
+                Assert.Equal(17001u, MeVo.instance.mapId);
+                Assert.Contains(Game.Label(Battle + "time"), new[] { "01:30", "01:29" });
+                Assert.Equal(("700/800", "27"), (Game.Label(Battle + "vser/sld_hp/hp"), Game.Label(Battle + "vser/lv")));
+
+                // Stopped, the countdown stands still; let go, it goes on.
+                Game.Do("click " + Battle + "btn_stop");
+                Assert.True(Game.Active(Battle + "pause"));
+                MapMode.EndTimestamp -= 30;
+                PlayerLoop.Run(2f);
+                Assert.Contains(Game.Label(Battle + "time"), new[] { "01:30", "01:29" });
+                Game.Do("click " + Battle + "btn_stop");
+                PlayerLoop.Run(1.1f);
+                Assert.Contains(Game.Label(Battle + "time"), new[] { "01:00", "00:59" });
 
                 // Closed, its countdown no longer runs: a longer fight does not show.
                 AdventureFightView.Instance.CloseView();
                 MapMode.EndTimestamp += 600;
-                for (int i = 0; i < 4; i++)
-                {
-                    PlayerLoop.RunFrame(0.5f);
-                }
-                Assert.Contains(time.text, new[] { "01:30", "01:29" });
+                PlayerLoop.Run(2f);
+                Assert.Contains(Game.Label(Battle + "time"), new[] { "01:00", "00:59" });
             }
             finally
             {
-                MeVo.instance.mapId = 1001;
+                if (BattleView.Instance.IsStopped)
+                {
+                    BattleView.Instance.StopGame(null);
+                }
                 AdventureFightView.Instance.CloseView();
+                AdventureView.Instance.CloseView();
                 MapMode.expire = 0;
+                WorldTests.LogIn();
             }
         }
 
@@ -332,6 +350,10 @@ namespace Game.Tests
                     Assert.Equal(("The request failed.", "Frost Grotto"), (Game.Label("TopLayer/Message"), Game.Label(Caves3 + "copy_1/title")));
                     Game.Do("click " + Caves3 + "copy_1/btn_fight");
                     Assert.True(TrumpChoiceView.Instance.IsOpened);
+
+                    // The line-up chosen, the player is on the cave's map.
+                    Game.Do("click MiddleLayer/TrumpChoice/xianchong/xinxi/btn_fight");
+                    Assert.Equal(("Frost Grotto", true), (AppMap.Instance.mapParser.MapVo.name, Game.Active("/100_10001")));
                 }
             }
             finally
@@ -339,6 +361,7 @@ namespace Game.Tests
                 TrumpChoiceView.Instance.CloseView();
                 ExplorationView.Instance.CloseView();
                 Receive(38, 1, b => PTrump.writeLoop(b, new List<PTrump>()));
+                WorldTests.LogIn();
             }
         }
 
@@ -364,6 +387,21 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>The five-element trial's stages (8.41): 93001 to 93005, at wave 3 of 5 but the third, at 6.</summary>
+        private static void Stages()
+        {
+            Receive(8, 41, b =>
+            {
+                proto_util.writeShort(b, 5);
+                for (uint i = 0; i < 5; i++)
+                {
+                    proto_util.writeUInt(b, 93001 + i);
+                    proto_util.writeUShort(b, (ushort)(i == 2 ? 6 : 3));
+                    proto_util.writeUShort(b, 5);
+                }
+            });
+        }
+
         [Fact]
         public void TheFiveElementTrialShowsItsEnergyKeepsItsStagesAndTakesAStagesReward()
         {
@@ -375,16 +413,7 @@ namespace Game.Tests
                     Open(Type.SUMMON_FIVE_REFINE);
                     Assert.Equal("8.41", server.Next("8.41"));
                     Receive(8, 40, b => proto_util.writeUByte(b, 120));
-                    Receive(8, 41, b =>
-                    {
-                        proto_util.writeShort(b, 5);
-                        for (uint i = 0; i < 5; i++)
-                        {
-                            proto_util.writeUInt(b, 93001 + i);
-                            proto_util.writeUShort(b, (ushort)(i == 2 ? 6 : 3));
-                            proto_util.writeUShort(b, 5);
-                        }
-                    });
+                    Stages();
                     Assert.Equal("120/200", Game.Label(Five + "energy"));
                     Assert.Equal(new ushort[] { 3, 3, 6, 3, 3 }, FiveRefineMode.Instance.refineList.ConvertAll(t => t.wave));
                     // Each stage shows its waves; the third, past its last wave, is cleared and can't be entered.
@@ -417,6 +446,31 @@ namespace Game.Tests
             finally
             {
                 FiveRefineView.Instance.CloseView();
+            }
+        }
+
+        [Fact]
+        public void AFiveElementStageIsEnteredAtItsStartOnceItsLineUpIsChosen()
+        {
+            Receive(38, 1, b => PTrump.writeLoop(b, new List<PTrump> { new PTrump { id = 501, trumpId = 123, level = 5, star = 1 } }));
+            try
+            {
+                Open(Type.SUMMON_FIVE_REFINE);
+                Stages();
+                Game.Do("click MiddleLayer/FiveRefineView/items/2/btn_enter");
+                Assert.True(TrumpChoiceView.Instance.IsOpened);
+                // The duel's saved line-up comes in while the stage's is chosen.
+                Receive(38, 14, b => { proto_util.writeUByte(b, 0); proto_util.writeUByte(b, 16); proto_util.writeShort(b, 0); proto_util.writeShort(b, 0); proto_util.writeShort(b, 0); });
+                Game.Do("click MiddleLayer/TrumpChoice/xianchong/xinxi/btn_fight");
+                Assert.Equal(93002u, AppMap.Instance.mapParser.MapId);
+                Assert.Equal(new Vector3(5f, 0, 1.8f), AppMap.Instance.me.GoBase.transform.position);
+            }
+            finally
+            {
+                TrumpChoiceView.Instance.CloseView();
+                FiveRefineView.Instance.CloseView();
+                Receive(38, 1, b => PTrump.writeLoop(b, new List<PTrump>()));
+                WorldTests.LogIn();
             }
         }
 
