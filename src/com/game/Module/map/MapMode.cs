@@ -85,10 +85,11 @@ namespace com.game.module.map
 
         /// <summary>
         /// Moves the player to map mapId: where he stands now with keepPosition, else at (x, y) in
-        /// map units.
+        /// map units. The windows open on the map left close (a line-up waits for this to go).
         /// </summary>
         public void changeScene(uint mapId, bool keepPosition = true, float x = 0f, float y = 0f)
         {
+            ViewManager.CloseAllView();
             if (keepPosition && AppMap.Instance.me != null)
             {
                 x = AppMap.Instance.me.GoBase.transform.position.x;
