@@ -351,9 +351,10 @@ namespace Game.Tests
                     Game.Do("click " + Caves3 + "copy_1/btn_fight");
                     Assert.True(TrumpChoiceView.Instance.IsOpened);
 
-                    // The line-up chosen, the player is on the cave's map.
+                    // The line-up chosen, the player is on the cave's map, the windows gone.
                     Game.Do("click MiddleLayer/TrumpChoice/xianchong/xinxi/btn_fight");
                     Assert.Equal(("Frost Grotto", true), (AppMap.Instance.mapParser.MapVo.name, Game.Active("/100_10001")));
+                    Assert.False(TrumpChoiceView.Instance.IsOpened || ExplorationView.Instance.IsOpened);
                 }
             }
             finally
