@@ -364,6 +364,7 @@ namespace Game.Tests
             proto_util.writeString(body, "Alice");
             body.Write(new byte[8]);
             proto_util.writeString(body, "Anyone?");
+            body.Write(new byte[12]);
             WorldTests.Receive(11, 1, body);
             Assert.False(Game.Active(Chat));
 

@@ -177,36 +177,76 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>A duel found (36.7, 36.8): Mo, job 2, role 20002 at level 28 with 800/1000 HP, and his Frost Wolf 702.</summary>
+        private static void FoundDuel()
+        {
+            Receive(36, 7, b => { proto_util.writeUByte(b, 2); proto_util.writeString(b, "Mo"); });
+            Receive(36, 8, b =>
+            {
+                proto_util.writeShort(b, 1);
+                proto_util.writeUInt(b, 20002);
+                proto_util.writeUShort(b, 28);
+                proto_util.writeShort(b, 1);
+                new PBaseAttr { hpCur = 800, hpFull = 1000, mpCur = 300, mpFull = 300 }.write(b);
+                PTrump.writeLoop(b, new List<PTrump> { new PTrump { id = 702, trumpId = 124, level = 8 } });
+            });
+        }
+
         [Fact]
-        public void AFoundDuelTakesThePlayerToTheDuelMapWithTheOpponentAndItsHudCountsDownItsTimeLimit()
+        public void AFoundDuelTakesThePlayerToTheDuelMapWithTheOpponentAndHisPetAndItsHudCountsDownItsTimeLimit()
         {
             const string Battle = "BaseLayer/BattleView/";
             try
             {
                 using (TestServer server = new TestServer())
                 {
-                    Receive(36, 7, b => { proto_util.writeUByte(b, 2); proto_util.writeString(b, "Mo"); });
-                    Receive(36, 8, b =>
-                    {
-                        proto_util.writeShort(b, 1);
-                        proto_util.writeUInt(b, 20002);
-                        proto_util.writeUShort(b, 28);
-                        proto_util.writeShort(b, 1);
-                        new PBaseAttr { hpCur = 800, hpFull = 1000, mpCur = 300, mpFull = 300 }.write(b);
-                        PTrump.writeLoop(b, new List<PTrump>());
-                    });
+                    FoundDuel();
                     Assert.Equal("36.10", server.Next("36."));
                 }
                 Assert.Equal(61001u, MeVo.instance.mapId);
                 PlayerVo mo = PlayerMgr.instance.getPlayer(20002);
                 Assert.Equal(("Mo", 2, 800u), (mo.Name, (int)mo.job, mo.CurHp));
+                // His companion comes with the fight panel's first look at him.
+                PlayerLoop.RunFrame(1f / 30);
+                Assert.Equal((702u, true), (mo.ActiveTrump.Id, AppMap.Instance.GetPlayer(20002).PetDisplay.GoCloth.activeSelf));
                 Assert.Contains(Game.Label(Battle + "time"), new[] { "02:00", "01:59" });
                 Assert.Equal(("800/1000", "28"), (Game.Label(Battle + "vser/sld_hp/hp"), Game.Label(Battle + "vser/lv")));
                 // A duel can't be stopped.
                 Assert.False(Game.Active(Battle + "btn_stop"));
+
+                // Closed, its countdown no longer runs: a longer fight does not show.
+                string left = Game.Label(Battle + "time");
+                PVPFightView.Instance.CloseView();
+                MapMode.EndTimestamp += 600;
+                PlayerLoop.Run(2f);
+                Assert.Equal(left, Game.Label(Battle + "time"));
             }
             finally
             {
+                PVPFightView.Instance.CloseView();
+                MapMode.expire = 0;
+                WorldTests.LogIn();
+            }
+        }
+
+        [Fact]
+        public void WithOtherPlayersHiddenInTheSettingsTheDuelOpponentsPetStandsWithoutItsModel()
+        {
+            const string Toggle = "MiddleLayer/SystemSettingView/chb_hidePlayer";
+            try
+            {
+                Game.Do("click NoneLayer/MainView/topRight/vertical/btn_gongneng/function/grid/btn_setting");
+                Game.Do("click " + Toggle);
+                FoundDuel();
+                PlayerLoop.RunFrame(1f / 30);
+                com.u3d.bases.display.character.PetDisplay wolf = AppMap.Instance.GetPlayer(20002).PetDisplay;
+                Assert.Equal((true, false), (wolf.GoBase.activeSelf, wolf.GoCloth.activeSelf));
+            }
+            finally
+            {
+                Com.Game.Module.SystemSetting.SystemSettingView.Instance.OpenView();
+                Game.Do("click " + Toggle);
+                Com.Game.Module.SystemSetting.SystemSettingView.Instance.CloseView();
                 PVPFightView.Instance.CloseView();
                 MapMode.expire = 0;
                 WorldTests.LogIn();

@@ -6,6 +6,7 @@ using com.game.module.effect;
 using com.game.module.Experience; 
 using com.game.module.map; 
 using com.game.module.test; 
+using Com.Game.Module.Trump;
 using com.game.Public.Message; 
 using com.game.vo; 
 using Com.Game.Module.Copy; 
@@ -121,8 +122,8 @@ namespace Com.Game.Module.PvpDuel
 
         /// <summary>
         /// The duel begins: the player enters the duel's map, whose time limit starts, the opponent
-        /// (the found one's job and name, the battle role's id, level and stats) stands across from
-        /// him, and the duel's fight panel opens on the fight controls with their time label and stop
+        /// (the found one's job and name, the battle role's id, level and stats, and his companion)
+        /// stands across from him, and the duel's fight panel opens on the fight controls with their time label and stop
         /// button.
         /// </summary>
         private void EnterFight()
@@ -141,6 +142,8 @@ namespace Com.Game.Module.PvpDuel
             vser.X = 9f;
             vser.Y = 5f;
             vser.setAttrByPBaseAttr(mode.PBattleRole.role[0]);
+            // His companion comes once the fight panel takes his pets' real data.
+            vser.ActiveTrump = TrumpLogic.GeneralActiveTrumpVo(mode.PBattleRole.trumpList, 0, false, false);
             AppMap.Instance.CreatePlayer(vser);
             BattleView battle = Singleton<BattleView>.Instance;
             Singleton<PVPFightView>.Instance.gameObject = battle.vser;

@@ -135,6 +135,7 @@ namespace Com.Game.Module.PvpDuel
             // The rest runs only for a view that is open, so the camera, input and lobby flag are
             // reset once per close.
             if (!IsOpened) return;
+            vp_Timer.CancelAll("UpdatePvpduelFightViewLeftTime");
             pvHash = 0;
             Singleton<com.game.module.map.MapControl>.Instance.doUICamera(true);
             com.game.module.map.MapMode.DisableInput = false;
