@@ -34,17 +34,22 @@ namespace Game.Tests
 
         /// <summary>
         /// The pets in the fight (38.13) with pet 501 (Flame Fox, config 123 unless trumpId says) at
-        /// 100 HP, or with none, then the follow pet set (38.17): the active pet comes on the map.
+        /// hp HP (slots 1 and 3 open, and 2 with slot2), or with none, then the follow pet set
+        /// (38.17): the active pet comes on the map.
         /// </summary>
-        private static PetDisplay Summon(uint trumpId = 123, uint talent = 2001, bool none = false)
+        private static PetDisplay Summon(uint trumpId = 123, uint talent = 2001, bool none = false, uint hp = 100, bool slot2 = false)
         {
             PTrump fox = new PTrump { id = 501, trumpId = trumpId, level = 7, talentSkill = talent };
             fox.skills.Add(new PPetSkill { id = 1, lvl = 2 });
             fox.skills.Add(new PPetSkill { id = 3, lvl = 1 });
+            if (slot2)
+            {
+                fox.skills.Add(new PPetSkill { id = 2, lvl = 1 });
+            }
             MemoryStream body = new MemoryStream();
             proto_util.writeUByte(body, 0);
             PTrump.writeLoop(body, none ? new List<PTrump>() : new List<PTrump> { fox });
-            proto_util.writeUInt(body, 100);
+            proto_util.writeUInt(body, hp);
             proto_util.writeUInt(body, 1001);
             WorldTests.Receive(38, 13, body);
             body = new MemoryStream();
@@ -220,6 +225,78 @@ namespace Game.Tests
                 Assert.Equal(990u, MeVo.instance.CurHp);
                 PlayerLoop.Run(2f, 1f / 30);
                 Assert.Equal(1000u, MeVo.instance.CurHp);
+            }
+            finally
+            {
+                CleanUp();
+            }
+        }
+
+        [Fact]
+        public void TheHoundsBiteHealsItAndTheHitsOnItAreGivenBackByItsShieldAndReflectedOnTheBoar()
+        {
+            try
+            {
+                // The Thorn Hound (125): Blood Bite (13, half the hurt it does), Bramble Guard (16, a
+                // shield giving back up to 40 HP of a hit) and Thorn Hide (23, half the hurt back).
+                TrumpVo vo = Summon(trumpId: 125, hp: 90, slot2: true).GetMeVoByType<TrumpVo>();
+                Monster(9001, 5f, 4f);
+                MonsterVo boar = AppMap.Instance.GetMonster("9001").MonsterVo;
+                Hit(1, 9001, 3, 501, 60);
+                Assert.Equal((70u, 470u), (vo.CurHp, boar.CurHp));
+                Hit(3, 501, 1, 9001, 40);
+                Assert.Equal((90u, 430u), (vo.CurHp, boar.CurHp));
+            }
+            finally
+            {
+                CleanUp();
+            }
+        }
+
+        [Fact]
+        public void TheMothsStingPutsTheBoarToSleepUntilAHitWakesItAndTheWakingComesBeforeTheNextSting()
+        {
+            try
+            {
+                // The Dream Moth (126): Drowsy Sting (12) puts sleep (buff 100007) on whom it hits.
+                Summon(trumpId: 126);
+                Monster(9001, 5f, 4f);
+                MonsterDisplay boar = AppMap.Instance.GetMonster("9001");
+                Hit(3, 501, 1, 9001, 20);
+                Assert.True(boar.MonsterVo.isSleep());
+                Assert.NotNull(boar.Controller.transform.Find("buff_100007"));
+                // A hit from a player out of sight wakes it; the moth's sting wakes it and puts it back.
+                Hit(2, 20001, 1, 9001, 50);
+                Assert.Equal((false, 430u), (boar.MonsterVo.isSleep(), boar.MonsterVo.CurHp));
+                Hit(3, 501, 1, 9001, 20);
+                Assert.True(boar.MonsterVo.isSleep());
+            }
+            finally
+            {
+                CleanUp();
+            }
+        }
+
+        [Fact]
+        public void AHitOnAPetWithADodgeEffectOpensItsWindowAndTheNextHitsMissUntilItsChargesAreSpent()
+        {
+            try
+            {
+                PetDisplay pet = Summon();
+                TrumpVo vo = pet.GetMeVoByType<TrumpVo>();
+                Monster(9001, 5f, 4f);
+                // Effect 19: buff 200003 (5 s) and two dodges on a hit, always.
+                vo.trumpSpecialEffects[19] = new List<TrumpSpecialEffectVo> { new TrumpSpecialEffectVo { intArg1 = 200003, intArg2 = 1, intArg3 = 2, rate = 10000 } };
+                Hit(1, 9001, 3, 501, 10);
+                Assert.Equal(90u, vo.CurHp);
+                Assert.NotNull(pet.Controller.transform.Find("buff_200003"));
+                Hit(1, 9001, 3, 501, 10);
+                Hit(1, 9001, 3, 501, 10);
+                Assert.Equal(90u, vo.CurHp);
+                PlayerLoop.RunFrame(1f / 30);
+                Assert.Null(pet.Controller.transform.Find("buff_200003"));
+                Hit(1, 9001, 3, 501, 10);
+                Assert.Equal(80u, vo.CurHp);
             }
             finally
             {

@@ -6,6 +6,7 @@ using com.game.module.map;
 using com.game.utils;
 using com.game.vo;
 using com.u3d.bases.display;
+using com.u3d.bases.controller;
 using com.u3d.bases.display.character;
 using Com.Game.Module.Buff;
 using UnityEngine;
@@ -107,16 +108,24 @@ namespace com.game.module.fight.arpg
 
         /// <summary>
         /// target takes hurt from attacker's skill (as the server tells): a crystal shield around a
-        /// player absorbs it; else the player's own HP falls (at 0 he dies) or another role's
-        /// through OtherReduceHp, and the hurt shows over the role. The pets note it as their
-        /// targets: whoever hit their master or them, and whom their master hit.
+        /// player absorbs it, a pet's open dodge window makes it miss; else the player's own HP
+        /// falls (at 0 he dies) or another role's through OtherReduceHp, and the hurt shows over
+        /// the role. A sleeping target wakes. The pets' effects run on it (a pet's hit lands, a pet
+        /// is hit), and the pets note it as their targets: whoever hit their master or them, and
+        /// whom their master hit.
         /// </summary>
         public void TakeHurt(ActionDisplay attacker, ActionDisplay target, SysSkillBaseVo skillVo, uint hurt)
         {
             BaseRoleVo vo = target.GetMeVoByType<BaseRoleVo>();
             PlayerDisplay player = target as PlayerDisplay;
+            PetDisplay pet = target as PetDisplay;
             if (vo.CurHp == 0 || (player != null && CrystalShieldMgr.instance.CheckAbsorb(vo.Id, target.Controller.transform.position, hurt)))
             {
+                return;
+            }
+            if (pet != null && TrumpTalentSkillController.CheckHurtAddShieldMiss((TrumpVo)vo))
+            {
+                target.Controller.AiController.AddHudView(false, true, false, 0, (int)vo.CurHp, ColorConst.Blood);
                 return;
             }
             if (vo == MeVo.instance)
@@ -134,9 +143,21 @@ namespace com.game.module.fight.arpg
                 OtherReduceHp(vo, target, attacker, hurt, vo.CurHp, skillVo, false, false);
             }
             target.Controller.AiController.AddHudView(false, false, false, (int)hurt, (int)vo.CurHp, ColorConst.Blood);
+            BuffMode.Instance.AwakeAfterBeAttack(target, AppMap.Instance.mapParser.IsPVPMap);
             if (attacker == null)
             {
                 return;
+            }
+            PetDisplay attackerPet = attacker as PetDisplay;
+            if (attackerPet != null && attackerPet.Controller != null)
+            {
+                TrumpVo attackerVo = attackerPet.GetMeVoByType<TrumpVo>();
+                attackerPet.Controller.trumpSkillController.PetAttackOther(attackerPet, attackerVo, target, vo);
+                attackerPet.Controller.trumpSkillController.BloodSucking(attackerPet, attackerVo, hurt);
+            }
+            if (pet != null)
+            {
+                pet.Controller.trumpSkillController.PetBeAttack(pet, (TrumpVo)vo, attacker, hurt);
             }
             if (player != null && player.PetDisplay != null)
             {
