@@ -7,6 +7,7 @@ using com.game.module.battle;
 using com.game.module.map;
 using com.game.module.test;
 using com.game.vo;
+using com.u3d.bases.display.character;
 using Com.Game.Module.Adventure;
 using Com.Game.Module.Boss;
 using Com.Game.Module.ClimbTower;
@@ -295,59 +296,156 @@ namespace Game.Tests
             AdventureView.Instance.CloseView();
         }
 
+        /// <summary>
+        /// Li's fight, as the player begins it from the adventure tile: the fight's reply (40.2) with
+        /// his stats (700 of 800 HP) and pets.
+        /// </summary>
+        private static void Fight(params PTrump[] pets)
+        {
+            Open(Type.ADVENTURE);
+            Adventures();
+            using (TestServer server = new TestServer())
+            {
+                // With no pets there is no line-up to choose: the fight is asked at once.
+                Game.Do("click MiddleLayer/AdventureView/info/btn_ks");
+                Assert.Equal("40.2 00000002", server.Next("40."));
+            }
+            Receive(40, 2, b =>
+            {
+                proto_util.writeUByte(b, 0);
+                proto_util.writeShort(b, 0);
+                proto_util.writeShort(b, 1);
+                new PBaseAttr { hpCur = 700, hpFull = 800, mpCur = 50, mpFull = 100 }.write(b);
+                b.Write(new byte[15], 0, 15);
+                PTrump.writeLoop(b, new List<PTrump>(pets));
+            });
+        }
+
+        /// <summary>A hit (13.2): attacker (1 monster, 2 player, 3 pet) hits target for hurt HP.</summary>
+        private static void Hit(byte attackerType, uint attacker, byte targetType, uint target, uint hurt)
+        {
+            Receive(13, 2, b =>
+            {
+                proto_util.writeUByte(b, attackerType);
+                proto_util.writeUInt(b, attacker);
+                proto_util.writeUInt(b, 3001);
+                proto_util.writeUByte(b, targetType);
+                proto_util.writeUInt(b, target);
+                proto_util.writeUInt(b, hurt);
+            });
+        }
+
+        private static void LeaveFight()
+        {
+            if (BattleView.Instance.IsStopped)
+            {
+                BattleView.Instance.StopGame(null);
+            }
+            AdventureFightView.Instance.CloseView();
+            AdventureView.Instance.CloseView();
+            MapMode.expire = 0;
+            WorldTests.LogIn();
+        }
+
         [Fact]
         public void AnAdventureFightTakesThePlayerToItsMapWhereTheStopButtonHoldsItsCountdown()
         {
             const string Battle = "BaseLayer/BattleView/";
             try
             {
-                Open(Type.ADVENTURE);
-                Adventures();
-                using (TestServer server = new TestServer())
-                {
-                    // With no pets there is no line-up to choose: the fight is asked at once.
-                    Game.Do("click MiddleLayer/AdventureView/info/btn_ks");
-                    Assert.Equal("40.2 00000002", server.Next("40."));
-                }
-                Receive(40, 2, b =>
-                {
-                    proto_util.writeUByte(b, 0);
-                    proto_util.writeShort(b, 0);
-                    proto_util.writeShort(b, 1);
-                    new PBaseAttr { hpCur = 700, hpFull = 800, mpCur = 50, mpFull = 100 }.write(b);
-                    b.Write(new byte[15], 0, 15);
-                    proto_util.writeShort(b, 0);
-                });
+                Fight();
                 Assert.Equal(17001u, MeVo.instance.mapId);
                 Assert.Contains(Game.Label(Battle + "time"), new[] { "01:30", "01:29" });
                 Assert.Equal(("700/800", "27"), (Game.Label(Battle + "vser/sld_hp/hp"), Game.Label(Battle + "vser/lv")));
 
-                // Stopped, the countdown stands still; let go, it goes on.
+                // Stopped, the countdown stands still; let go, it goes on with the time it had: a
+                // fight held past its end is not lost.
+                MapMode.EndTimestamp -= 89;
                 Game.Do("click " + Battle + "btn_stop");
                 Assert.True(Game.Active(Battle + "pause"));
-                MapMode.EndTimestamp -= 30;
-                PlayerLoop.Run(2f);
-                Assert.Contains(Game.Label(Battle + "time"), new[] { "01:30", "01:29" });
-                Game.Do("click " + Battle + "btn_stop");
-                PlayerLoop.Run(1.1f);
-                Assert.Contains(Game.Label(Battle + "time"), new[] { "01:00", "00:59" });
+                using (TestServer server = new TestServer())
+                {
+                    System.Threading.Thread.Sleep(2100);
+                    PlayerLoop.Run(2f);
+                    Game.Do("click " + Battle + "btn_stop");
+                    PlayerLoop.Run(1.1f);
+                    Assert.Contains(Game.Label(Battle + "time"), new[] { "00:01", "00:00" });
+                    Assert.True(server.None());
+                }
 
-                // Closed, its countdown no longer runs: a longer fight does not show.
+                // Closed, its countdown no longer runs and its stop button goes.
                 AdventureFightView.Instance.CloseView();
                 MapMode.EndTimestamp += 600;
                 PlayerLoop.Run(2f);
-                Assert.Contains(Game.Label(Battle + "time"), new[] { "01:00", "00:59" });
+                Assert.Contains(Game.Label(Battle + "time"), new[] { "00:01", "00:00" });
+                Assert.False(Game.Active(Battle + "btn_stop"));
             }
             finally
             {
-                if (BattleView.Instance.IsStopped)
+                LeaveFight();
+            }
+        }
+
+        [Fact]
+        public void AnAdventureFightIsWonWhenTheOpponentFallsAfterHisCompanionAndTheResultLeavesIt()
+        {
+            try
+            {
+                PTrump fox = new PTrump { id = 7, trumpId = 123, level = 10, star = 3 };
+                fox.skills.Add(new PPetSkill { id = 3, lvl = 1 });
+                Fight(fox);
+                // Li stands on the map under the adventure's id, his fox beside him; the panel follows his HP.
+                PlayerDisplay li = AppMap.Instance.GetPlayer(2);
+                Assert.Same(AdventureMode.Instance.vsPlayerAttr, li.GetMeVoByType<PlayerVo>());
+                Assert.NotNull(li.PetDisplay);
+                using (TestServer server = new TestServer())
                 {
-                    BattleView.Instance.StopGame(null);
+                    // His fox falls first: no result yet.
+                    MeVo.instance.CurHp = 450;
+                    Hit(2, 10001, 3, 7, 5000);
+                    PlayerLoop.Run(0.1f);
+                    Assert.True(server.None());
+                    Hit(2, 10001, 2, 2, 700);
+                    PlayerLoop.Run(0.1f);
+                    Assert.Equal("0/800", Game.Label("BaseLayer/BattleView/vser/sld_hp/hp"));
+                    // Won, the seconds left, the player's HP (450 of 1000) and his pet's (none) in ten-thousandths.
+                    string result = server.Next("40.3");
+                    Assert.StartsWith("40.3 01", result);
+                    Assert.EndsWith("0000119400000000", result);
+                    Receive(40, 3, b =>
+                    {
+                        proto_util.writeUByte(b, 0);
+                        proto_util.writeUByte(b, 1);
+                        proto_util.writeShort(b, 0);
+                    });
+                    Assert.True(Game.Active("TopLayer/effect_30002"));
+                    PlayerLoop.Run(3f);
+                    Assert.Equal("8.2", server.Next("8.2"));
+                    Assert.False(AdventureFightView.Instance.IsOpened);
                 }
-                AdventureFightView.Instance.CloseView();
-                AdventureView.Instance.CloseView();
-                MapMode.expire = 0;
-                WorldTests.LogIn();
+            }
+            finally
+            {
+                LeaveFight();
+            }
+        }
+
+        [Fact]
+        public void AnAdventureFightIsLostWhenThePlayerDies()
+        {
+            try
+            {
+                Fight();
+                using (TestServer server = new TestServer())
+                {
+                    Hit(2, 2, 2, 10001, 2000);
+                    PlayerLoop.Run(0.1f);
+                    Assert.StartsWith("40.3 00", server.Next("40.3"));
+                }
+            }
+            finally
+            {
+                LeaveFight();
             }
         }
 

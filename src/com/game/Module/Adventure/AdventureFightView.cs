@@ -94,6 +94,7 @@ namespace Com.Game.Module.Adventure
         {
             base.HandleBeforeCloseView();
             vp_Timer.CancelAll("UpdateAdventureFightViewLeftTime");
+            _btnStop.SetActive(false);
         }
         #endregion
 

@@ -3,6 +3,8 @@ using System.IO;
 using com.game;
 using com.game.module.test;
 using com.game.vo;
+using com.u3d.bases.display;
+using Com.Game.Module.Trump;
 using Com.Game.Module.CommonNewItemsAlert;
 using PCustomDataType;
 using Proto;
@@ -86,6 +88,15 @@ namespace Com.Game.Module.Adventure
             vsPlayerAttr.fashionId = fashion;
             vsPlayerAttr.FashionStar = fashionStar;
             vsPlayerAttr.WingId = wing;
+            // On the fight's map he stands across from the player under the adventure's id, which
+            // the server's hits name, with his companion.
+            vsPlayerAttr.Id = fightingId;
+            vsPlayerAttr.Type = DisplayType.PLAYER;
+            vsPlayerAttr.ClothUrl = "Model/Role/role_" + vsPlayerAttr.job + ".assetbundle";
+            vsPlayerAttr.fightCamp = MeVo.instance.fightCamp + 1;
+            vsPlayerAttr.X = 9f;
+            vsPlayerAttr.Y = 5f;
+            vsPlayerAttr.ActiveTrump = TrumpLogic.GeneralActiveTrumpVo(trumpList, 0, false, false);
             baseVsPlayerAttr = CreateVser(info, role);
             DataUpdate(UPDATE_VSER);
         }

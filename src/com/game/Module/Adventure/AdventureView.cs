@@ -1,3 +1,4 @@
+using com.game;
 using com.game.module.battle;
 using com.game.module.map;
 using com.game.module.test;
@@ -84,6 +85,7 @@ namespace Com.Game.Module.Adventure
         {
             Singleton<MapMode>.Instance.changeScene(AdventureMode.MAP_ID, false, 3f, 5f);
             Singleton<MapControl>.Instance.ChangeDungeonLeftTime(Singleton<AdventureMode>.Instance.RemainTime);
+            AppMap.Instance.CreatePlayer(Singleton<AdventureMode>.Instance.vsPlayerAttr);
             BattleView battle = Singleton<BattleView>.Instance;
             battle.btnStop.SetActive(true);
             Singleton<AdventureFightView>.Instance.gameObject = battle.vser;

@@ -1,5 +1,7 @@
 using System;
+using com.game.module.map;
 using com.game.module.Ping;
+using com.game.module.SystemData;
 using com.game.module.test;
 using com.game.vo;
 using com.u3d.bases.controller;
@@ -65,6 +67,9 @@ namespace com.game.module.battle
         /// <summary>True while the stop button holds the fight.</summary>
         public bool IsStopped { get; private set; }
 
+        /// <summary>When the stop button held the fight, in Unix seconds.</summary>
+        private int stoppedAt;
+
         /// <summary>The pet died: masks its button and shows the seconds to its revival (none when 0: it stays dead).</summary>
         public void ShowPetDead(int reliveSeconds)
         {
@@ -113,6 +118,15 @@ namespace com.game.module.battle
         {
             IsStopped = !IsStopped;
             Time.timeScale = IsStopped ? 0f : 1f;
+            // The fight's end moves with the time it was held, so it goes on with the time it had.
+            if (IsStopped)
+            {
+                stoppedAt = ServerTime.Instance.Timestamp;
+            }
+            else
+            {
+                MapMode.EndTimestamp += ServerTime.Instance.Timestamp - stoppedAt;
+            }
             if (gameObject != null)
             {
                 FindChild("pause").SetActive(IsStopped);
