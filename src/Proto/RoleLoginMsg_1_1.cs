@@ -5,8 +5,8 @@ namespace Proto
 {
     /// <summary>
     /// The login reply: code 0 for success, then the player's role: id, name, job, sex, level,
-    /// the map and the position on it (hundredths of a unit), gold, diamonds, stats and when the
-    /// role was made (Unix seconds).
+    /// the map and the position on it (hundredths of a unit), gold, diamonds, stats, when the
+    /// role was made (Unix seconds) and the player's guild (0: none).
     /// </summary>
     public class RoleLoginMsg_1_1
     {
@@ -23,6 +23,7 @@ namespace Proto
         public uint diamond;
         public PBaseAttr attr = new PBaseAttr();
         public int regTime;
+        public uint guildId;
 
         public void read(MemoryStream msdata)
         {
@@ -43,6 +44,7 @@ namespace Proto
             diamond = proto_util.readUInt(msdata);
             attr.read(msdata);
             regTime = proto_util.readInt(msdata);
+            guildId = proto_util.readUInt(msdata);
         }
     }
 }

@@ -155,6 +155,32 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void AGuildMembersLineUpHasTheRentTabWhichListsTheGuildsPets()
+        {
+            WorldTests.LogIn(guildId: 7);
+            try
+            {
+                using (TestServer server = new TestServer())
+                {
+                    Pets(Pet(501, 123));
+                    Singleton<TrumpChoiceControl>.Instance.OpenTurmpChoiceView(TrumpChoiceType.OnFiveRefine, null);
+                    Assert.Equal(new byte[] { 13 }, server.Next(38, 14));
+                    Game.Do("click " + CHOICE.Replace("xianchong/", "function/btn_menu_2"));
+                    Assert.Empty(server.Next(38, 15));
+                    Reply(38, 15, s => PTrump.writeLoop(s, new List<PTrump> { Pet(9002, 202, 12) }));
+                    Assert.Equal("Lv.12", Game.Label(CHOICE + "xinxi/fabaorent/ScrolView/grid/9002/lv/lv"));
+                }
+            }
+            finally
+            {
+                TrumpChoiceView.Instance.CloseView();
+                Reply(38, 15, s => PTrump.writeLoop(s, new List<PTrump>()));
+                Pets();
+                WorldTests.LogIn();
+            }
+        }
+
         private const string INFO = "MiddleLayer/TrumpView/trumpinfo/info/";
 
         [Fact]
@@ -576,6 +602,33 @@ namespace Game.Tests
             finally
             {
                 Clear();
+            }
+        }
+
+        [Fact]
+        public void AGuildMemberIsAskedWhichChatToShowAPetInAndGuildSendsItToTheGuildChannel()
+        {
+            WorldTests.LogIn(guildId: 7);
+            try
+            {
+                using (TestServer server = new TestServer())
+                {
+                    Pets(Fox());
+                    Game.Do("click NoneLayer/MainView/TrumpView");
+                    Game.Do("click MiddleLayer/TrumpView/trumplist/grid/0");
+                    // Past the five seconds of another test's showing.
+                    PlayerLoop.Run(5.1f);
+                    Game.Do("click " + INFO + "btn_show");
+                    Assert.Equal(("Show the pet in which chat?", "Guild"), (Game.Label("HighLayer/ConfirmView/tips"), Game.Label("HighLayer/ConfirmView/btn_cancel/label")));
+                    Game.Do("click HighLayer/ConfirmView/btn_cancel");
+                    Assert.Equal(new byte[] { 0, 0, 1, 245, 3 }, server.Next(38, 21));
+                }
+            }
+            finally
+            {
+                Clear();
+                PlayerLoop.Run(5.1f);
+                WorldTests.LogIn();
             }
         }
     }

@@ -61,6 +61,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheGuildBoardSaysAGuildMemberWhoseGuildIsNotOnItIsNotRanked()
+        {
+            WorldTests.LogIn(guildId: 7);
+            try
+            {
+                TopListView.Instance.OpenView();
+                RankPage(1, 1, 1, 0);
+                Game.Do("click MiddleLayer/TopListView/tabs/3");
+                RankPage(3, 1, 1, 0, Ranked(7, "Alice", 52000));
+                Assert.Equal("Not ranked", Game.Label("MiddleLayer/TopListView/guild/right/self/numvalue"));
+            }
+            finally
+            {
+                TopListView.Instance.CloseView();
+                WorldTests.LogIn();
+            }
+        }
+
+        [Fact]
         public void TheRankingsAskEachBoardPageByPageAndShowItsRowsTheSelectedPlayerAndOwnPlace()
         {
             const string Role = "MiddleLayer/TopListView/role/";

@@ -13,6 +13,7 @@ using Com.Game.Module.ClimbTower;
 using Com.Game.Module.Copy;
 using Com.Game.Module.Exploration;
 using Com.Game.Module.FiveRefine;
+using Com.Game.Module.GuardShengZong;
 using Com.Game.Module.PvpDuel;
 using Com.Game.Module.Role;
 using Com.Game.Module.SummonBoss;
@@ -91,6 +92,23 @@ namespace Game.Tests
             Assert.Equal("The quiz is not open now", Game.Label("TopLayer/Message"));
             Assert.Equal(1001u, MeVo.instance.mapId);
             ExperienceView.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheGuardsTileOpensTheGuardForAGuildMember()
+        {
+            WorldTests.LogIn(guildId: 7);
+            try
+            {
+                Open(Type.GUARD);
+                Assert.True(GuardMainView.Instance.IsOpened);
+                Assert.False(ExperienceView.Instance.IsOpened);
+            }
+            finally
+            {
+                GuardMainView.Instance.CloseView();
+                WorldTests.LogIn();
+            }
         }
 
         [Fact]

@@ -33,8 +33,8 @@ namespace Game.Tests
             AppNet.main.Dispatch(new NetData(packet.ToArray()));
         }
 
-        /// <summary>The login reply for role ME on map 1001 at (2.50, 2.50), with hp 900/1000, made at regTime.</summary>
-        internal static void LogIn(byte code = 0, int regTime = 1700000000)
+        /// <summary>The login reply for role ME on map 1001 at (2.50, 2.50), with hp 900/1000, made at regTime, in guild guildId.</summary>
+        internal static void LogIn(byte code = 0, int regTime = 1700000000, uint guildId = 0)
         {
             MemoryStream body = new MemoryStream();
             proto_util.writeUByte(body, code);
@@ -50,6 +50,7 @@ namespace Game.Tests
             proto_util.writeUInt(body, 100);
             new PBaseAttr { hpCur = 900, hpFull = 1000, att = 120, speed = 3888 }.write(body);
             proto_util.writeUInt(body, (uint)regTime);
+            proto_util.writeUInt(body, guildId);
             Receive(1, 1, body);
             // The mall, made on the first entry into the world, asks its offers under the waiting
             // overlay; no server answers it here.

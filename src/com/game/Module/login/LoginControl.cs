@@ -84,6 +84,7 @@ namespace com.game.module.login
             me.ClothUrl = "Model/Role/role_" + msg.job + ".assetbundle";
             me.setAttrByPBaseAttr(msg.attr);
             me.regTime = msg.regTime;
+            me.guildId = msg.guildId;
             LoginView.Instance.CloseView();
             Singleton<MapMode>.Instance.EnterMap(msg.mapId);
             Singleton<MainView>.Instance.OpenView();
