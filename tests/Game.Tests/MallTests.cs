@@ -93,6 +93,15 @@ namespace Game.Tests
             WorldTests.Receive(45, 3, body);
         }
 
+        /// <summary>The player's VIP level and exp (32.1).</summary>
+        private static void VipInfo(byte vip, uint exp)
+        {
+            MemoryStream body = new MemoryStream();
+            proto_util.writeUByte(body, vip);
+            proto_util.writeUInt(body, exp);
+            WorldTests.Receive(32, 1, body);
+        }
+
         private static void FirstPayState(MallMode.FirstPayStatus state)
         {
             WorldTests.Receive(29, 9, new MemoryStream(new byte[] { (byte)state }));
@@ -221,6 +230,25 @@ namespace Game.Tests
             SDKManager.instance.SDKPay(new SDKPayData { amount = 30, productNum = "300" });
             Assert.Single(requests.sent);
             Assert.StartsWith("45.4 ", requests.sent[0]);
+        }
+
+        [Fact]
+        public void TheTopUpTabShowsWhatTheNextVipLevelTakesAndVip15AsTheTopLevel()
+        {
+            const string vip = "TopLayer/MallView/pay/vip/";
+            try
+            {
+                VipInfo(4, 3000);
+                MallMainView.Instance.OpenView(MallMainView.OpenType.Pay);
+                PlayerLoop.RunFrame(1f / 30);
+                Assert.Equal(("Top up [03cc04]2000[-] yuan ([03cc04]40000[-] diamonds) more for VIP5", "3000/5000"), (Game.Label(vip + "recharge_tips"), Game.Label(vip + "exp_progress_bar/progress_value")));
+                VipInfo(15, 2000000);
+                Assert.Equal("You are at the top VIP level.", Game.Label(vip + "recharge_tips"));
+            }
+            finally
+            {
+                VipInfo(0, 0);
+            }
         }
 
         [Fact]
