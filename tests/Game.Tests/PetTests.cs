@@ -445,6 +445,8 @@ namespace Game.Tests
                     server.Next("13.1");
                     System.Threading.Thread.Sleep(150);
                     server.Send(99, 1);
+                    // The reader thread measures the delay as the reply comes in; the squares are drawn from it after.
+                    System.Threading.SpinWait.SpinUntil(() => AppNet.gameNet.lastDelay >= 0.15f, 5000);
                     PlayerLoop.Run(1.1f);
                     // 100 to 300 ms: two yellow squares, two grey.
                     Color yellow = new Color(230f / 255, 1f, 0), grey = new Color(68f / 255, 68f / 255, 68f / 255, 1f);
