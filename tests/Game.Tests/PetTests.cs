@@ -73,7 +73,7 @@ namespace Game.Tests
         }
 
         /// <summary>A hit (13.2): attacker (1 monster, 2 player, 3 pet) hits target for hurt HP.</summary>
-        private static void Hit(byte attackerType, uint attacker, byte targetType, uint target, uint hurt)
+        internal static void Hit(byte attackerType, uint attacker, byte targetType, uint target, uint hurt)
         {
             MemoryStream body = new MemoryStream();
             proto_util.writeUByte(body, attackerType);

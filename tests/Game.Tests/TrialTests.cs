@@ -339,20 +339,6 @@ namespace Game.Tests
             });
         }
 
-        /// <summary>A hit (13.2): attacker (1 monster, 2 player, 3 pet) hits target for hurt HP.</summary>
-        private static void Hit(byte attackerType, uint attacker, byte targetType, uint target, uint hurt)
-        {
-            Receive(13, 2, b =>
-            {
-                proto_util.writeUByte(b, attackerType);
-                proto_util.writeUInt(b, attacker);
-                proto_util.writeUInt(b, 3001);
-                proto_util.writeUByte(b, targetType);
-                proto_util.writeUInt(b, target);
-                proto_util.writeUInt(b, hurt);
-            });
-        }
-
         private static void LeaveFight()
         {
             if (BattleView.Instance.IsStopped)
@@ -420,10 +406,10 @@ namespace Game.Tests
                 {
                     // His fox falls first: no result yet.
                     MeVo.instance.CurHp = 450;
-                    Hit(2, 10001, 3, 7, 5000);
+                    PetTests.Hit(2, 10001, 3, 7, 5000);
                     PlayerLoop.Run(0.1f);
                     Assert.True(server.None());
-                    Hit(2, 10001, 2, 2, 700);
+                    PetTests.Hit(2, 10001, 2, 2, 700);
                     PlayerLoop.Run(0.1f);
                     Assert.Equal("0/800", Game.Label("BaseLayer/BattleView/vser/sld_hp/hp"));
                     // Won, the seconds left, the player's HP (450 of 1000) and his pet's (none) in ten-thousandths.
@@ -456,7 +442,7 @@ namespace Game.Tests
                 Fight();
                 using (TestServer server = new TestServer())
                 {
-                    Hit(2, 2, 2, 10001, 2000);
+                    PetTests.Hit(2, 2, 2, 10001, 2000);
                     PlayerLoop.Run(0.1f);
                     Assert.StartsWith("40.3 00", server.Next("40.3"));
                 }
