@@ -272,8 +272,8 @@ namespace Game.Tests
             }
         }
 
-        /// <summary>The adventures (40.1): a beaten bandit, then Li (level 27, Azure Hall) to fight; a fight lasts 90 s.</summary>
-        private static void Adventures()
+        /// <summary>The adventures (40.1): a beaten bandit, then Li (level 27, Azure Hall) to fight; a fight lasts seconds.</summary>
+        private static void Adventures(ushort seconds = 90)
         {
             Receive(40, 1, b =>
             {
@@ -295,7 +295,7 @@ namespace Game.Tests
                     proto_util.writeUByte(b, info.status);
                     PTrump.writeLoop(b, info.trumps);
                 }
-                proto_util.writeUShort(b, 90);
+                proto_util.writeUShort(b, seconds);
             });
         }
 
@@ -316,12 +316,12 @@ namespace Game.Tests
 
         /// <summary>
         /// Li's fight, as the player begins it from the adventure tile: the fight's reply (40.2) with
-        /// his stats (700 of 800 HP) and pets.
+        /// his stats (700 of 800 HP) and pets, the fight lasting seconds.
         /// </summary>
-        private static void Fight(params PTrump[] pets)
+        private static void Fight(ushort seconds, params PTrump[] pets)
         {
             Open(Type.ADVENTURE);
-            Adventures();
+            Adventures(seconds);
             using (TestServer server = new TestServer())
             {
                 // With no pets there is no line-up to choose: the fight is asked at once.
@@ -351,37 +351,52 @@ namespace Game.Tests
             WorldTests.LogIn();
         }
 
+        /// <summary>Runs frames as the player does, in real time (the fight's clock is the wall clock), until done() holds.</summary>
+        private static void RunInRealTime(Func<bool> done)
+        {
+            System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+            for (int frame = 1; !done(); frame++)
+            {
+                PlayerLoop.RunFrame(1f / 30);
+                double ahead = frame / 30.0 - clock.Elapsed.TotalSeconds;
+                if (ahead > 0)
+                {
+                    System.Threading.Thread.Sleep(TimeSpan.FromSeconds(ahead));
+                }
+            }
+        }
+
         [Fact]
-        public void AnAdventureFightTakesThePlayerToItsMapWhereTheStopButtonHoldsItsCountdown()
+        public void AnAdventureFightTakesThePlayerToItsMapWhereTheStopButtonHoldsItsCountdownUntilItRunsOut()
         {
             const string Battle = "BaseLayer/BattleView/";
             try
             {
-                Fight();
+                // A 2 s fight begun early in a clock second.
+                System.Threading.Thread.Sleep(1100 - DateTime.UtcNow.Millisecond);
+                Fight(2);
                 Assert.Equal(17001u, MeVo.instance.mapId);
-                Assert.Contains(Game.Label(Battle + "time"), new[] { "01:30", "01:29" });
+                Assert.Contains(Game.Label(Battle + "time"), new[] { "00:02", "00:01" });
                 Assert.Equal(("700/800", "27"), (Game.Label(Battle + "vser/sld_hp/hp"), Game.Label(Battle + "vser/lv")));
 
-                // Stopped, the countdown stands still; let go, it goes on with the time it had: a
-                // fight held past its end is not lost.
-                MapMode.EndTimestamp -= 89;
-                Game.Do("click " + Battle + "btn_stop");
-                Assert.True(Game.Active(Battle + "pause"));
+                // Stopped at .9 of a second for 1.15 s, across two clock seconds, the countdown stands
+                // still; let go, it goes on with the time it had and runs out to the loss.
                 using (TestServer server = new TestServer())
                 {
-                    System.Threading.Thread.Sleep(2100);
-                    PlayerLoop.Run(2f);
+                    RunInRealTime(() => DateTime.UtcNow.Millisecond >= 900);
+                    string time = Game.Label(Battle + "time");
                     Game.Do("click " + Battle + "btn_stop");
-                    PlayerLoop.Run(1.1f);
-                    Assert.Contains(Game.Label(Battle + "time"), new[] { "00:01", "00:00" });
-                    Assert.True(server.None());
+                    System.Diagnostics.Stopwatch held = System.Diagnostics.Stopwatch.StartNew();
+                    RunInRealTime(() => held.Elapsed.TotalSeconds >= 1.15);
+                    Assert.Equal((true, time), (Game.Active(Battle + "pause"), Game.Label(Battle + "time")));
+                    Game.Do("click " + Battle + "btn_stop");
+                    RunInRealTime(() => held.Elapsed.TotalSeconds >= 4);
+                    Assert.StartsWith("40.3 00", server.Next("40.3"));
+                    Assert.Equal("00:00", Game.Label(Battle + "time"));
                 }
 
-                // Closed, its countdown no longer runs and its stop button goes.
+                // Closed, its stop button goes.
                 AdventureFightView.Instance.CloseView();
-                MapMode.EndTimestamp += 600;
-                PlayerLoop.Run(2f);
-                Assert.Contains(Game.Label(Battle + "time"), new[] { "00:01", "00:00" });
                 Assert.False(Game.Active(Battle + "btn_stop"));
             }
             finally
@@ -397,7 +412,7 @@ namespace Game.Tests
             {
                 PTrump fox = new PTrump { id = 7, trumpId = 123, level = 10, star = 3 };
                 fox.skills.Add(new PPetSkill { id = 3, lvl = 1 });
-                Fight(fox);
+                Fight(90, fox);
                 // Li stands on the map under the adventure's id, his fox beside him; the panel follows his HP.
                 PlayerDisplay li = AppMap.Instance.GetPlayer(2);
                 Assert.Same(AdventureMode.Instance.vsPlayerAttr, li.GetMeVoByType<PlayerVo>());
@@ -435,11 +450,36 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnAdventureFightIsWonWhenHisCompanionFallsAfterTheOpponent()
+        {
+            try
+            {
+                PTrump fox = new PTrump { id = 7, trumpId = 123, level = 10, star = 3 };
+                fox.skills.Add(new PPetSkill { id = 3, lvl = 1 });
+                Fight(90, fox);
+                using (TestServer server = new TestServer())
+                {
+                    // Li falls first: his fox still stands, no result yet.
+                    PetTests.Hit(2, 10001, 2, 2, 700);
+                    PlayerLoop.Run(0.1f);
+                    Assert.True(server.None());
+                    PetTests.Hit(2, 10001, 3, 7, 5000);
+                    PlayerLoop.Run(0.1f);
+                    Assert.StartsWith("40.3 01", server.Next("40.3"));
+                }
+            }
+            finally
+            {
+                LeaveFight();
+            }
+        }
+
+        [Fact]
         public void AnAdventureFightIsLostWhenThePlayerDies()
         {
             try
             {
-                Fight();
+                Fight(90);
                 using (TestServer server = new TestServer())
                 {
                     PetTests.Hit(2, 2, 2, 10001, 2000);

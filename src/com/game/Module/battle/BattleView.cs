@@ -1,7 +1,6 @@
 using System;
 using com.game.module.map;
 using com.game.module.Ping;
-using com.game.module.SystemData;
 using com.game.module.test;
 using com.game.vo;
 using com.u3d.bases.controller;
@@ -67,8 +66,8 @@ namespace com.game.module.battle
         /// <summary>True while the stop button holds the fight.</summary>
         public bool IsStopped { get; private set; }
 
-        /// <summary>When the stop button held the fight, in Unix seconds.</summary>
-        private int stoppedAt;
+        /// <summary>When the stop button held the fight, on the engine's unscaled clock.</summary>
+        private float stoppedAt;
 
         /// <summary>The pet died: masks its button and shows the seconds to its revival (none when 0: it stays dead).</summary>
         public void ShowPetDead(int reliveSeconds)
@@ -118,14 +117,15 @@ namespace com.game.module.battle
         {
             IsStopped = !IsStopped;
             Time.timeScale = IsStopped ? 0f : 1f;
-            // The fight's end moves with the time it was held, so it goes on with the time it had.
+            // The fight's end moves by the whole seconds it was held, never more than the countdown
+            // was held, so it goes on with the time it had and its last tick finds the time out.
             if (IsStopped)
             {
-                stoppedAt = ServerTime.Instance.Timestamp;
+                stoppedAt = Time.unscaledTime;
             }
             else
             {
-                MapMode.EndTimestamp += ServerTime.Instance.Timestamp - stoppedAt;
+                MapMode.EndTimestamp += (int)(Time.unscaledTime - stoppedAt);
             }
             if (gameObject != null)
             {

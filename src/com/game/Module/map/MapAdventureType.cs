@@ -5,7 +5,8 @@ namespace com.game.module.map
     /// </summary>
     public enum MapAdventureType
     {
-        /// <summary>A boss fought by the player's team.</summary>
-        BOSS_TEAM = 1
+        /// <summary>The adventure fight: an opponent and his companion, the last of them to fall
+        /// ending it (the subtype MapSubType.ADVENTRUE).</summary>
+        BOSS_TEAM = 7
     }
 }
