@@ -278,15 +278,34 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AHitOnAPetWithADodgeEffectOpensItsWindowAndTheNextHitsMissUntilItsChargesAreSpent()
+        public void AStingOnASleepingMonsterWakesItAndPutsItBackToSleepWithItsMark()
         {
             try
             {
-                PetDisplay pet = Summon();
+                Summon(trumpId: 126);
+                Monster(9001, 5f, 4f);
+                MonsterDisplay boar = AppMap.Instance.GetMonster("9001");
+                Hit(3, 501, 1, 9001, 20);
+                Hit(3, 501, 1, 9001, 20);
+                PlayerLoop.RunFrame(1f / 30);
+                Assert.True(boar.MonsterVo.isSleep());
+                Assert.NotNull(boar.Controller.transform.Find("buff_100007"));
+            }
+            finally
+            {
+                CleanUp();
+            }
+        }
+
+        [Fact]
+        public void AHitOnTheMothsMistVeilOpensItsDodgeWindowAndTheNextHitsMissUntilItsChargesAreSpent()
+        {
+            try
+            {
+                // The Dream Moth's second slot, Mist Veil (effect 19): buff 200003 (5 s) and two dodges on a hit, always.
+                PetDisplay pet = Summon(trumpId: 126, slot2: true);
                 TrumpVo vo = pet.GetMeVoByType<TrumpVo>();
                 Monster(9001, 5f, 4f);
-                // Effect 19: buff 200003 (5 s) and two dodges on a hit, always.
-                vo.trumpSpecialEffects[19] = new List<TrumpSpecialEffectVo> { new TrumpSpecialEffectVo { intArg1 = 200003, intArg2 = 1, intArg3 = 2, rate = 10000 } };
                 Hit(1, 9001, 3, 501, 10);
                 Assert.Equal(90u, vo.CurHp);
                 Assert.NotNull(pet.Controller.transform.Find("buff_200003"));

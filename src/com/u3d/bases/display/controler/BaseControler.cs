@@ -48,7 +48,8 @@ namespace com.u3d.bases.display.controler
             }
             else if (!show && effect != null)
             {
-                Object.Destroy(effect.gameObject);
+                // At once, so that the buff put back in the same frame gets its mark again.
+                Object.DestroyImmediate(effect.gameObject);
             }
         }
 
