@@ -270,22 +270,7 @@ namespace Game.Tests
                 Assert.Equal((false, 430u), (boar.MonsterVo.isSleep(), boar.MonsterVo.CurHp));
                 Hit(3, 501, 1, 9001, 20);
                 Assert.True(boar.MonsterVo.isSleep());
-            }
-            finally
-            {
-                CleanUp();
-            }
-        }
-
-        [Fact]
-        public void AStingOnASleepingMonsterWakesItAndPutsItBackToSleepWithItsMark()
-        {
-            try
-            {
-                Summon(trumpId: 126);
-                Monster(9001, 5f, 4f);
-                MonsterDisplay boar = AppMap.Instance.GetMonster("9001");
-                Hit(3, 501, 1, 9001, 20);
+                // A sting on the sleeping boar wakes it and puts it back in the same frame: its mark stays.
                 Hit(3, 501, 1, 9001, 20);
                 PlayerLoop.RunFrame(1f / 30);
                 Assert.True(boar.MonsterVo.isSleep());

@@ -339,6 +339,14 @@ namespace Game.Tests
             });
         }
 
+        /// <summary>Li's fight (90 s) with his fox beside him: pet 7, a Flame Fox with 100 HP.</summary>
+        private static void FightWithHisFox()
+        {
+            PTrump fox = new PTrump { id = 7, trumpId = 123, level = 10, star = 3 };
+            fox.skills.Add(new PPetSkill { id = 3, lvl = 1 });
+            Fight(90, fox);
+        }
+
         private static void LeaveFight()
         {
             if (BattleView.Instance.IsStopped)
@@ -410,9 +418,7 @@ namespace Game.Tests
         {
             try
             {
-                PTrump fox = new PTrump { id = 7, trumpId = 123, level = 10, star = 3 };
-                fox.skills.Add(new PPetSkill { id = 3, lvl = 1 });
-                Fight(90, fox);
+                FightWithHisFox();
                 // Li stands on the map under the adventure's id, his fox beside him; the panel follows his HP.
                 PlayerDisplay li = AppMap.Instance.GetPlayer(2);
                 Assert.Same(AdventureMode.Instance.vsPlayerAttr, li.GetMeVoByType<PlayerVo>());
@@ -454,9 +460,7 @@ namespace Game.Tests
         {
             try
             {
-                PTrump fox = new PTrump { id = 7, trumpId = 123, level = 10, star = 3 };
-                fox.skills.Add(new PPetSkill { id = 3, lvl = 1 });
-                Fight(90, fox);
+                FightWithHisFox();
                 using (TestServer server = new TestServer())
                 {
                     // Li falls first: his fox still stands, no result yet.
