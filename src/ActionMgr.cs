@@ -79,6 +79,7 @@ public class ActionMgr : MonoBehaviour
 	void Start ()
 	{
 		acEventController = GetComponent<ActionEventController>();
+		next_Arder = UnityEngine.Random.Range(10, 15);
 	}
 
 	public string CurClipName {
@@ -641,7 +642,7 @@ public class ActionMgr : MonoBehaviour
     /// <summary>
     /// Random.Range(int, int) excludes the upper bound, so the countdown is 10 to 14 calls.
     /// </summary>
-    private int next_Arder = UnityEngine.Random.Range(10, 15);
+    private int next_Arder;
     private void PlayArder()
     {
         next_Arder--;
