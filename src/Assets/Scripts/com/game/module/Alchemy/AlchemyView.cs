@@ -53,7 +53,7 @@ namespace Assets.Scripts.com.game.module.Alchemy
             // The shared equipment list may still be parented under this view's intensify panel.
             // Detaching it first keeps it alive when this view's objects are destroyed, so other
             // screens can reuse it.
-            if (Singleton<EquipList>.Instance.gameObject != null && Singleton<EquipList>.Instance.gameObject.transform.parent.gameObject == objEquipmentIntensify)
+            if (Singleton<EquipList>.Instance.gameObject != null && Singleton<EquipList>.Instance.gameObject.transform.parent != null && Singleton<EquipList>.Instance.gameObject.transform.parent.gameObject == objEquipmentIntensify)
                 Singleton<EquipList>.Instance.gameObject.transform.parent = null;
             base.Destroy();
 
