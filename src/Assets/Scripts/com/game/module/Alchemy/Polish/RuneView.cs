@@ -563,6 +563,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
                     if (curUnEquipRune != null)
                     {
                         curUnEquipRune.value = false;
+                        curUnEquipRune = null;
                     }
 
                     showRuneTips(ic.GoodsId,true);
@@ -726,8 +727,10 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
                     itemVo = BaseDataMgr.instance.GetDataById<SysItemVo>(itemContainer.GoodsId);
                     // A bag rune upgrades into the item its composite relation points to, through
                     // a bag merge.
-                    targetRuneId = dt[(uint)itemVo.id];
-                    Singleton<GoodsControl>.Instance.combineGoods(targetRuneId);//非已经装备的符文升级
+                    if (dt.TryGetValue((uint)itemVo.id, out targetRuneId))
+                    {
+                        Singleton<GoodsControl>.Instance.combineGoods(targetRuneId);//非已经装备的符文升级
+                    }
                 }
             }
             else if (curEquipRune != null)
