@@ -51,7 +51,10 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
                 if (NeedReCheckTips)
                 {
                     _isShowTips = checkAdvancedRedTips();
-                    NeedReCheckTips = false;
+                    if (wingInfo != null)
+                    {
+                        NeedReCheckTips = false;
+                    }
                 }
                 return _isShowTips;
             }
@@ -139,8 +142,8 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
         public bool checkAdvancedRedTips()
         {
             Proto.WingInfoMsg_51_2 curWingInfo = Singleton<WingMode>.Instance.wingInfo;
-            // Assumes wingInfo is set; a player with no owned wing never shows the hint.
-            if (curWingInfo.growList.Count <= 0)
+            // Before wingInfo arrives, or for a player with no owned wing, the hint never shows.
+            if (curWingInfo == null || curWingInfo.growList.Count <= 0)
             {
                 return false;
             }
