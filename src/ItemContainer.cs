@@ -169,6 +169,12 @@ public class ItemContainer : Button
                 }
             }
 
+            if (string.IsNullOrEmpty(effectPath) && effect != null)
+            {
+                UnityEngine.Object.Destroy(effect);
+                effect = null;
+            }
+
             if (string.IsNullOrEmpty(effectPath) == false)
             {
                 if (effect != null)
@@ -398,7 +404,7 @@ public class ItemContainer : Button
             if (labelNumber == null)
             {
                 // The count label is added only after the font loads. Until then labelNumber stays
-                // null, and setItemCount with a nonzero count would throw.
+                // null, and setItemCount keeps the text to show once it loads.
                 LoadAssetFinish<UnityEngine.Object> callback=delegate(UnityEngine.Object font)
                 {
                     labelNumber = go7.AddComponent<UILabel>();
@@ -412,7 +418,7 @@ public class ItemContainer : Button
                     labelNumber.fontStyle = FontStyle.Normal;
                     labelNumber.effectStyle = UILabel.Effect.Outline;
 
-                    labelNumber.text = string.Empty;
+                    labelNumber.text = _pendingCountText;
                 };
                 AssetManager.Instance.LoadAsset<UnityEngine.Object>("UI/Font/SimHei.assetbundle", callback, null);
             }
@@ -485,7 +491,7 @@ public class ItemContainer : Button
     {
         get 
         {
-            // Lazily resolved. Non-equipment is looked up by Id, while setGoods uses the goods id.
+            // Lazily resolved. Non-equipment is looked up by Id, or by the goods id when Id is 0.
             if (_goodsInfo == null)
             {
                 if (GoodsConst.IsEquip(GoodsId))
@@ -494,7 +500,7 @@ public class ItemContainer : Button
                 }
                 else
                 {
-                    _goodsInfo = Singleton<GoodsMode>.Instance.GetPGoodsById(Id);
+                    _goodsInfo = Id == 0 ? Singleton<GoodsMode>.Instance.GetPGoodsByGoodsId(GoodsId) : Singleton<GoodsMode>.Instance.GetPGoodsById(Id);
                 }
             }
             return _goodsInfo; 
@@ -547,10 +553,12 @@ public class ItemContainer : Button
     }
 
     private uint _itemCount = 0;
+    private string _pendingCountText = string.Empty;
 
     public void setItemCount(uint count, bool checkEmpty = true, bool forceShow = false)
     {
         _itemCount = count;
+        _pendingCountText = string.Empty;
         // A count of 0 turns the slot into the empty icon unless checkEmpty is false.
         if (count <= 0 && checkEmpty)
         {
@@ -558,6 +566,12 @@ public class ItemContainer : Button
         }
         else
         {
+            if (labelNumber == null)
+            {
+                _pendingCountText = (forceShow || count > 1) ? count.ToString() : string.Empty;
+                return;
+            }
+
             if (forceShow)
             {
                 labelNumber.text = count.ToString();
