@@ -91,7 +91,7 @@ namespace Com.Game.Module.Boss
                 labMyNum.text = rank.ToString();
                 labMyFight.text = msg.myTotalDamge.ToString();
                 // Rows are found by index name and created only when missing, so repeated updates
-                // reuse earlier rows; rows beyond the new list length are left as they were.
+                // reuse earlier rows; rows beyond the new list length are hidden.
                 for(int i = 0;i<msg.rankList.Count;i++)
                 {
                     GameObject item = NGUITools.FindChild(grid.gameObject,i.ToString());
@@ -102,6 +102,14 @@ namespace Com.Game.Module.Boss
                     }
 
                     InitItem(item,msg.rankList[i],i);
+                }
+                foreach (Transform child in grid.transform)
+                {
+                    int idx;
+                    if (int.TryParse(child.name, out idx) && idx >= msg.rankList.Count)
+                    {
+                        child.gameObject.SetActive(false);
+                    }
                 }
                 grid.Reposition();
             }
