@@ -111,17 +111,16 @@ namespace Com.Game.Module.Buff
         /// </summary>
         private void AddHp(ActionDisplay actionDisplay, BaseRoleVo roleVo, uint buff_id, uint value)
         {
-            // Heals go to the local player's HP even when roleVo is another unit, but only the
-            // player's own heal is reported to the server.
-            if (MeVo.instance.CurHp <= 0) return;   //死了
+            // Heals go to roleVo's HP, but only the player's own heal is reported to the server.
+            if (roleVo.CurHp <= 0) return;   //死了
             // The heal is capped at the missing HP, so a full HP bar gives 0 and the method
             // returns.
-            value = Math.Min(value, MeVo.instance.Hp - MeVo.instance.CurHp);
+            value = Math.Min(value, roleVo.Hp - roleVo.CurHp);
             if (value <= 0)
             {
                 return;
             }
-            MeVo.instance.CurHp += value;
+            roleVo.CurHp += value;
 
             //血条数字
             Vector3 p = actionDisplay.Controller.transform.position;
