@@ -1162,6 +1162,7 @@ namespace Com.Game.Module.Copy
             // Sorting by id restores left, centre, right order in gridChilds, so the index 0/1/2
             // checks above stay valid on the next move.
             gridChilds.Sort(sortFunc);
+            setSectionUIDetails(uint.Parse(curName), gridCenter.centeredObject);
         }
 
         /// <summary>
