@@ -293,7 +293,7 @@ namespace com.game.module.Mall
                         PCustomDataType.PLimitGoods plGoods = items[iIndex].plGoods;
 
                         // Each row has four slots; slots past the goods' item list are hidden.
-                        for (int j = 0; j < plGoods.items.Count || j < 4; j++)
+                        for (int j = 0; j < 4; j++)
                         {
                             ItemContainer container = NGUITools.FindChild(item, "items/" + j).AddMissingComponent<ItemContainer>();
                             container.initContainer();
