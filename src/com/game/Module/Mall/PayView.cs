@@ -157,7 +157,7 @@ namespace com.game.module.Mall
             uint vipLv = VIPModel.Instance.vipLevel;
             uint vipExp = VIPModel.Instance.exp;
             btnVip.label.text = vipLv.ToString();
-            if (MeVo.instance.vip == maxLv)//VIP满级状态
+            if (vipLv == maxLv)//VIP满级状态
             {
                 lblRechargeTips.text = LanguageManager.GetWord("PayView_100");
                 vipExpSplider.value = 1;
