@@ -240,8 +240,8 @@ namespace Com.Game.Module.PvpDuel
             {
                 petDisplay.Dispose();
                 petDisplay = null;
-                trumpModelVo = null;
             }
+            trumpModelVo = null;
         }
 
         private float nextTime;
@@ -525,7 +525,7 @@ namespace Com.Game.Module.PvpDuel
                 {
                     petId = list[i].id;
                 }
-                else
+                else if (trump != null)
                 {
                     if (!Singleton<com.game.module.tiangong.TianGongMode>.Instance.checkHaveTrump(trump.trumpId))
                     {
