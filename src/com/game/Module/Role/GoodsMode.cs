@@ -691,10 +691,13 @@ namespace Com.Game.Module.Role
         public void compositeAllDebris()
         {
             uint cnt = 0;
+            HashSet<uint> handledGoodsIds = new HashSet<uint>();
             foreach (PCustomDataType.PGoods pg in goodsList)
             {
-                // Each debris stack is checked; two stacks of one template would both request a
-                // combine of the full total.
+                // Each template is checked once, so several stacks of one template request a
+                // single combine of the full total.
+                if (!handledGoodsIds.Add(pg.goodsId))
+                    continue;
                 global::com.game.data.SysItemVo vo = global::com.game.manager.BaseDataMgr.instance.getGoodsVo(pg.goodsId);
                 if (vo == null)
                     continue;
