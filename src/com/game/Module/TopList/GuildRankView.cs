@@ -388,7 +388,7 @@ namespace Com.Game.Module.TopList
                 guildName.text = temp.guildName + LanguageManager.GetWord("GuildRankView_300");
                 zhanli.text = temp.role[0].fightpoint.ToString();
                 vip.text = temp.role[0].vip.ToString();
-                NGUITools.SetActive(vip, (temp.role[0].vip > 0));
+                NGUITools.SetActive(vip, (temp.role[0].vip > 0) && GameConfig.FuncMode != FUNCTION_MODE.TW_CHECK);
                 SetEquipInfo(temp.goodsList);
             }
 
