@@ -51,6 +51,7 @@ namespace Com.Game.Module.TopList
 
         private RankInfoMsg_20_1 RankMsg;
         private PetDisplay petDisplay;
+        private TrumpVo pendingTrumpVo;
         private readonly int RankNum = 10;
 
         public override ViewLayer layerType
@@ -98,7 +99,7 @@ namespace Com.Game.Module.TopList
         private void ShowProperty(GameObject obj) {
             // Uses the row last selected. The button sits in the left panel, which is only shown
             // after a selection.
-            PCustomDataType.PTrump t = RankMsg.info[selectedPos].trump[0];
+            PCustomDataType.PTrump t = RankMsg.info[selectedPos].trump[0]; // left panel is hidden while there is no data
             TrumpVo vo = TrumpLogic.CreateTrumpVo(t);
             SysTrumpVo sys = BaseDataMgr.instance.GetDataById<SysTrumpVo>(t.trumpId);
             NGUITools.FindInChild<UILabel>(property, "content/title1").text = LanguageManager.GetWord("PetRankView_100");
@@ -378,7 +379,7 @@ namespace Com.Game.Module.TopList
                 int index = int.Parse(go.name) - 1;
                 if (index >= 1)
                 {
-                    if (trumpModelVo.normalSkillList[index - 1].isOpen)
+                    if (index <= trumpModelVo.normalSkillList.Count && trumpModelVo.normalSkillList[index - 1].isOpen)
                     {
                         TrumpSkillTips.Instance.ShowNormalSkillTips(trumpModelVo.normalSkillList[index - 1], -60 + index * 45, -100);
                     }
@@ -405,13 +406,20 @@ namespace Com.Game.Module.TopList
                 petDisplay = null;
             }
             trumpModelVo.ModelLoadCallBack = onTrumpModelLoadBack;
+            pendingTrumpVo = trumpModelVo;
             PetDisplay.CreatePet(trumpModelVo);
         }
 
         private void onTrumpModelLoadBack(BaseDisplay go)
         {
-            // Only the first display delivered after loadTrumpModel clears petDisplay is kept. Any
-            // later callback is ignored.
+            // Only the display for the most recent loadTrumpModel request is kept. Displays from
+            // earlier requests are disposed.
+            PetDisplay display = (PetDisplay)go;
+            if (!object.ReferenceEquals(display.GetVo(), pendingTrumpVo))
+            {
+                display.Dispose();
+                return;
+            }
             if (petDisplay == null)
             {
                 petDisplay = (PetDisplay)go;
@@ -460,6 +468,8 @@ namespace Com.Game.Module.TopList
             if (RankMsg == null)
             {
                 addMore.SetActive(false);
+                left.SetActive(false);
+                isNew = true;
                 TopListView.Instance.AddMore();
                 WaitingView.Instance.OpenView();
             }
@@ -496,6 +506,7 @@ namespace Com.Game.Module.TopList
                     spin.gameObject.SetActive(false);
                     rightObj.SetActive(false);
                     selected.SetActive(false);
+                    left.SetActive(false);
 
                     TopListView.Instance.noneObj.SetActive(true);
                 }
