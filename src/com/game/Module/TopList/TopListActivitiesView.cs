@@ -161,6 +161,10 @@ namespace Com.Game.Module.TopList
 					labTitle.text = LanguageManager.GetWord("TopListActivitiesView_900");
 					labInfo.text = LanguageManager.GetWord("TopListActivitiesView_1000");
 					break;
+				default:
+					labTitle.text = string.Empty;
+					labInfo.text = string.Empty;
+					break;
 			}
 			// Loops over the larger of the two counts, so leftover rows from a longer list are
 			// hidden and missing rows are created. The list must not be empty, since its first
