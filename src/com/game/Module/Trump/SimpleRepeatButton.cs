@@ -64,6 +64,7 @@ namespace Com.Game.Module.Trump
         void OnButtonPress(GameObject go, bool state)
         {
             isPress = state;
+            time = 0;
             if (state == false)
             {
                 if (onRelease != null)
