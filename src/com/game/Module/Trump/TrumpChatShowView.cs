@@ -307,7 +307,7 @@ namespace Com.Game.Module.Trump
 
                 if (id >= 1)
                 {
-                    if (trumpModelVo.normalSkillList[id - 1].isOpen)
+                    if (id <= trumpModelVo.normalSkillList.Count && trumpModelVo.normalSkillList[id - 1].isOpen)
                     {
                         TrumpSkillTips.Instance.ShowNormalSkillTips(trumpModelVo.normalSkillList[id - 1], -60 + id * 45, -100);
 
