@@ -190,9 +190,13 @@ namespace Com.Game.Module.Trump {
         private void onTrumpModelLoadBack(BaseDisplay go) {
             go.GetVo().ModelLoadCallBack -= onTrumpModelLoadBack;
             // A model that finishes loading after the view has closed is disposed instead of being
-            // placed.
+            // placed. One that is no longer the current display (already disposed, or another
+            // display of the shared pet) is left alone.
             if (!IsOpened) {
                 go.Dispose();
+                return;
+            }
+            if (go != petDisplay) {
                 return;
             }
             setModel();
