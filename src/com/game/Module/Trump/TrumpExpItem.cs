@@ -156,16 +156,18 @@ namespace Com.Game.Module.Trump
             // Integer halving: the item's experience is applied in at most two steps 0.03 seconds
             // apart. For 101 experience, perExp is 50; the first step gives 50, the second finds
             // 50*2+50 > 101 and gives the remaining 51.
-            int perExp = totalExp / 2;
+            int perExp = Mathf.Max(1, totalExp / 2);
             perExp = perExp * 2 + hadAdd > totalExp ? totalExp - hadAdd : perExp;
             if (trumpInfo.pTrump.exp + perExp >= maxExp)
             {
                 // Reaching the top of the bar at the player's level stops the animation here;
-                // hadAdd and totalExp stay as they are.
+                // totalExp is cleared so the row accepts taps again.
                 if (trumpInfo.pTrump.level >= MeVo.instance.Level)
                 {
                     MessageManager.Show(LanguageManager.GetWord("TrumpExpItem_200"));
                     NGUITools.SetActive(labNum.gameObject, false);
+                    this.totalExp = 0;
+                    expUseFinished();
                     return;
                 }
                 // Writes the new experience and level straight into the artifact data, possibly
