@@ -322,6 +322,7 @@ namespace Com.Game.Module.Trump
         }
         private void onGoodsPress(GameObject go, object data)
         {
+            if (curItemContianer == null) return;
             // Holding an item shows the tip for the currently selected item, which may not be the
             // one being held.
             GoodsTipsView.Instance.openViewByGoodsId(curItemContianer.GoodsId, PopupRule.NORMAL, curItemContianer.transform.position.x,
