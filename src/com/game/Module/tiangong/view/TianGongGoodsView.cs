@@ -100,7 +100,7 @@ namespace com.game.module.tiangong.view
             // locally decremented goodsNum.
             this.goodsNum = Singleton<GoodsMode>.Instance.getGoodsCountInBag((uint) this.sysItemVo.id);
             this.lab_num.text = this.goodsNum.ToString();
-            this.btn_use.enabled = this.goodsNum == 0;
+            this.btn_use.enabled = this.goodsNum != 0;
         }
 
         public void setInfo(uint goodsID, TianGongItemVO vo)
@@ -114,7 +114,7 @@ namespace com.game.module.tiangong.view
             container.updateGoodsSprite();
             this.goodsNum = Singleton<GoodsMode>.Instance.getGoodsCountInBag(goodsID);
             this.lab_num.text = this.goodsNum.ToString();
-            this.btn_use.enabled = this.goodsNum == 0;
+            this.btn_use.enabled = this.goodsNum != 0;
         }
 
         public void update()
