@@ -75,6 +75,8 @@ namespace com.game.vo
 
         public BaseRoleVo()
         {
+            EncodeUint(out _curMpEn1, out _curMpEn2, _curMp);
+            Encodeint(out _levelEn1, out _levelEn2, _level);
         }
         //buffer
         private List<uint> buffer = new List<uint>();
