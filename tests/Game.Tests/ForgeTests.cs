@@ -193,6 +193,11 @@ namespace Game.Tests
                 Game.Do("click " + Rune + "tips/btn_2");
                 Assert.True(server.None());
                 Assert.Equal("A rune of this kind is set in already.", Game.Label("TopLayer/Message"));
+
+                // Choosing the set rune after that bag rune makes the button take it out.
+                Game.Do("click " + Rune + "five/1");
+                Game.Do("click " + Rune + "tips/btn_2");
+                Assert.Equal("14.22 000001f50001fbd1", server.Next());
             }
         }
 

@@ -311,7 +311,9 @@ namespace Game.Tests
                 proto_util.writeUByte(body, 3);
                 PLimitGoods.writeLoop(body, new List<PLimitGoods>
                 {
-                    new PLimitGoods { id = 2, order = 2, name = "Dragon pack", describe = "", moneyType = 2, price = 500, vipLimit = 3, count = 1, sum = 1 },
+                    new PLimitGoods { id = 2, order = 2, name = "Dragon pack", describe = "", moneyType = 2, price = 500, vipLimit = 3, count = 1, sum = 1,
+                        items = new List<PKeyValue> { new PKeyValue { key = 110001, val = 1 }, new PKeyValue { key = 110002, val = 1 }, new PKeyValue { key = 140001, val = 1 },
+                        new PKeyValue { key = 140002, val = 1 }, new PKeyValue { key = 130001, val = 1 } } },
                     new PLimitGoods { id = 1, order = 1, name = "Spirit pack", describe = "Five essences", moneyType = 2, price = 80, value = 100,
                         count = 2, sum = 2, items = new List<PKeyValue> { new PKeyValue { key = 110001, val = 5 } } }
                 });
@@ -319,6 +321,8 @@ namespace Game.Tests
                 PlayerLoop.RunFrame(1f / 30);
                 const string grid = "TopLayer/MallShopView/vip/scrollView/grid/";
                 Assert.Equal(new List<string> { "1:1", "2:2" }, Rows(grid));
+                // A row has four item slots and shows its first four items.
+                Assert.Equal((true, false), (Game.Active(grid + "2:2/items/3"), Game.Active(grid + "2:2/items/4")));
                 Assert.Equal(("Spirit pack", "100", "80"), (Game.Label(grid + "1:1/name"), Game.Label(grid + "1:1/price/old_price"), Game.Label(grid + "1:1/price/cur_price")));
                 Assert.Equal("zuanshi", Commands.Find(grid + "1:1/price/cur_price/icon").GetComponent<UISprite>().spriteName);
 

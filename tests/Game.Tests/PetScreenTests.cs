@@ -382,10 +382,14 @@ namespace Game.Tests
             {
                 using (TestServer server = new TestServer())
                 {
-                    Bag((140001, 10));
+                    // The bag's stack of pills has an id of its own (7), not the pill's goods id.
+                    Reply(5, 1, b => PGoods.writeLoop(b, new List<PGoods> { new PGoods { id = 7, goodsId = 140001, count = 10 } }));
                     Slots((1, 2, 0), (2, 12, 0));
                     Game.Do("click NoneLayer/MainView/TianGongView");
                     Game.Do("click " + TG + "btn_levelup");
+                    // The pill's slot shows its count, and its button is on while pills are left.
+                    Assert.Equal(("10", true), (Game.Label(UP + "panel/grid/GoodsItemView/btn_GoodsItem/num"),
+                        Commands.Find(UP + "panel/grid/GoodsItemView/btn_use").GetComponent<Button>().enabled));
                     Game.Do("click " + UP + "panel/grid/GoodsItemView/btn_use");
                     Assert.Equal(Bytes(b => Proto.Module_44.write_44_4(b, 1, 140001, 1)), server.Next(44, 4));
                     Assert.Equal(("100/200", "9"), (Game.Label(UP + "bar_exp/lab_exp"), Game.Label(UP + "panel/grid/GoodsItemView/lab_num")));

@@ -331,6 +331,19 @@ namespace Game.Tests
                 Assert.Empty(MeVo.instance.MeBuff);
                 PlayerLoop.RunFrame(1f / 30);
                 Assert.Null(me.Find("buff_200002"));
+
+                // The same buff put on the wounded pet (13.14) heals the pet, not the player.
+                TrumpVo pet = Summon(hp: 50).GetMeVoByType<TrumpVo>();
+                MeVo.instance.CurHp = 900;
+                MemoryStream body = new MemoryStream();
+                proto_util.writeUInt(body, 501);
+                proto_util.writeUInt(body, 200002);
+                proto_util.writeUShort(body, 1);
+                proto_util.writeUByte(body, 1);
+                proto_util.writeUInt(body, 0);
+                WorldTests.Receive(13, 14, body);
+                PlayerLoop.Run(1.2f, 1f / 30);
+                Assert.Equal((100u, 900u), (pet.CurHp, MeVo.instance.CurHp));
             }
             finally
             {
