@@ -45,7 +45,7 @@ namespace com.net
             byte[] bodyBuffer = msdata.ToArray();
 
             total_size = ByteUtil.Number2Bytes((uint)(8 + bodyBuffer.Length), 2);
-            int cnt = AppNet.uniq + (ushort)1;
+            int cnt = AppNet.uniq + 1;
             if (cnt > 65535)
                 cnt = 99;
 

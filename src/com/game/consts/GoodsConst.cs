@@ -462,7 +462,7 @@ namespace com.game.consts
 				// Without server equipment data, only the table quality scales the base, with no
 				// strengthening.
 				SysColorVo colorVo1 = BaseDataMgr.instance.getColorVo((uint)equipVo.color);
-				return (int)((uint)(baseValue) * colorVo1.effect / 100.0f);
+				return (int)(baseValue * colorVo1.effect / 100.0f);
 			}
 
 			SysColorVo colorVo = BaseDataMgr.instance.getColorVo(equip.color);
@@ -491,7 +491,7 @@ namespace com.game.consts
 			}
 			// The per-level step is the second number of the strengthened stat's string. Example:
 			// base 100, step 10, stren 5, effect 120 gives (100 + 50) × 1.2 = 180.
-			int value = (int)(((uint)(baseValue) + strenVo * equip.stren) * colorVo.effect / 100.0f);
+			int value = (int)((baseValue + strenVo * equip.stren) * colorVo.effect / 100.0f);
 
 			return value;
 

@@ -184,7 +184,7 @@ namespace Com.Game.Module.Copy
             gridChilds = new List<GameObject>();
             // Tree node 0 lists every chapter id in order. Paging between chapters follows this
             // list.
-            this.sectionIdList = com.game.utils.StringUtils.GetValueListFromString(BaseDataMgr.instance.GetSysDungeonTree((uint)0).list, ',');
+            this.sectionIdList = com.game.utils.StringUtils.GetValueListFromString(BaseDataMgr.instance.GetSysDungeonTree(0).list, ',');
         }
         private void InitLabelLanguage()
         {
@@ -947,7 +947,7 @@ namespace Com.Game.Module.Copy
             int sub = 0;
             for (int i = 0; i < sectionIdList.Length; ++i)
             {
-                if ((uint)uint.Parse(sectionIdList[i]) == worldId)
+                if (uint.Parse(sectionIdList[i]) == worldId)
                 {
                     sub = i;
                     break;

@@ -345,7 +345,7 @@ namespace com.game.module.main
 
             }
 
-            int vTemp = (int)0;
+            int vTemp = 0;
             foreach (Transform ch in content.transform)
             {
                 if (vTemp < emoList.Count)
