@@ -6,6 +6,7 @@ using Com.Game.Module.Trump;
 using PCustomDataType;
 using UnityEngine;
 using com.u3d.bases.display.character;
+using com.game.module.map;
 
 namespace com.game.vo
 {
@@ -55,7 +56,7 @@ namespace com.game.vo
                     {
                         MeVo.instance.DataUpdate(MeVo.DataMyPetHpUpdate);
                     }
-                    if (AppMap.Instance.mapParser.MapVo != null && AppMap.Instance.mapParser.MapVo.type != 1 && MasterVo != null && MeVo.instance.Id != MasterVo.Id)
+                    if (AppMap.Instance.mapParser.MapVo != null && AppMap.Instance.mapParser.MapVo.type != (int)MapType.MAP_CITY && MasterVo != null && MeVo.instance.Id != MasterVo.Id)
                     {
                         DataUpdate(DATA_HP_UPDATE);
                     }

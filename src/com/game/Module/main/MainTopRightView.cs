@@ -872,8 +872,8 @@ namespace com.game.module.main
             {
                 btnChongzhi.gameObject.SetActive(false);
             }
-            // On maps of type 7 the whole view is hidden.
-            if (AppMap.Instance.mapParser.MapVo.type == 7)
+            // On bzdzzc maps the whole view is hidden.
+            if (AppMap.Instance.mapParser.MapVo.type == (int)EnumMapType.bzdzzc)
             {
                 gameObject.SetActive(false);
             }

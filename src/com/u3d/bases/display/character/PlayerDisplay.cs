@@ -155,9 +155,9 @@ namespace com.u3d.bases.display.character
                 (pet.Controller as ActionControler).GoBossMsg = goMsg;
                 pet.InitSpeakView(goMsg);
 
-                // Health bars are added only outside map type 1 and only for pets of other
+                // Health bars are added only outside city maps and only for pets of other
                 // players.
-                if (AppMap.Instance.mapParser.MapVo.type != 1 && tTrump.MasterVo.Id != MeVo.instance.Id)
+                if (AppMap.Instance.mapParser.MapVo.type != (int)MapType.MAP_CITY && tTrump.MasterVo.Id != MeVo.instance.Id)
                 {
                     GameObject goHealth = HudView.Instance.AddItem("health", pivot.transform, HudView.Type.Pet, 18);
                     pet.InitHealthView(goHealth);
@@ -182,7 +182,7 @@ namespace com.u3d.bases.display.character
 
         public void ReloadTrumpGoName()
         {
-            if (AppMap.Instance.mapParser.MapVo.type == 1)
+            if (AppMap.Instance.mapParser.MapVo.type == (int)MapType.MAP_CITY)
             {
 
             }

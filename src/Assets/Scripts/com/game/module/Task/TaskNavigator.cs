@@ -67,7 +67,7 @@ namespace Assets.Scripts.com.game.module.Task
                 return;
             }
 
-            taskGameObj.SetActive(AppMap.Instance.mapParser.MapVo.type != 7);
+            taskGameObj.SetActive(AppMap.Instance.mapParser.MapVo.type != (int)EnumMapType.bzdzzc);
             if (lblNavigationText != null)
             {
                 lblNavigationText.text = TaskUtil.GetTaskDescribe(task);
@@ -98,7 +98,7 @@ namespace Assets.Scripts.com.game.module.Task
             {
                 // This uses the same map-type rule as updateNavigationText, so reopening never
                 // shows the panel on type 7 maps.
-                taskGameObj.SetActive(AppMap.Instance.mapParser.MapVo.type != 7);
+                taskGameObj.SetActive(AppMap.Instance.mapParser.MapVo.type != (int)EnumMapType.bzdzzc);
                 if (missContent != null)
                 {
                 }
