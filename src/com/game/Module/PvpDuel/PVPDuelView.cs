@@ -9,6 +9,7 @@ using com.u3d.bases.display.character;
 using Com.Game.Module.Manager;
 using Com.Game.Module.Role;
 using UnityEngine;
+using com.game.module.map;
 
 namespace Com.Game.Module.PvpDuel
 {
@@ -219,7 +220,7 @@ namespace Com.Game.Module.PvpDuel
                 RoleModel.GoBase.transform.localPosition = Vector3.zero;
                 // Turned 180 degrees around the vertical axis.
                 RoleModel.GoBase.transform.localRotation = Quaternion.AngleAxis(180f, Vector3.up);
-                RoleModel.GoCloth.GetComponent<ActionMgr>().CheckIsShowCityState(100, 1);
+                RoleModel.GoCloth.GetComponent<ActionMgr>().CheckIsShowCityState(DisplayType.PLAYER, (int)MapType.MAP_CITY);
                 RoleModel.GoCloth.GetComponent<BoxCollider>().enabled = false;
             }
         }

@@ -20,6 +20,8 @@ using Com.Game.Module.Tips;
 using com.game.module.effect;
 using Assets.Scripts.com.game.module.Tips;
 using Proto;
+using com.u3d.bases.display;
+using com.game.module.map;
 
 namespace Com.Game.Module.TopList
 {
@@ -427,7 +429,7 @@ namespace Com.Game.Module.TopList
             BoxCollider bc = RoleModel.GoCloth.GetComponentInChildren<BoxCollider>();
             if (bc != null)
                 bc.enabled = false;
-            RoleModel.GoCloth.GetComponent<ActionMgr>().CheckIsShowCityState(100, 1);
+            RoleModel.GoCloth.GetComponent<ActionMgr>().CheckIsShowCityState(DisplayType.PLAYER, (int)MapType.MAP_CITY);
         }
 
         private void OnRoleRankInfoClick(GameObject obj)

@@ -16,6 +16,8 @@ using Com.Game.Module.Manager;
 using com.game.Public.Message;
 using Proto;
 using Com.Game.Module.Tips;
+using com.u3d.bases.display;
+using com.game.module.map;
 
 namespace Com.Game.Module.TopList
 {
@@ -499,7 +501,7 @@ namespace Com.Game.Module.TopList
             }
 
             // 城中待机动作
-            RoleModel.GoCloth.GetComponent<ActionMgr>().CheckIsShowCityState(100, 1);
+            RoleModel.GoCloth.GetComponent<ActionMgr>().CheckIsShowCityState(DisplayType.PLAYER, (int)MapType.MAP_CITY);
         }
 
         void OnRoleRankInfoClick(GameObject obj)

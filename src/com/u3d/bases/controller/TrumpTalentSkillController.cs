@@ -1026,9 +1026,9 @@ namespace com.u3d.bases.controller
 		public void PetAttackOther(PetDisplay petDisplay, TrumpVo trumpVo, ActionDisplay enemyDisplay, BaseRoleVo enemyVo)
 		{
 			AddSpecBuff(enemyDisplay, trumpVo, 2);
-			// Type 100 is compared in the same way as in ReduceEnemyMagic, which syncs mana for
-			// this type.
-			if (enemyVo.Type == 100 && trumpVo.trumpSpecialEffects.ContainsKey(14))
+			// A player is compared in the same way as in ReduceEnemyMagic, which syncs mana for
+			// players.
+			if (enemyVo.Type == DisplayType.PLAYER && trumpVo.trumpSpecialEffects.ContainsKey(14))
 			{
 				ReduceEnemyMagic(trumpVo.trumpSpecialEffects[14][0], enemyDisplay, enemyVo);
 			}
@@ -1130,9 +1130,9 @@ namespace com.u3d.bases.controller
 			Vector3 pos = enemyDisplay.Controller.transform.position;
 			pos.y = enemyDisplay.BoxCollider.size.y + pos.y;
 			HeadInfoItemManager.Instance.ShowHeadInfo(LanguageManager.GetWord("TrumpTalentSkillController_1100") + readyReduceMp, Color.blue, pos, 4, HeadInfoItemType.TypePetTalentMp, 2, 36);
-			// Only a type-100 enemy on a PVP map has the mana loss sent to the server. Everywhere
+			// Only a player enemy on a PVP map has the mana loss sent to the server. Everywhere
 			// else the change stays local.
-			if (enemyVo.Type == 100 && AppMap.Instance.mapParser.IsPVPMap)
+			if (enemyVo.Type == DisplayType.PLAYER && AppMap.Instance.mapParser.IsPVPMap)
 			{
 				SkillMode.Instance.SendChangeOtherMp(enemyVo.Id, (ushort)readyReduceMp);
 			}
@@ -1395,7 +1395,7 @@ namespace com.u3d.bases.controller
 		public void CheckReflectDamage(TrumpVo trumpVo, ActionDisplay enemyDisplay, uint cutHp)
 		{
 			 //非pvp玩家给他人造成伤害时不有反弹伤害
-			if (enemyDisplay.NoBeFind && enemyDisplay.Type == 400)
+			if (enemyDisplay.NoBeFind && enemyDisplay.Type == DisplayType.MONSTER)
 				return;
 			
 			if (trumpVo.trumpSpecialEffects.ContainsKey(23))
@@ -1454,7 +1454,7 @@ namespace com.u3d.bases.controller
 			if (trumpVo.trumpSpecialEffects.ContainsKey(25))
 			{
 				// Monster 910000 of type 400 never receives the poison damage.
-				if (!(derVo.Type == 400 && (derVo as MonsterVo).monsterId == 910000))
+				if (!(derVo.Type == DisplayType.MONSTER && (derVo as MonsterVo).monsterId == 910000))
 				{
 					Com.Game.Module.Trump.TrumpSpecialEffectVo specVo = trumpVo.trumpSpecialEffects[25][0];
 					PetDisplay display = AppMap.Instance.GetPet(trumpVo.Id.ToString());

@@ -371,9 +371,9 @@ namespace com.u3d.bases.display.controler
             {
                 CheackAlpha();
             }
-            // Type 200 roles take their facing from NPC config, but only while the local player is
-            // 3 or more units away.
-            if (Me.GetVo().Type == 200)
+            // NPCs take their facing from NPC config, but only while the local player is 3 or more
+            // units away.
+            if (Me.GetVo().Type == DisplayType.NPC)
             {
                 SysNpcVo npc = BaseDataMgr.instance.GetNpcVoById(Me.GetVo().Id);
                 if (npc != null)
