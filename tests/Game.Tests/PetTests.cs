@@ -98,6 +98,18 @@ namespace Game.Tests
             WorldTests.Receive(3, 2, body);
         }
 
+        /// <summary>The server puts a buff at level 1 on the pet 501 (13.14).</summary>
+        private static void PetBuff(uint id)
+        {
+            MemoryStream body = new MemoryStream();
+            proto_util.writeUInt(body, 501);
+            proto_util.writeUInt(body, id);
+            proto_util.writeUShort(body, 1);
+            proto_util.writeUByte(body, 1);
+            proto_util.writeUInt(body, 0);
+            WorldTests.Receive(13, 14, body);
+        }
+
         private static void CleanUp()
         {
             Summon(none: true);
@@ -335,13 +347,7 @@ namespace Game.Tests
                 // The same buff put on the wounded pet (13.14) heals the pet, not the player.
                 TrumpVo pet = Summon(hp: 50).GetMeVoByType<TrumpVo>();
                 MeVo.instance.CurHp = 900;
-                MemoryStream body = new MemoryStream();
-                proto_util.writeUInt(body, 501);
-                proto_util.writeUInt(body, 200002);
-                proto_util.writeUShort(body, 1);
-                proto_util.writeUByte(body, 1);
-                proto_util.writeUInt(body, 0);
-                WorldTests.Receive(13, 14, body);
+                PetBuff(200002);
                 PlayerLoop.Run(1.2f, 1f / 30);
                 Assert.Equal((100u, 900u), (pet.CurHp, MeVo.instance.CurHp));
             }
@@ -357,13 +363,7 @@ namespace Game.Tests
             try
             {
                 TrumpVo vo = Summon().GetMeVoByType<TrumpVo>();
-                MemoryStream body = new MemoryStream();
-                proto_util.writeUInt(body, 501);
-                proto_util.writeUInt(body, 200001);
-                proto_util.writeUShort(body, 1);
-                proto_util.writeUByte(body, 1);
-                proto_util.writeUInt(body, 0);
-                WorldTests.Receive(13, 14, body);
+                PetBuff(200001);
                 Assert.Equal(36u, vo.Att);
                 PlayerLoop.Run(5.5f);
                 Assert.Equal(40u, vo.Att);
