@@ -479,20 +479,24 @@ namespace Game.Tests
             PLuckyRoulette.writeLoop(body, new List<PLuckyRoulette> { wheel });
             WorldTests.Receive(29, 35, body);
             GiftLuckyRouletteView.Instance.OpenView();
+            // Others' wins come with the log reply.
+            void MirasWin()
+            {
+                MemoryStream reply = new MemoryStream();
+                proto_util.writeUInt(reply, 7);
+                proto_util.writeShort(reply, 1);
+                proto_util.writeString(reply, "Mira");
+                proto_util.writeUInt(reply, 900002);
+                proto_util.writeUInt(reply, 1000);
+                WorldTests.Receive(29, 37, reply);
+            }
             try
             {
                 PlayerLoop.RunFrame(1f / 30);
                 const string view = "MiddleLayer/GiftLuckyRoulette/";
                 Assert.Equal("Spins left: 1/3", Game.Label(view + "lab_surplus"));
                 Assert.Equal(new List<string> { "29.37 00000007" }, requests.sent);
-                // Others' wins come with the log reply.
-                body = new MemoryStream();
-                proto_util.writeUInt(body, 7);
-                proto_util.writeShort(body, 1);
-                proto_util.writeString(body, "Mira");
-                proto_util.writeUInt(body, 900002);
-                proto_util.writeUInt(body, 1000);
-                WorldTests.Receive(29, 37, body);
+                MirasWin();
 
                 requests.sent.Clear();
                 Game.Do("click " + view + "btn_openOne");
@@ -515,6 +519,16 @@ namespace Game.Tests
                 Game.Do("click " + view + "btn_openOne");
                 Assert.Equal("No spins left.", Message);
                 Assert.Empty(requests.sent);
+
+                // Opened again, the new screen shows the roulette and its log.
+                CommonNewItemsAlertView.Instance.CloseView();
+                GiftLuckyRouletteView.Instance.CloseView();
+                GiftLuckyRouletteView.Instance.OpenView();
+                PlayerLoop.RunFrame(1f / 30);
+                Assert.Equal("Spins left: 0/3", Game.Label(view + "lab_surplus"));
+                MirasWin();
+                log = Commands.Find(view + "right_up/logGrid").transform;
+                Assert.Equal("[00ff00]Mira", log.GetChild(1).Find("name").GetComponent<UILabel>().text);
             }
             finally
             {

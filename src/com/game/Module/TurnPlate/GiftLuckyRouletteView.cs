@@ -393,6 +393,7 @@ namespace com.game.module.TurnPlate
 		{
 			this.toggleDic.Clear( );
 			this.logItemList.Clear( );
+			this.pvo = null;
 		}
 	}
 }

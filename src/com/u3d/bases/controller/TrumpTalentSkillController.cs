@@ -1163,15 +1163,14 @@ namespace com.u3d.bases.controller
 				List<ActionDisplay> findEnemys = new List<ActionDisplay>();
 				foreach (ActionDisplay display in ts)
 				{
-					// The distance is read before the null Controller check below. intArg3 is a
-					// range in thousandths of a world unit.
-					float dis = Vector3.Distance(transform.position, display.Controller.transform.position);
-					if (dis * 1000 > specVo.intArg3)
+					BaseRoleVo derVo = display.GetMeVoByType<BaseRoleVo>();
+					if (display.Controller == null || derVo.CurHp == 0 || derVo.isNoBeAttack())
 					{
 						continue;
 					}
-					BaseRoleVo derVo = display.GetMeVoByType<BaseRoleVo>();
-					if (display.Controller == null || derVo.CurHp == 0 || derVo.isNoBeAttack())
+					// intArg3 is a range in thousandths of a world unit.
+					float dis = Vector3.Distance(transform.position, display.Controller.transform.position);
+					if (dis * 1000 > specVo.intArg3)
 					{
 						continue;
 					}
